@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The scenes by name, as the editor would hold them: objects, their components and references.
+/// </summary>
+public static class Scenes
+{
+    static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
+    {
+        ["Loading"] = Loading,
+    };
+
+    public static bool Has(string name) => table.ContainsKey(name);
+
+    public static bool Build(string name)
+    {
+        if (!table.TryGetValue(name, out var build)) return false;
+        build();
+        return true;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static Text Label(GameObject parent, string name, string text = "")
+    {
+        var t = Child(parent, name).AddComponent<Text>();
+        t.text = text;
+        return t;
+    }
+
+    /// <summary>The first scene: the loader, kept across scenes with the game's state.</summary>
+    static void Loading()
+    {
+        var root = new GameObject("Loading");
+        root.AddComponent<GameStatesControl>();
+        var anim = root.AddComponent<Animator>();
+        anim.updateMode = AnimatorUpdateMode.UnscaledTime;
+        anim.runtimeAnimatorController = Clips.Parse(Clips.Loading);
+        var loading = root.AddComponent<LoadingControl>();
+        loading.anim = anim;
+        loading.txt = Label(root, "Tip");
+        loading.ListTip = new[]
+        {
+            "Upgrade your sword to hit harder.",
+            "Dash through enemies to dodge their attacks.",
+            "Collect the daily bonus every day.",
+        };
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A test starts the game as the example does, with PlayerPrefs of its own.</summary>
+public abstract class GameTest : IDisposable
+{
+    readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+    protected readonly List<string> log = new List<string>();
+
+    protected GameTest()
+    {
+        Engine.Logged += log.Add;
+        PlayerPrefs.FilePath = prefs;
+    }
+
+    /// <summary>Saved data as an earlier run would have left it.</summary>
+    protected void Saved(string key, int value) { PlayerPrefs.SetInt(key, value); PlayerPrefs.Save(); }
+
+    protected void Start() => Host.Start(prefs);
+    protected string Run(string command) => Host.Run(command);
+
+    public void Dispose()
+    {
+        Engine.Logged -= log.Add;
+        File.Delete(prefs);
+    }
+}
