@@ -74,8 +74,11 @@ public static class Host
     {
         var sb = new StringBuilder();
         sb.Append("scene: ").Append(Engine.SceneName).Append("  timeScale: ").Append(Time.timeScale.ToString(CultureInfo.InvariantCulture));
-        foreach (var t in Engine.Behaviours().OfType<Text>().Where(t => t.isActiveAndEnabled))
-            sb.Append('\n').Append(t.name).Append(": ").Append(t.text.Replace("\n", " / "));
+        foreach (var g in Engine.Behaviours().OfType<Graphic>().Where(t => t.isActiveAndEnabled))
+        {
+            string text = g is Text t ? t.text : g is TMPro.TextMeshProUGUI p ? p.text : null;
+            if (text != null) sb.Append('\n').Append(g.name).Append(": ").Append(text.Replace("\n", " / "));
+        }
         return sb.ToString();
     }
 }

@@ -116,6 +116,7 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponents<T>() where T : class => components.Where(c => !c.destroyed).OfType<T>().ToArray();
+        public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T GetComponentInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string method, object value = null) => Engine.SendMessage(this, method, value);
@@ -135,6 +136,7 @@ namespace UnityEngine
         public bool CompareTag(string t) => gameObject_.tag == t;
         public T GetComponent<T>() where T : class => gameObject_.GetComponent<T>();
         public T[] GetComponents<T>() where T : class => gameObject_.GetComponents<T>();
+        public Component GetComponent(Type type) => gameObject_.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() where T : class

@@ -137,3 +137,14 @@ namespace UnityEngine
         internal static void Reset() { held.Clear(); EndFrame(); mousePosition = Vector3.zero; }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>Stand-in for Unity's JsonUtility: public fields of serializable classes to and from JSON.</summary>
+    public static class JsonUtility
+    {
+        static readonly System.Text.Json.JsonSerializerOptions options = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
+        public static string ToJson(object obj) => System.Text.Json.JsonSerializer.Serialize(obj, obj.GetType(), options);
+        public static T FromJson<T>(string json) => System.Text.Json.JsonSerializer.Deserialize<T>(json, options);
+    }
+}

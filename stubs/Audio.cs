@@ -1,0 +1,26 @@
+// Stand-in for Unity's audio (AudioClip, AudioSource): no sound device; a source keeps its clip and
+// volume and records the names of the clips it played.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public AudioClip(string name) { this.name = name; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        /// <summary>Names of the clips played so far, oldest first.</summary>
+        public readonly List<string> played = new List<string>();
+
+        public void Play() => PlayOneShot(clip);
+        public void PlayOneShot(AudioClip c)
+        {
+            if (c == null) { Debug.LogWarning("PlayOneShot was called with a null AudioClip on " + name); return; }
+            played.Add(c.name);
+        }
+    }
+}

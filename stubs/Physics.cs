@@ -1,0 +1,290 @@
+// Stand-in for Unity's 3D physics, plain: Rigidbody, colliders as world-space axis-aligned boxes,
+// trigger and collision messages, Physics queries and LayerMask.
+//
+// Layers, as the code's masks fix them:
+//    0 Default       everything not named below (pick-ups, the hero's attack hitboxes, effects)
+//    8 player        the hero          (E5Control.cs:66 OverlapBox mask 256 = 1<<8 finds the "Player")
+//    9 dash          the hero dashing  (E12Control.cs:283 mask 1<<8|1<<9|1<<10: the hero in any of
+//   10 skill         the hero in a skill                      these three states takes the blast)
+//   11 enemy         a live enemy (Boss3Control.cs:250)
+//   12 edie          a dead enemy, the dead hero (PlayerControl.cs:442), the E7 shield in easy/normal
+//   13 attackPl      an enemy attack that a dash dodges (the E7 shield in hard)
+//   14 attackPlDash  an enemy attack that hits a dashing hero too (the rock, the E7 shield above hard)
+//   17 ground        the ground (PlayerControl.cs:502 raycasts 1<<17 down to put the shadow on it)
+// Collision matrix: every pair collides except
+//   - edie with anything but ground: the dead stop being hit (E12Control.cs:253) but still lie on the ground;
+//   - player, dash and skill with enemy: bodies never push each other here, and any contact of the
+//     hero counts as landing (Player1Control.cs:2036), so the hero passes through enemy bodies;
+//   - dash with attackPl, skill with attackPl and attackPlDash: what the layer names say.
+// Queries (Raycast, OverlapBox, OverlapSphere) take only their mask, as in Unity.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        internal static readonly string[] names = new string[32];
+        static LayerMask()
+        {
+            names[0] = "Default"; names[8] = "player"; names[9] = "dash"; names[10] = "skill"; names[11] = "enemy";
+            names[12] = "edie"; names[13] = "attackPl"; names[14] = "attackPlDash"; names[17] = "ground";
+        }
+        public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
+    }
+
+    [Flags]
+    public enum RigidbodyConstraints
+    {
+        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
+        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64
+    }
+
+    /// <summary>Moves its object by velocity each frame, with gravity when useGravity; a kinematic body stays put.</summary>
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public bool useGravity = true, isKinematic;
+        public RigidbodyConstraints constraints;
+        public Rigidbody() { Physics.bodies.Add(this); }
+    }
+
+    public abstract class Collider : Component
+    {
+        static int count;
+        internal readonly int id = ++count;
+        public bool enabled = true;
+        public bool isTrigger;
+        protected Collider() { Physics.colliders.Add(this); }
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
+        internal abstract Box WorldBox();
+        // A box of that local centre and size, turned with the object, as the world box around it.
+        private protected Box Oriented(Vector3 localCenter, Vector3 size)
+        {
+            Vector3 s = transform.lossyScale, half = new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)) / 2;
+            Quaternion r = transform.rotation;
+            Vector3 e = Box.Abs(r * new Vector3(half.x, 0, 0)) + Box.Abs(r * new Vector3(0, half.y, 0)) + Box.Abs(r * new Vector3(0, 0, half.z));
+            Vector3 c = transform.TransformPoint(localCenter);
+            return new Box { min = c - e, max = c + e };
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center, size = Vector3.one;
+        internal override Box WorldBox() => Oriented(center, size);
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+        internal override Box WorldBox()
+        {
+            Vector3 s = transform.lossyScale, c = transform.TransformPoint(center);
+            float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+            return new Box { min = c - Vector3.one * r, max = c + Vector3.one * r };
+        }
+    }
+
+    /// <summary>Upright (along local y), as Unity's default.</summary>
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f, height = 2f;
+        internal override Box WorldBox() => Oriented(center, new Vector3(2 * radius, Math.Max(height, 2 * radius), 2 * radius));
+    }
+
+    internal struct Box
+    {
+        public Vector3 min, max;
+        public Vector3 center => (min + max) / 2;
+        public static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
+        // Touching counts, so a body resting on the ground stays in contact with it.
+        public bool Touches(Box o) => Within(min.x, max.x, o.min.x, o.max.x) && Within(min.y, max.y, o.min.y, o.max.y) && Within(min.z, max.z, o.min.z, o.max.z);
+        static bool Within(float a0, float a1, float b0, float b1) => a0 <= b1 + 1e-3f && b0 <= a1 + 1e-3f;
+    }
+
+    /// <summary>What OnCollisionEnter/Stay/Exit receive: the other collider.</summary>
+    public class Collision
+    {
+        public Collider collider { get; }
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        internal Collision(Collider other) { collider = other; }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point;
+        public Collider collider;
+        public Transform transform => collider != null ? collider.transform : null;
+    }
+
+    public struct Ray
+    {
+        public Vector3 origin, direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+    }
+
+    /// <summary>
+    /// Runs before Update each frame (as Unity's physics step does), and not while time is stopped:
+    /// moves the bodies, sets them back on top of the ground, then sends the trigger and collision
+    /// messages of the pairs that touch.
+    /// </summary>
+    public static class Physics
+    {
+        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
+        internal static readonly List<Collider> colliders = new List<Collider>();
+        // Touching pairs by collider ids (lower first): the two colliders and whether it is a trigger pair.
+        static Dictionary<(int, int), (Collider a, Collider b, bool trigger)> contacts = new Dictionary<(int, int), (Collider, Collider, bool)>();
+        static readonly int[] matrix = Matrix();
+
+        static Physics() { Engine.BeforeUpdate += Step; }
+
+        static int[] Matrix()
+        {
+            var m = Enumerable.Repeat(~0, 32).ToArray();
+            void Ignore(string a, string b)
+            {
+                int i = LayerMask.NameToLayer(a), j = LayerMask.NameToLayer(b);
+                m[i] &= ~(1 << j); m[j] &= ~(1 << i);
+            }
+            int edie = LayerMask.NameToLayer("edie"), ground = LayerMask.NameToLayer("ground");
+            for (int i = 0; i < 32; i++) if (i != ground) { m[i] &= ~(1 << edie); m[edie] &= ~(1 << i); }
+            foreach (var hero in new[] { "player", "dash", "skill" }) Ignore(hero, "enemy");
+            Ignore("dash", "attackPl"); Ignore("skill", "attackPl"); Ignore("skill", "attackPlDash");
+            return m;
+        }
+        static bool Collides(int a, int b) => (matrix[a] & (1 << b)) != 0;
+
+        static void Step()
+        {
+            float dt = Time.deltaTime;
+            if (dt <= 0f) return;
+            bodies.RemoveAll(b => b.destroyed);
+            colliders.RemoveAll(c => c.destroyed);
+            var live = colliders.Where(c => c.Live).ToList();
+            var rb = live.ToDictionary(c => c, c => c.attachedRigidbody, ReferenceEqualityComparer.Instance);
+
+            foreach (var b in bodies.ToList())
+            {
+                if (b.destroyed || b.isKinematic || !b.gameObject.activeInHierarchy) continue;
+                var k = b.constraints;
+                Vector3 v = b.velocity + (b.useGravity ? gravity * dt : Vector3.zero);
+                if ((k & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
+                if ((k & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
+                if ((k & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
+                b.velocity = v;
+                b.transform.position += v * dt;
+                if ((k & RigidbodyConstraints.FreezePositionY) != 0) continue;
+                // A solid collider of the body that sank into a solid one without a body (the
+                // ground), less than half its height deep, is set back on top and stops falling.
+                float lift = 0f;
+                foreach (var c in live.Where(c => !c.isTrigger && rb[c] == b))
+                {
+                    Box box = c.WorldBox();
+                    foreach (var s in live)
+                    {
+                        if (s.isTrigger || rb[s] != null || !Collides(c.gameObject.layer, s.gameObject.layer)) continue;
+                        Box g = s.WorldBox();
+                        if (box.Touches(g) && box.min.y < g.max.y && box.center.y >= g.max.y) lift = Math.Max(lift, g.max.y - box.min.y);
+                    }
+                }
+                if (lift > 0f)
+                {
+                    b.transform.position += new Vector3(0, lift, 0);
+                    if (b.velocity.y < 0f) b.velocity = new Vector3(b.velocity.x, 0f, b.velocity.z);
+                }
+            }
+
+            // Pairs that touch now: at least one has a body, not the same body, layers that collide.
+            var boxes = live.Select(c => c.WorldBox()).ToList();
+            var now = new Dictionary<(int, int), (Collider a, Collider b, bool trigger)>();
+            for (int i = 0; i < live.Count; i++)
+                for (int j = i + 1; j < live.Count; j++)
+                {
+                    Collider a = live[i], c = live[j];
+                    Rigidbody ra = rb[a], rc = rb[c];
+                    if (a.gameObject == c.gameObject || (ra == null && rc == null) || (ra != null && ra == rc)) continue;
+                    if (!Collides(a.gameObject.layer, c.gameObject.layer) || !boxes[i].Touches(boxes[j])) continue;
+                    if (a.id > c.id) (a, c) = (c, a);
+                    now[(a.id, c.id)] = (a, c, a.isTrigger || c.isTrigger);
+                }
+            var before = contacts;
+            contacts = now;
+            // A pair that stops touching (or changes kind) gets Exit; one whose collider went away simply stops.
+            foreach (var p in before)
+                if ((!now.TryGetValue(p.Key, out var n) || n.trigger != p.Value.trigger) && p.Value.a.Live && p.Value.b.Live)
+                    Send(p.Value, "Exit");
+            foreach (var p in now)
+                Send(p.Value, before.TryGetValue(p.Key, out var o) && o.trigger == p.Value.trigger ? "Stay" : "Enter");
+        }
+
+        static void Send((Collider a, Collider b, bool trigger) pair, string phase)
+        {
+            Message(pair.a, pair.b, pair.trigger, phase);
+            Message(pair.b, pair.a, pair.trigger, phase);
+        }
+        // By name to the receiver's scripts, if it is still there (an earlier message may have put it away).
+        static void Message(Collider to, Collider other, bool trigger, string phase)
+        {
+            if (!to.Live) return;
+            if (trigger) Engine.SendMessage(to.gameObject, "OnTrigger" + phase, other);
+            else Engine.SendMessage(to.gameObject, "OnCollision" + phase, new Collision(other));
+        }
+
+        static IEnumerable<Collider> InMask(int layerMask)
+        {
+            colliders.RemoveAll(c => c.destroyed);
+            return colliders.Where(c => c.Live && (layerMask & (1 << c.gameObject.layer)) != 0).ToList();
+        }
+
+        /// <summary>The nearest box the ray enters within maxDistance; a box the ray starts in is not hit.</summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = default;
+            Vector3 d = direction.normalized;
+            float best = float.PositiveInfinity;
+            foreach (var c in InMask(layerMask))
+            {
+                Box b = c.WorldBox();
+                float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity;
+                if (!Slab(origin.x, d.x, b.min.x, b.max.x, ref t0, ref t1) || !Slab(origin.y, d.y, b.min.y, b.max.y, ref t0, ref t1)
+                    || !Slab(origin.z, d.z, b.min.z, b.max.z, ref t0, ref t1)) continue;
+                if (t0 <= t1 && t0 >= 0f && t0 <= maxDistance && t0 < best)
+                {
+                    best = t0;
+                    hitInfo = new RaycastHit { point = origin + d * t0, collider = c };
+                }
+            }
+            return hitInfo.collider != null;
+        }
+        static bool Slab(float o, float d, float min, float max, ref float t0, ref float t1)
+        {
+            if (Math.Abs(d) < 1e-9f) return o >= min && o <= max;
+            float a = (min - o) / d, b = (max - o) / d;
+            t0 = Math.Max(t0, Math.Min(a, b)); t1 = Math.Min(t1, Math.Max(a, b));
+            return true;
+        }
+
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask)
+        {
+            Vector3 e = Box.Abs(orientation * new Vector3(halfExtents.x, 0, 0)) + Box.Abs(orientation * new Vector3(0, halfExtents.y, 0))
+                + Box.Abs(orientation * new Vector3(0, 0, halfExtents.z));
+            var q = new Box { min = center - e, max = center + e };
+            return InMask(layerMask).Where(c => c.WorldBox().Touches(q)).ToArray();
+        }
+
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+            => InMask(layerMask).Where(c =>
+            {
+                Box b = c.WorldBox();
+                Vector3 p = new Vector3(Mathf.Clamp(position.x, b.min.x, b.max.x), Mathf.Clamp(position.y, b.min.y, b.max.y), Mathf.Clamp(position.z, b.min.z, b.max.z));
+                return (p - position).sqrMagnitude <= radius * radius;
+            }).ToArray();
+    }
+}
