@@ -10,6 +10,8 @@ public static class Clips
 {
     public const string Loading = "LoadingIdle=1: 0 ChangeTimeScale 0, 1 OnChaneLevel | New Animation=1: 0.5 ChangeTimeScale 1, 1 OutLoading";
 
+    public const string Hero = "Idle=1* | Spawn=0.5: 0.5 OutInit | Run=0.6* | Victory=1";
+
     public static RuntimeAnimatorController Parse(string table)
     {
         var c = new RuntimeAnimatorController();

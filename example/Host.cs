@@ -65,7 +65,8 @@ public static class Host
         object[] args = ps.Select((p, i) => i == 0 && w.Length > 1
             ? (p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, w[1]) : Convert.ChangeType(w[1], p.ParameterType, CultureInfo.InvariantCulture))
             : p.DefaultValue).ToArray();
-        m.Invoke(target, args);
+        try { m.Invoke(target, args); }
+        catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
         return "";
     }
 

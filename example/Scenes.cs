@@ -11,6 +11,7 @@ public static class Scenes
     static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
     {
         ["Loading"] = Loading,
+        ["Menu"] = MenuScene.Build,
     };
 
     public static bool Has(string name) => table.ContainsKey(name);
@@ -41,6 +42,11 @@ public static class Scenes
     {
         var root = new GameObject("Loading");
         root.AddComponent<GameStatesControl>();
+        Wire.Sizes["AudioControl.musicClips"] = 2;
+        Wire.Sizes["AudioControl.buttonClips"] = 2;
+        Wire.Sizes["AudioControl.fxClips"] = 3;
+        Wire.Sizes["AudioControl.playerAttackClips"] = 9;
+        Wire.Make<AudioControl>("AudioControl");
         var anim = root.AddComponent<Animator>();
         anim.updateMode = AnimatorUpdateMode.UnscaledTime;
         anim.runtimeAnimatorController = Clips.Parse(Clips.Loading);

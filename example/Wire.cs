@@ -49,6 +49,7 @@ public static class Wire
         if (type == typeof(GameObject)) return Child(owner, name).gameObject;
         if (type == typeof(Transform)) return Child(owner, name);
         if (type == typeof(Sprite)) return new Sprite(name);
+        if (type == typeof(AudioClip)) return new AudioClip(name);
         if (type == typeof(Animator))
         {
             var a = owner.GetComponent<Animator>() ?? owner.gameObject.AddComponent<Animator>();

@@ -52,12 +52,13 @@ namespace UnityEngine
         {
             foreach (var g in objects.Where(g => g.transform.parent == null && !g.keep).ToList()) DestroyNow(g);
             SceneName = name;
+            var kept = new HashSet<GameObject>(objects);
             building = true;
             bool ok;
             try { ok = SceneBuilder != null && SceneBuilder(name); }
             finally { building = false; }
             if (!ok) { Debug.LogError("Scene '" + name + "' couldn't be loaded: it is not in the build."); return; }
-            foreach (var g in objects.Where(g => g.transform.parent == null).ToList())
+            foreach (var g in objects.Where(g => g.transform.parent == null && !kept.Contains(g)).ToList())
                 if (g.activeInHierarchy) Activate(g);
         }
         internal static void RequestScene(string name) => pendingScene = name;
@@ -288,21 +289,25 @@ namespace UnityEngine
             if (p.ParameterType.IsInstanceOfType(arg)) return arg;
             return Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture);
         }
-        internal static void Call(MonoBehaviour b, string name)
-        {
-            if (b.destroyed) return;
-            var r = Invoke(b, name, null);
-            if (r is IEnumerator e) StartCoroutine(b, e, name);
-        }
+        internal static void Call(MonoBehaviour b, string name) => Send(b, name, null);
         internal static void SendMessage(GameObject go, string method, object value)
         {
             foreach (var c in go.components.ToList())
-                if (c is MonoBehaviour mb && !mb.destroyed)
-                {
-                    var r = Invoke(mb, method, value);
-                    if (r is IEnumerator e) StartCoroutine(mb, e, method);
-                }
+                if (c is MonoBehaviour mb) Send(mb, method, value);
         }
+        // As in Unity, an exception in a script is logged and the frame goes on.
+        static void Send(MonoBehaviour b, string name, object value)
+        {
+            if (b.destroyed) return;
+            try
+            {
+                var r = Invoke(b, name, value);
+                if (r is IEnumerator e) StartCoroutine(b, e, name);
+            }
+            catch (Exception e) { LogException(e); }
+        }
+        public static void LogException(Exception e)
+            => Log("exception: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
 
         // ---- Invoke ----
         internal static void AddInvoke(MonoBehaviour b, string method, float time, float repeat)
@@ -344,7 +349,10 @@ namespace UnityEngine
             {
                 if (c.owner.destroyed) { c.done = true; break; }
                 var top = c.stack.Peek();
-                if (!top.MoveNext()) { c.stack.Pop(); continue; }
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { LogException(e); c.done = true; break; }
+                if (!more) { c.stack.Pop(); continue; }
                 switch (top.Current)
                 {
                     case WaitForSeconds w: c.waitScaled = Time.time + w.seconds; return;

@@ -1,0 +1,67 @@
+using System;
+using System.Linq;
+using PathologicalGames;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The prefabs: assets that pools and Resources.Load clone. Art is blank; each prefab carries the
+/// components, references and clip table that its scripts use.
+/// </summary>
+public static class Prefabs
+{
+    public static T Asset<T>(Func<T> make)
+    {
+        bool was = Engine.MakingAssets;
+        Engine.MakingAssets = true;
+        try { return make(); }
+        finally { Engine.MakingAssets = was; }
+    }
+
+    public static BaseGame[] BaseGames => new[] { "attack", "shield", "health", "critdamage" }
+        .Select(s => (BaseGame)Resources.Load("Database/base/" + s)).ToArray();
+
+    /// <summary>An empty object: a model with no art, such as a weapon or "wing100" (none).</summary>
+    public static GameObject Empty(string name) => Asset(() => new GameObject(name));
+
+    /// <summary>The hero with body N: the scripts, its bones, body, collider and clip table.</summary>
+    public static GameObject Hero(string name) => Asset(() =>
+    {
+        var p = Wire.Make<Player1Control>(name);
+        p.shadow = null;
+        var go = p.gameObject;
+        go.tag = "Player";
+        go.layer = LayerMask.NameToLayer("player");
+        var box = go.AddComponent<BoxCollider>();
+        box.center = new Vector3(0, 0.8f, 0);
+        box.size = new Vector3(0.6f, 1.6f, 1f);
+        p.anim.runtimeAnimatorController = Clips.Parse(Clips.Hero);
+        p.baseGame = BaseGames;
+        p.basePlayer = (BasePlayer)Resources.Load("Database/base/player");
+        p.speed = 4f; p.highJump = 9f; p.speedDash = 14f; p.scaleSpeedD = 1f; p.TimeShadowRate = 0.05f;
+        return go;
+    });
+
+    /// <summary>A floating text that shows a number and returns itself when its clip ends.</summary>
+    static GameObject Popup(string name) => Asset(() =>
+    {
+        var h = Wire.Make<hpControl>(name);
+        h.gameObject.AddComponent<Animator>().runtimeAnimatorController = Clips.Parse("Popup=0.8: 0.8 des");
+        return h.gameObject;
+    });
+
+    /// <summary>Pool "player": heroes, gear models, shadows and the floating texts.</summary>
+    public static void PlayerPool()
+    {
+        var pool = PoolManager.Pools["player"];
+        foreach (int n in Enumerable.Range(0, 15).Append(100))
+        {
+            pool.Add(Hero("Player" + n));
+            pool.Add(Empty("weapon" + n));
+            pool.Add(Empty("helmet" + n));
+        }
+        foreach (int n in new[] { 0, 1, 2, 100 }) pool.Add(Empty("wing" + n));
+        foreach (int n in new[] { 1, 2, 3 }) pool.Add(Empty("Shadow" + n));
+        foreach (string n in new[] { "TextHp", "TextBonusHp", "TextGold", "TextExp" }) pool.Add(Popup(n));
+    }
+}
