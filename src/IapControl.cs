@@ -288,7 +288,7 @@ public class IapControl : MonoBehaviour,IStoreListener
                 }
                 MenuControl.Instance.Gold = PlayerPrefs.GetFloat("gold") + Convert.ToInt32(gold*5);
                 MenuControl.Instance.ShowAllNormalItem(new int[] { 0, 1, 2 },
-                   new float[] { gold*5, 800, 600 });
+                   new float[] { gold*5, 1200, 600 });
                   break;
             case "bundle6":
                 StaminaControl.Instance.changeStamina(400, true);
@@ -296,7 +296,7 @@ public class IapControl : MonoBehaviour,IStoreListener
                 PlayerPrefs.SetInt("powerupDefense", PlayerPrefs.GetInt("powerupDefense") + 30);
                 PlayerPrefs.SetInt("powerupHealths", PlayerPrefs.GetInt("powerupHealths") + 30);
                 MenuControl.Instance.ShowAllNormalItem(new int[] { 2, 3, 4, 5 },
-                   new float[] { 400, 20, 20, 20 });
+                   new float[] { 400, 30, 30, 30 });
                    break;
             case "bundle7":
                 MenuControl.Instance.Gem = PlayerPrefs.GetFloat("gem") + 3000;
@@ -308,7 +308,7 @@ public class IapControl : MonoBehaviour,IStoreListener
                 PlayerPrefs.SetInt("powerupAttack", PlayerPrefs.GetInt("powerupAttack") + 40);
                 PlayerPrefs.SetInt("powerupDefense", PlayerPrefs.GetInt("powerupDefense") + 40);
                 MenuControl.Instance.ShowAllNormalItem(new int[] { 0, 1, 3, 4 },
-                   new float[] { gold*25, 1350, 40, 40 });
+                   new float[] { gold*25, 3000, 40, 40 });
                    break;
             case "bundle8":
                 StaminaControl.Instance.changeStamina(800, true);
@@ -319,7 +319,7 @@ public class IapControl : MonoBehaviour,IStoreListener
                 }
                 MenuControl.Instance.Gold = PlayerPrefs.GetFloat("gold") + Convert.ToInt32(gold*35);
                 MenuControl.Instance.ShowAllNormalItem(new int[] { 0,1, 2 },
-                   new float[] { gold*35, 2000, 800 });
+                   new float[] { gold*35, 5000, 800 });
                    break;
             case "setdestroyer":
                 gears = new GearBase[4];

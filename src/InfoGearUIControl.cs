@@ -703,8 +703,7 @@ public class InfoGearUIControl : MonoBehaviour
     /// </summary>
     public void UpgradeInchar()
     {
-        // The sound and the stats refresh also run when gold is short, and no short-of-gold notice
-        // is shown. At level 20 or above, the out-of-currency popup is opened.
+        // As Upgrade: short of gold opens the out-of-gold popup; at level 20 nothing happens.
         if (_g.levelGear < 20)
         {
             if (priceUpgrade <= PlayerPrefs.GetFloat("gold"))
@@ -746,14 +745,13 @@ public class InfoGearUIControl : MonoBehaviour
                 ShowUpgradeText();
                 GearUIControl.Instance.ChangeLvText(_g);
                 GearUIControl.Instance.inforGear.Close();
-                
+                AudioControl.Instance.OnButton(1);
+                GearUIControl.Instance.ChangeTextInfo();
             }
-            AudioControl.Instance.OnButton(1);
-            GearUIControl.Instance.ChangeTextInfo();
-        }
-        else
-        {
-            MenuControl.Instance.outOff.InitGameObj(1);
+            else
+            {
+                MenuControl.Instance.outOff.InitGameObj(1);
+            }
         }
 
     }

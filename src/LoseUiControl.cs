@@ -23,8 +23,8 @@ public class LoseUiControl : MonoBehaviour
             t[1].text = GetString(gold); 
         _exp = exp;
         _gold = gold;
-        // Seconds are not zero-padded: 125 s shows "2:5".
-        t[2].text = (time) / 60 + ":" + (time) % 60;
+        // Seconds are zero-padded: 125 s shows "2:05".
+        t[2].text = (time) / 60 + ":" + ((time) % 60).ToString("00");
         for (int i = 0; i < doG.Length; i++)
         {
             // The slot just after the last owned gear is initialised with true and the rest with
@@ -81,7 +81,7 @@ public class LoseUiControl : MonoBehaviour
     {
         GameManager.Instance.ChangeExp(_exp*(scaleExp-1), true);
         _exp *= scaleExp;
-        t[0].text = string.Empty + _exp;
+        t[0].text = GetString(_exp);
         rewardExp.SetActive(false);
     }
     /// <summary>

@@ -855,14 +855,14 @@ public class MenuControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike ShowAllNormalItem, this does not reactivate the slots, so a slot hidden by an earlier
-    /// shorter popup stays hidden.
+    /// Like ShowAllNormalItem, this reactivates the slots that an earlier shorter popup hid.
     /// </summary>
     public void ShowAllInventory(GearBase[] g , float[] count)
     {
         rewaredObj.SetActive(true);
         for (int i = 0; i < g.Length; i++)
         {
+            if (!itemShop[i].gameObject.activeInHierarchy) itemShop[i].gameObject.SetActive(true);
             switch (g[i].TypeGear)
             {
                 case 0:
@@ -935,6 +935,7 @@ public class MenuControl : MonoBehaviour
         // item and one gear need count = {itemCount, gearCount}.
         for (int i = 0; i < g.Length; i++)
         {
+            if (!itemShop[i + indexIte.Length].gameObject.activeInHierarchy) itemShop[i + indexIte.Length].gameObject.SetActive(true);
             switch (g[i].TypeGear)
             {
                 case 0:

@@ -821,9 +821,9 @@ public class Player1Control : PlayerControl
         _hpD = (_hpD * _hpD) / (_hpD + shield);
 
         AudioControl.Instance.OnPlayerHit();
-        // Any non-positive result is raised to 1, so a hit that reaches this point always costs at
-        // least one point of HP.
-        if (_hpD <= 0)
+        // A result under 1 (after the int cast below) is raised to 1, so a hit that reaches this
+        // point always costs at least one point of HP.
+        if ((int)_hpD <= 0)
         {
             _hpD = 1;
         }
@@ -873,7 +873,7 @@ public class Player1Control : PlayerControl
         // state change, so it only costs HP, shows the effect, and re-enables air attacks.
         _hpD = (_hpD * _hpD) / (_hpD + shield);
 
-        if (_hpD <= 0)
+        if ((int)_hpD <= 0)
         {
             _hpD = 1;
         }
@@ -903,7 +903,7 @@ public class Player1Control : PlayerControl
 
         _hpD = (_hpD * _hpD) / (_hpD + shield);
 
-        if (_hpD <= 0)
+        if ((int)_hpD <= 0)
         {
             _hpD = 1;
         }

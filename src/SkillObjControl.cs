@@ -36,9 +36,8 @@ public class SkillObjControl : MonoBehaviour
         else
         {
             img.sprite = spr[1];
-            // The value array is indexed by level, so it needs at least 21 entries for levels
-            // 0..20.
-            PlayerPrefs.SetFloat(name + "value", value[level]);
+            // The current level's bonus is value[level-1], as BuyGold stores it; level 0 has none.
+            if (level > 0) PlayerPrefs.SetFloat(name + "value", value[level - 1]);
         }
     }
     public bool Check()

@@ -53,16 +53,16 @@ public class itemSpin : MonoBehaviour
                 StaminaControl.Instance.changeStamina(count, true);
                 break;
             case 2:
-                PlayerPrefs.SetInt("powerupAttack", PlayerPrefs.GetInt("powerupAttack") + 1);
+                PlayerPrefs.SetInt("powerupAttack", PlayerPrefs.GetInt("powerupAttack") + count);
                 break;
             case 3:
-                PlayerPrefs.SetInt("powerupDefense", PlayerPrefs.GetInt("powerupDefense") + 1);
+                PlayerPrefs.SetInt("powerupDefense", PlayerPrefs.GetInt("powerupDefense") + count);
                 break;
             case 4:
-                PlayerPrefs.SetInt("powerupHealths", PlayerPrefs.GetInt("powerupHealths") + 1);
+                PlayerPrefs.SetInt("powerupHealths", PlayerPrefs.GetInt("powerupHealths") + count);
                 break;
             case 5:
-                PlayerPrefs.SetInt("autoplay", PlayerPrefs.GetInt("autoplay") + 1);
+                PlayerPrefs.SetInt("autoplay", PlayerPrefs.GetInt("autoplay") + count);
                 break;
         }
     }
