@@ -1,5 +1,6 @@
 // Stand-in for Unity's Animator: a controller is a table of states (clip length, loop, animation
-// events); a playing state advances each frame and sends its events to the object's scripts.
+// events, keys of a child's animated "active" flag); a playing state advances each frame, sends its
+// events to the object's scripts and switches those children (an attack's hitbox) on and off.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +21,8 @@ namespace UnityEngine
         public float length;
         public bool loop;
         public List<AnimationEvent> events = new List<AnimationEvent>();
+        /// <summary>Keys of an animated "active" property: at that time the named child is switched on or off.</summary>
+        public List<(float time, string child, bool active)> actives = new List<(float, string, bool)>();
     }
 
     public class RuntimeAnimatorController : Object
@@ -71,6 +74,14 @@ namespace UnityEngine
             clipTime = normalizedTime * c.length;
             lastTime = clipTime - 1e-6f;
             version++;
+            // As with Unity's write-defaults, a child that some state switches on is off in the others until a key says so.
+            foreach (var k in runtimeAnimatorController.states.SelectMany(x => x.actives)) SetChild(k.child, false);
+        }
+
+        void SetChild(string child, bool active)
+        {
+            var t = transform.children.FirstOrDefault(x => x.name == child);
+            if (t != null && t.gameObject.activeSelf != active) t.gameObject.SetActive(active);
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
@@ -101,6 +112,7 @@ namespace UnityEngine
             while (true)
             {
                 float stop = c.loop ? Math.Min(end, c.length) : end;
+                foreach (var k in c.actives) if (k.time > lastTime && k.time <= stop) SetChild(k.child, k.active);
                 foreach (var e in c.events.ToList())
                 {
                     if (e.time > lastTime && e.time <= stop)

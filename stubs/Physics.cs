@@ -182,7 +182,8 @@ namespace UnityEngine
                 b.transform.position += v * dt;
                 if ((k & RigidbodyConstraints.FreezePositionY) != 0) continue;
                 // A solid collider of the body that sank into a solid one without a body (the
-                // ground), less than half its height deep, is set back on top and stops falling.
+                // ground), less than half its height deep or from above it this frame (a fast
+                // fall), is set back on top and stops falling.
                 float lift = 0f;
                 foreach (var c in live.Where(c => !c.isTrigger && rb[c] == b))
                 {
@@ -191,7 +192,8 @@ namespace UnityEngine
                     {
                         if (s.isTrigger || rb[s] != null || !Collides(c.gameObject.layer, s.gameObject.layer)) continue;
                         Box g = s.WorldBox();
-                        if (box.Touches(g) && box.min.y < g.max.y && box.center.y >= g.max.y) lift = Math.Max(lift, g.max.y - box.min.y);
+                        if (box.Touches(g) && box.min.y < g.max.y && (box.center.y >= g.max.y || box.min.y - v.y * dt >= g.max.y - 1e-3f))
+                            lift = Math.Max(lift, g.max.y - box.min.y);
                     }
                 }
                 if (lift > 0f)
