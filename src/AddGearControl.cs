@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The owned gear, one list a slot, kept in PlayerPrefs as JSON ("listweapon" ... "listwing").
-/// The lists are read when first used, and again whenever the saved "listweapon" text is not the
-/// one they hold (another player's save). A player with nothing saved starts owning and wearing
+/// The lists are read when first used, and again whenever the saved texts are not the ones they
+/// hold (another player's save). A player with nothing saved starts owning and wearing
 /// CreateGearControl's first gear. The worn piece of each slot writes its picture index to
 /// "indexweapon", "indexhelmet", "indexbody" or "indexwing" (100 = none) for the hero's model.
 /// </summary>
@@ -23,9 +23,15 @@ public static class AddGearControl
     public static ListRing listring { get { Load(); return ring; } }
     public static ListWing listwing { get { Load(); return wing; } }
 
+    static string Saved()
+    {
+        return PlayerPrefs.GetString("listweapon") + PlayerPrefs.GetString("listhelmet") + PlayerPrefs.GetString("listbody")
+            + PlayerPrefs.GetString("listring") + PlayerPrefs.GetString("listwing");
+    }
+
     static void Load()
     {
-        string saved = PlayerPrefs.GetString("listweapon");
+        string saved = Saved();
         if (weapon != null && saved == loaded) return;
         weapon = Read<ListWeapon>("listweapon");
         helmet = Read<ListHelmet>("listhelmet");
@@ -33,7 +39,7 @@ public static class AddGearControl
         ring = Read<ListRing>("listring");
         wing = Read<ListWing>("listwing");
         loaded = saved;
-        if (saved == "")
+        if (PlayerPrefs.GetString("listweapon") == "")
         {
             GearBase first = CreateGearControl.Instance.CreateFirstGear();
             weapon.listweapon.Add(first);
@@ -49,12 +55,12 @@ public static class AddGearControl
 
     static void Save()
     {
-        loaded = JsonUtility.ToJson(weapon);
-        PlayerPrefs.SetString("listweapon", loaded);
+        PlayerPrefs.SetString("listweapon", JsonUtility.ToJson(weapon));
         PlayerPrefs.SetString("listhelmet", JsonUtility.ToJson(helmet));
         PlayerPrefs.SetString("listbody", JsonUtility.ToJson(body));
         PlayerPrefs.SetString("listring", JsonUtility.ToJson(ring));
         PlayerPrefs.SetString("listwing", JsonUtility.ToJson(wing));
+        loaded = Saved();
     }
 
     /// <summary>

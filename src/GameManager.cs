@@ -137,16 +137,14 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Saves the level's result once; false when already saved. A campaign win adds the reward the
     /// level popup promises (gold 100+10n, exp 100+5n², n = stage + 30 hard / 60 god), stars and
-    /// unlocks; a defeat keeps the exp but loses the gold.
+    /// unlocks; a defeat keeps only the exp and the coins picked up.
     /// </summary>
     public bool EndGame(bool win)
     {
         if (isEnd)
             return false;
         isEnd = true;
-        if (!win)
-            gold = 0;
-        else if (GameStatesControl.Instance.gameType == GameStatesControl.GameType.campaign)
+        if (win && GameStatesControl.Instance.gameType == GameStatesControl.GameType.campaign)
         {
             string mode = WaveInfo.Instace.modeMap;
             int stage = WaveInfo.Instace.indexMap;

@@ -18,7 +18,7 @@ public class InitUIPlayerControl : MonoBehaviour
     public HitTextControl hitTextControl;
     public lvUpControl lvUp;
     public notiEnless notisl;
-    /// <summary>Two LoseUiControl panels: the win one shows gold (t[1], btx2gold), the lose one does not.</summary>
+    /// <summary>The win and the lose panel: exp, gold, time played and the gear picked up, with their ad offers.</summary>
     public LoseUiControl winUi, loseUi;
 
     void Awake()
