@@ -15,10 +15,23 @@ public static class Host
     public static void Start(string prefsFile)
     {
         Engine.Reset();
+        ResetStatics();
         PlayerPrefs.FilePath = prefsFile;
         Engine.SceneBuilder = Scenes.Build;
         Engine.HasScene = Scenes.Has;
         Engine.LoadScene("Loading");
+    }
+
+    static (FieldInfo field, object value)[] statics;
+    /// <summary>A new run of the player starts with the game's static fields as a new process has them.</summary>
+    static void ResetStatics()
+    {
+        if (statics == null)
+            statics = typeof(MenuControl).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToArray();
+        else
+            foreach (var (field, value) in statics) field.SetValue(null, value);
     }
 
     /// <summary>Carries out one typed command; returns what it prints.</summary>
@@ -44,22 +57,57 @@ public static class Host
             case "prefs":
                 return string.Join("\n", PlayerPrefs.All.OrderBy(p => p.Key, StringComparer.Ordinal)
                     .Select(p => p.Key + " = " + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
+            case "mouse":
+                {
+                    string[] xy = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    Input.mousePosition = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+                    return "";
+                }
+            case "set": return Set(rest);
             case "scene": Engine.LoadScene(rest); return "";
             case "quit": Engine.QuitRequested = true; return "";
             default: return "unknown command: " + w[0];
         }
     }
 
+    /// <summary>"[Object/]Type.Member": that component, active, or a closed panel's script just under a shown
+    /// screen, since a visible button's OnClick may name it (the home VIP button opens the VIP cards with
+    /// VipUIControl.Init).</summary>
+    static MonoBehaviour Target(string spec, out string member)
+    {
+        int dot = spec.LastIndexOf('.');
+        string typeName = spec.Substring(0, dot), obj = null;
+        member = spec.Substring(dot + 1);
+        int slash = typeName.IndexOf('/');
+        if (slash >= 0) { obj = typeName.Substring(0, slash); typeName = typeName.Substring(slash + 1); }
+        return Engine.Behaviours().FirstOrDefault(b => b.GetType().Name == typeName && b.isActiveAndEnabled && (obj == null || b.name == obj))
+            ?? Engine.Behaviours().FirstOrDefault(b => b.GetType().Name == typeName && b.enabled && (obj == null || b.name == obj)
+                && b.transform.parent != null && b.transform.parent.gameObject.activeInHierarchy);
+    }
+
+    /// <summary>What a player's finger does to a control: sets a slider's value or a toggle's isOn.</summary>
+    static string Set(string rest)
+    {
+        string[] w = rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        var target = Target(w[0], out string member);
+        if (target == null) return "no active " + w[0];
+        var p = target.GetType().GetProperty(member);
+        var f = target.GetType().GetField(member);
+        Type type = p?.PropertyType ?? f?.FieldType;
+        if (type == null) return "no member " + w[0];
+        object v = Convert.ChangeType(w[1], type, CultureInfo.InvariantCulture);
+        if (p != null) p.SetValue(target, v); else f.SetValue(target, v);
+        return "";
+    }
+
     /// <summary>What a UI button does: calls a public method on the active component of that type.</summary>
     static string Click(string rest)
     {
         string[] w = rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-        int dot = w[0].LastIndexOf('.');
-        string typeName = w[0].Substring(0, dot), method = w[0].Substring(dot + 1);
-        var target = Engine.Behaviours().FirstOrDefault(b => b.GetType().Name == typeName && b.isActiveAndEnabled);
-        if (target == null) return "no active " + typeName;
+        var target = Target(w[0], out string method);
+        if (target == null) return "no active " + w[0];
         var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-            .Where(x => x.Name == method).OrderBy(x => x.GetParameters().Length).FirstOrDefault(x => x.GetParameters().Length <= (w.Length > 1 ? 1 : 0) || x.GetParameters()[0].HasDefaultValue);
+            .Where(x => x.Name == method).OrderBy(x => x.GetParameters().Length).FirstOrDefault(x => x.GetParameters().Skip(w.Length > 1 ? 1 : 0).All(p => p.HasDefaultValue));
         if (m == null) return "no method " + w[0];
         var ps = m.GetParameters();
         object[] args = ps.Select((p, i) => i == 0 && w.Length > 1

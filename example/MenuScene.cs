@@ -36,13 +36,15 @@ public static class MenuScene
     public static void Build()
     {
         foreach (var (key, size) in sizes) Wire.Sizes[key] = size;
-        Wire.ClipsOf[typeof(UIMenuControl)] = "OnUi=0.3 | OutUi=0.3: 0.3 EndOut";
-        Wire.ClipsOf[typeof(infoGroundControl)] = "infoOpen=0.3 | infoClose=0.3";
+        // Home screen (B): a panel that slides in refreshes its saved-number label; the home strip
+        // starts folded and refreshes the hero's figures as it unfolds.
+        Wire.ClipsOf[typeof(UIMenuControl)] = "OnUi=0.3: 0 Change | OutUi=0.3: 0.3 EndOut";
+        Wire.ClipsOf[typeof(infoGroundControl)] = "infoClose=0.3 | infoOpen=0.3: 0 ChangeText";
         Prefabs.PlayerPool();
         Resources.prefabs["tutorial"] = Prefabs.Asset(() => Wire.Make<TutorialMenu>("tutorial").gameObject);
-        Resources.prefabs["HotSaleMenu"] = Prefabs.Asset(() => Wire.Make<HotPackMenuControl>("HotSaleMenu").gameObject);
-        Resources.prefabs["NameChange"] = Prefabs.Empty("NameChange");
-        for (int i = 1; i <= 3; i++) Resources.prefabs["Icon_vip" + i] = Prefabs.Empty("Icon_vip" + i);
+        Resources.prefabs["HotSaleMenu"] = Prefabs.Asset(HotSale);
+        Resources.prefabs["NameChange"] = Prefabs.Asset(() => new GameObject("NameChange").AddComponent<NameChange>().gameObject);
+        for (int i = 1; i <= 3; i++) Resources.prefabs["Icon_vip" + i] = Prefabs.Asset(() => Label(null, "Icon_vip" + i, "VIP " + i).gameObject);
 
         var systems = new GameObject("Systems");
         systems.AddComponent<StaminaControl>();
@@ -71,10 +73,29 @@ public static class MenuScene
         menu.storePanel = Same(menu.storePanel, menu.sto);
         menu.sllv = Same(menu.sllv, menu.Slmap);
         menu.Slmap.popUp = Same(menu.Slmap.popUp, menu.popup);
-        menu.popup.transform.SetParent(menu.Slmap.transform, false);
         var tower = menu.TowerPanel.AddComponent<TowerBase>();
         tower.listItemTower = new ListItemTower { itemTowers = Enumerable.Range(0, 10).Select(_ => new ItemTower()).ToArray() };
-        for (int i = 0; i < menu.Slmap.lvControl.Length; i++) menu.Slmap.lvControl[i].index = i + 1;
+        // --- Level select (E): the level popup stays beside the map, over it and over the tower panel, both of
+        // which open it; it holds the power-up choices. The ten stage buttons by slot ("Level1/levelControl.ClickMe"),
+        // each with its lock; the world's star bar and its three chests.
+        menu.popup.gameObject.AddComponent<PowerUpControl>();
+        menu.popup.textMission[0].text = "Clear level.";
+        for (int i = 0; i < menu.Slmap.lvControl.Length; i++)
+        {
+            var lv = menu.Slmap.lvControl[i];
+            lv.index = i + 1;
+            lv.name = lv.t.name = "Level" + (i + 1);
+            lv.lockImg.name = "Lock" + (i + 1);
+            lv.lockImg.AddComponent<Text>().text = "locked";
+        }
+        menu.Slmap.startStarUi.t.name = "Stars";
+        for (int i = 0; i < 3; i++)
+        {
+            var box = menu.Slmap.startStarUi.boxStar[i];
+            box.starNeed = 10 * (i + 1);
+            box.t.name = "Chest" + (i + 1);
+        }
+        // --- end of level select (E)
 
         // The stat upgrades, one row a stat, and the home button's badge.
         string[] stats = { "attacks", "shields", "healths", "critdamage" };
@@ -104,26 +125,11 @@ public static class MenuScene
             k.countDown = Enumerable.Range(0, 21).Select(l => 12f - 0.25f * l).ToArray();
             k.FirstGold = 100; k.VPrice = 2; k.scalePrice = 1;
         }
+        GearSkillsUpgrades(menu, skills, rows);
 
-        // Seven days of daily bonus; the wheel's six prizes; the three VIP cards.
-        int[] dayType = { 0, 1, 2, 3, 4, 0, 1 }, dayCount = { 500, 20, 20, 1, 1, 2000, 50 };
-        for (int i = 0; i < 7; i++)
-        {
-            var d = menu.Dailybonus.listItem[i];
-            d.indexTime = i + 1; d.TypeItem = dayType[i]; d.count = dayCount[i];
-        }
-        int[] spinCount = { 10, 5, 1, 1, 1, 1 };
-        for (int i = 0; i < 6; i++)
-        {
-            var item = menu.spin.listItem[i];
-            item.idItem = i; item.count = spinCount[i]; item.spn = menu.spin;
-        }
-        for (int i = 0; i < 3; i++)
-        {
-            menu.vipUI.listVip[i].vipinfo = (VipInfo)Resources.Load("Database/vip/vip" + (i + 1));
-            menu.vipUI.listVip[i].price = 5 * (i + 1) - 0.01f;
-        }
+        Shop(menu);
 
+        HomeScreen(menu);
         foreach (var go in new[] { menu.UpgradePanel, menu.SkillPanel, menu.infoPanel, menu.storePanel, menu.settingpanel,
             menu.TowerPanel, menu.sllv2, menu.sllv, menu.Black, menu.UIInventory, menu.quitObj, menu.ratenow, menu.rewaredObj,
             menu.EffXoay, menu.moreGameGalaxy })
@@ -132,6 +138,162 @@ public static class MenuScene
             menu.Dailybonus, menu.spin, menu.vipUI, menu.rewaredGalaxy })
             c.gameObject.SetActive(false);
     }
+
+    // --- Shop (D) ---
+    /// <summary>
+    /// The store's tabs, each titled by its packs, its remove-ads offer and info popup (a pack's info button
+    /// sets its text); seven days of daily bonus ("Day2/ItemDailyBonusControl.CollectedItem"); the wheel's six
+    /// prizes; the three VIP cards ("Vip2/ItemVipUi.Clickme") and the expiry badge; the reward popup's slots;
+    /// the sale-pack popup, a scene object of its own. Labels are named for what they show.
+    /// </summary>
+    static void Shop(MenuControl menu)
+    {
+        string[] tabs = { "Hot", "Bundle", "Gem", "Stamina", "PowerUp", "Gold", "Inventory", "Wing" };
+        for (int i = 0; i < tabs.Length; i++)
+        {
+            menu.sto.panelList[i].name = "Store tab";
+            menu.sto.panelList[i].AddComponent<Text>().text = tabs[i];
+        }
+        menu.sto.textPriceRemoveAds.transform.SetParent(menu.sto.removeads.transform, false);
+        menu.sto.textPriceRemoveAds.name = "Remove ads";
+        var info = menu.sto.InfoInShop.AddComponent<infoPackInventoryInShop>();
+        Wire.Fill(info, 0);
+        info.t.name = "Store info";
+        int[] dayType = { 0, 1, 2, 3, 4, 0, 1 }, dayCount = { 500, 20, 20, 1, 1, 2000, 50 };
+        for (int i = 0; i < 7; i++)
+        {
+            var d = menu.Dailybonus.listItem[i];
+            d.indexTime = i + 1; d.TypeItem = dayType[i]; d.count = dayCount[i];
+            d.name = d.TimeText.name = "Day" + (i + 1);
+            d.NameItemText.name = d.name + " reward"; d.CountItem.name = d.name + " count";
+        }
+        int[] spinCount = { 20, 10, 2, 2, 2, 1 };
+        for (int i = 0; i < 6; i++)
+        {
+            var item = menu.spin.listItem[i];
+            Object.Destroy(item.spn.gameObject);
+            item.idItem = i; item.count = spinCount[i]; item.spn = menu.spin;
+            item.name = item.t.name = "Prize" + (i + 1);
+        }
+        for (int i = 0; i < 3; i++)
+        {
+            var v = menu.vipUI.listVip[i];
+            v.vipinfo = (VipInfo)Resources.Load("Database/vip/vip" + (i + 1));
+            v.price = 5 * (i + 1) - 0.01f;
+            v.name = v.TextPrice.name = "Vip" + (i + 1);
+        }
+        menu.vipUI.img.t.name = "Vip expiry";
+        for (int i = 0; i < menu.itemShop.Length; i++)
+        {
+            menu.itemShop[i].nameItem.name = "Reward" + (i + 1);
+            menu.itemShop[i].countText.name = "Reward" + (i + 1) + " count";
+        }
+        var sale = Wire.Make<SaleInventoryIngame>("SaleInventory");
+        foreach (var c in new Component[] { sale.img, sale.nameText, sale.countText }) c.transform.SetParent(sale.popup.transform, false);
+        sale.nameText.name = "Sale"; sale.countText.name = "Sale count";
+        sale.popup.SetActive(false);
+    }
+
+    /// <summary>The hot-sale offer: one preview a set (destroyer, green, purple, blue, as Init prices them).</summary>
+    static GameObject HotSale()
+    {
+        var hot = Wire.Make<HotPackMenuControl>("HotSaleMenu");
+        hot.listprice = new[] { "19.99", "19.99", "19.99", "19.99" };
+        string[] sets = { "Destroyer", "Green", "Purple", "Blue" };
+        for (int i = 0; i < 4; i++)
+        {
+            hot.Char[i].name = "Hot sale set";
+            hot.Char[i].AddComponent<Text>().text = sets[i] + " set";
+        }
+        hot.price.name = "Hot sale price";
+        return hot.gameObject;
+    }
+    // --- end of shop (D)
+
+    // --- Gear, skills and stat upgrades (C) ---
+    /// <summary>
+    /// The inventory's cells (a name under each icon), the two gear popups (the list piece's
+    /// "inforGear" with a sell button, the worn piece's "inforInChar" without), the property rows
+    /// and level badge they hide, a level sprite per skill, the Skills button's badge, and named
+    /// labels for the hero's figures and the upgrade rows.
+    /// </summary>
+    static void GearSkillsUpgrades(MenuControl menu, SkillUIControl skills, ThanksUpgradeControl[] rows)
+    {
+        var ui = menu.gearUI;
+        for (int i = 0; i < ui.itemImg.Length; i++) ui.itemText[i].transform.SetParent(ui.itemImg[i].transform, false);
+        string[] figures = { "Attack", "Defence", "Health", "Crit", "CritDamage" };
+        for (int i = 0; i < 5; i++) ui.infoText[i].name = figures[i];
+        foreach (var info in new[] { ui.inforGear, ui.inforInChar })
+        {
+            info.lockSpr = new[] { new Sprite("locked"), new Sprite("unlocked") };
+            info.propertiesText = Enumerable.Range(0, 3).Select(i =>
+            {
+                var row = new GameObject("property" + i);
+                row.transform.SetParent(info.transform, false);
+                var t = new GameObject("propertiesText" + i).AddComponent<Text>();
+                t.transform.SetParent(row.transform, false);
+                return t;
+            }).ToArray();
+            var badge = new GameObject("levelBadge");
+            badge.transform.SetParent(info.transform, false);
+            info.levelGearText.transform.SetParent(badge.transform, false);
+        }
+        Object.Destroy(ui.inforInChar.priceSellText.gameObject);
+        ui.inforInChar.priceSellText = null;
+        ui.inforGear.gameObject.SetActive(false);
+        ui.inforInChar.gameObject.SetActive(false);
+
+        var info2 = skills.inforControl;
+        info2.sprlvp = Enumerable.Range(0, 6).Select(i => new Sprite("lvp" + i)).ToArray();
+        info2.sprthislv = Enumerable.Range(0, 6).Select(i => new Sprite("thislv" + i)).ToArray();
+        var go = new GameObject("SkillButton");
+        go.transform.SetParent(menu.Cv1, false);
+        var skillBt = go.AddComponent<SkillButton>();
+        skillBt.skillUI = skills;
+        Wire.Fill(skillBt, 0);
+        skillBt.ObjCheck.SetActive(false);
+
+        foreach (var row in rows)
+        {
+            row.name = row.nameThinks;
+            row.currentText.name = row.nameThinks + " now"; row.targetText.name = row.nameThinks + " next";
+            row.goldText.name = row.nameThinks + " price"; row.levelText.name = row.nameThinks + " level";
+            row.AnimEff.SetActive(false);
+        }
+    }
+    // --- end of gear, skills and stat upgrades (C)
+
+    // --- Home screen (B) ---
+    /// <summary>
+    /// What the home screen's popups say and where they sit, the sign-in button's two faces, the hero's
+    /// stage, and the tower panel that slides in and out (UIMenuControl) showing the stamina a run
+    /// spends (textControl).
+    /// </summary>
+    static void HomeScreen(MenuControl menu)
+    {
+        Label(menu.quitObj.transform, "QuitText", "Do you want to quit the game?");
+        Label(menu.ratenow.transform, "RateText", "Do you like the game? Rate us 5 stars!");
+        Label(menu.moreGameGalaxy.transform, "MoreGamesText", "More games for you: have a look!");
+        // Popups of the second canvas: Back leaves them to their own buttons and does not ask to quit over them.
+        foreach (var popup in new[] { menu.ratenow, menu.moreGameGalaxy, menu.rewaredGalaxy.gameObject })
+            popup.transform.SetParent(menu.Cv2, false);
+        menu.settingMenu.imgBt = new[] { new Sprite("Login"), new Sprite("Logout") };
+        // The hero stands on a stage of his own, which ShowCharMenu and ShowCharInventory move.
+        menu.pos.SetParent(new GameObject("HeroStage").transform, false);
+        Wire.Fill(menu.TowerPanel.AddComponent<UIMenuControl>(), 0);
+        var stamina = menu.TowerPanel.AddComponent<textControl>();
+        stamina.value = "stamina";
+        stamina.txt = Label(menu.TowerPanel.transform, "TowerStamina", "");
+    }
+
+    static Text Label(Transform parent, string name, string text)
+    {
+        var t = new GameObject(name).AddComponent<Text>();
+        if (parent != null) t.transform.SetParent(parent, false);
+        t.text = text;
+        return t;
+    }
+    // --- end of home screen (B)
 
     /// <summary>The script's own object stands for the panel; the placeholder goes.</summary>
     static GameObject Same(GameObject placeholder, Component c)

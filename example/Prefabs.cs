@@ -39,6 +39,11 @@ public static class Prefabs
         p.baseGame = BaseGames;
         p.basePlayer = (BasePlayer)Resources.Load("Database/base/player");
         p.speed = 4f; p.highJump = 9f; p.speedDash = 14f; p.scaleSpeedD = 1f; p.TimeShadowRate = 0.05f;
+        // His bones: the feet at the object, the body's centre, head, hands, sword and wings above them.
+        p.center.localPosition = p.rootPos.localPosition = new Vector3(0, 0.8f, 0);
+        p.headPos.localPosition = new Vector3(0, 1.5f, 0); p.WingPos.localPosition = new Vector3(-0.2f, 1.1f, 0);
+        p.Hand.localPosition = new Vector3(-0.3f, 0.9f, 0); p.HandR.localPosition = new Vector3(0.3f, 0.9f, 0);
+        p.Sword.localPosition = new Vector3(0.5f, 1f, 0);
         return go;
     });
 
@@ -46,6 +51,7 @@ public static class Prefabs
     static GameObject Popup(string name) => Asset(() =>
     {
         var h = Wire.Make<hpControl>(name);
+        h.t.name = name; // (F) the number shows under its popup's name
         h.gameObject.AddComponent<Animator>().runtimeAnimatorController = Clips.Parse("Popup=0.8: 0.8 des");
         return h.gameObject;
     });

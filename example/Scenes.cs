@@ -12,6 +12,12 @@ public static class Scenes
     {
         ["Loading"] = Loading,
         ["Menu"] = MenuScene.Build,
+        // Gameplay (F): example/GameScene.cs.
+        ["GamePlay"] = () => GameScene.Build("GamePlay"),
+        ["GamePlay 1"] = () => GameScene.Build("GamePlay 1"),
+        ["GamePlay 2"] = () => GameScene.Build("GamePlay 2"),
+        ["GamePlayTur"] = () => GameScene.Build("GamePlayTur"),
+        ["GamePlayTry"] = () => GameScene.Build("GamePlayTry"),
     };
 
     public static bool Has(string name) => table.ContainsKey(name);

@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PathologicalGames;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The gameplay scenes: GamePlay (stages 1-10), GamePlay 1 (11-20), GamePlay 2 (21-30), the tutorial
+/// level and the try level. Each holds the ground, the main camera with CameraControl and, under it,
+/// WaveManager with its wave list; GameManager with the hero's start; the HUD with its end panels; the
+/// map data (WaveInfo) of the stage that "selectmap" names, as the level popup left it; and the pools
+/// "player", "enemy" and "effect" with their prefabs. A scene's waves are one entry in Maps.
+/// </summary>
+public static class GameScene
+{
+    /// <summary>The top of the ground: the hero and the enemies stand at this y.</summary>
+    public const float Ground = -2.5f;
+
+    /// <summary>
+    /// The first stage of each scene and its waves: start x of the camera (the wave begins when it gets
+    /// there), its right bound, the mission (1000 = any enemy, else the enemy id) and its count, the
+    /// normal enemies in spawn order.
+    /// </summary>
+    public static readonly Dictionary<string, (int first, Func<Wave[]> waves)> Maps = new Dictionary<string, (int, Func<Wave[]>)>
+    {
+        ["GamePlay"] = (1, () => new[] { W(4, 12, 1000, 3, "E1,E1,E1"), W(24, 34, 1000, 4, "E1,E2,E1,E2"), W(46, 56, 1, 3, "E1,E2,E1,E1") }),
+        ["GamePlay 1"] = (11, () => new[] { W(4, 12, 1000, 4, "E1,E2,E1,E2"), W(24, 34, 2, 3, "E2,E1,E2,E2"), W(46, 56, 1000, 6, "E1,E1,E2,E1,E2,E1") }),
+        ["GamePlay 2"] = (21, () => new[] { W(4, 12, 1000, 5, "E1,E1,E2,E1,E2"), W(24, 34, 1, 4, "E1,E2,E1,E1,E1"), W(46, 56, 1000, 7, "E1,E2,E1,E2,E1,E2,E1") }),
+        // The tutorial's waves start at its steps 10, 15 and 17; the last is too strong to win.
+        ["GamePlayTur"] = (1, () => new[] { W(0, 10, 1000, 1, "E1"), W(0, 10, 1000, 2, "E1,E2"), W(0, 10, 1000, 30, "E1,E1,E2,E1,E2,E1,E1,E2") }),
+        // Try mode sends its first wave again and again.
+        ["GamePlayTry"] = (1, () => new[] { W(0, 10, 1000, 3, "E1,E2,E1") }),
+    };
+
+    static Wave W(float minCam, float maxCam, int mission, int count, string enemies) => new Wave
+    {
+        MinPosCam = minCam, MaxPosCam = maxCam, typeMission = mission, countMission = count, delayTime = 0.5f, TimeRateEnemy = 1f,
+        ListE = enemies, ListEH = "", ListEG = "", listEnemyInWaves = new ListEnemyInWave[0],
+    };
+
+    static readonly (string key, int size)[] sizes =
+    {
+        ("InitUIPlayerControl.GraySkill", 4), ("LoseUiControl.t", 3), ("LoseUiControl.doG", 4), ("LoseUiControl.spr", 3),
+        ("Skill1RenderControl.ListSword", 5),
+        ("CreateGearControl.ListImgWeapon", 15), ("CreateGearControl.ListImgHelmet", 15), ("CreateGearControl.ListImgBody", 15),
+        ("CreateGearControl.ListImgRing", 15), ("CreateGearControl.ListImgWing", 3),
+    };
+
+    public static void Build(string scene)
+    {
+        foreach (var (key, size) in sizes) Wire.Sizes[key] = size;
+        Wire.ClipsOf[typeof(InitUIPlayerControl)] = "mauidle=0.1 | mau=0.5";
+        Wire.ClipsOf[typeof(HitTextControl)] = "HitAnim=2: 2 EndHit";
+        Wire.ClipsOf[typeof(ClonePlayerControl)] = Clips.Hero;
+        var (first, waves) = Maps[scene];
+        var (mode, stage) = Selected(first);
+
+        var systems = new GameObject("Systems");
+        systems.AddComponent<PoolPlayer>();
+        var gear = systems.AddComponent<CreateGearControl>();
+        Wire.Fill(gear, 0);
+        gear.value = (ListValueGearProperties)Resources.Load("Database/gear");
+        gear.ListNameWeapon = Names("Sword", 15); gear.ListNameHelmet = Names("Helmet", 15);
+        gear.ListNameBody = Names("Armor", 15); gear.ListNameRing = Names("Ring", 15); gear.ListNameWing = Names("Wings", 3);
+        Prefabs.PlayerPool();
+        HeroPool();
+        Enemies.Pool();
+        PoolManager.Pools["effect"].Add(Prefabs.Asset(() =>
+        {
+            var soul = Wire.Make<soulControl>("soul");
+            soul.speed = 6;
+            var c = soul.gameObject.AddComponent<SphereCollider>();
+            c.isTrigger = true; c.radius = 0.3f;
+            return soul.gameObject;
+        }));
+
+        var map = new GameObject("Map").AddComponent<WaveInfo>();
+        map.modeMap = mode; map.indexMap = stage;
+        map.mapName = scene == "GamePlayTur" ? "TUTORIAL" : scene == "GamePlayTry" ? "TRY THE SET" : "LEVEL " + ((stage - 1) / 10 + 1) + "-" + ((stage - 1) % 10 + 1);
+        var ground = new GameObject("Ground") { tag = "ground", layer = LayerMask.NameToLayer("ground") };
+        var gb = ground.AddComponent<BoxCollider>();
+        gb.center = new Vector3(30, Ground - 1, 0); gb.size = new Vector3(200, 2, 10);
+
+        Hud();
+        if (scene == "GamePlayTur")
+        {
+            // The tutorial's hints, and the mark ahead that the hero's run to the right reaches (step 8).
+            Wire.Make<TutorialControl>("Tutorial").txt.name = "Hint";
+            var mark = new GameObject("moveTur") { tag = "moveTur" };
+            mark.transform.position = new Vector3(6, Ground, 0);
+            var box = mark.AddComponent<BoxCollider>();
+            box.isTrigger = true; box.center = new Vector3(0, 1, 0); box.size = new Vector3(0.5f, 2, 2);
+        }
+
+        // GameManager spawns the hero in its Start, before WaveManager's Start reads his time bonus.
+        var gm = Wire.Make<GameManager>("GameManager");
+        gm.go.name = "Go";
+        gm.go.AddComponent<Text>().text = "GO! >>";
+        gm.posStart.position = new Vector3(-3, Ground, 0);
+        gm.bosHp.gameObject.SetActive(false);
+
+        var cam = new GameObject("Main Camera") { tag = "MainCamera" };
+        cam.transform.position = new Vector3(0, 0, -10);
+        cam.AddComponent<Camera>();
+        var cc = cam.AddComponent<CameraControl>();
+        var list = waves();
+        cc.MaxX = list[0].MinPosCam;
+        var wm = new GameObject("WaveManager").AddComponent<WaveManager>();
+        wm.transform.SetParent(cam.transform, false);
+        wm.listWave = list.ToList();
+        wm.level = stage - 1 + (mode == "hard" ? 30 : mode == "god" ? 60 : 0);
+    }
+
+    /// <summary>The stage "selectmap" names ("map" + mode + stage), else this scene's first normal stage.</summary>
+    static (string mode, int stage) Selected(int first)
+    {
+        string s = PlayerPrefs.GetString("selectmap");
+        int i = s.Length;
+        while (i > 3 && char.IsDigit(s[i - 1])) i--;
+        return s.StartsWith("map") && i < s.Length ? (s.Substring(3, i - 3), int.Parse(s.Substring(i))) : ("normal", first);
+    }
+
+    /// <summary>
+    /// The HUD: title, stage, mission and time; HP bar; combo counter; cooldown overlays; announcer;
+    /// the win and lose panels (exp, gold, time, four gear slots, the x2-x4 ad buttons) and the
+    /// level-up popup, hidden until called.
+    /// </summary>
+    static void Hud()
+    {
+        Wire.Make<hpPlayerControl>("HP bar").t.name = "HP";
+        var ui = Wire.Make<InitUIPlayerControl>("HUD");
+        ui.titleMap.name = "Title"; ui.stageText.name = "Stage"; ui.missionText.name = "Mission"; ui.timeText.name = "Time";
+        ui.hitTextControl.textCrit.name = "Combo"; ui.hitTextControl.textBonus.name = "Crit bonus";
+        ui.textAnim.txt.name = "Announcer";
+        ui.lvUp.t.name = "Level up";
+        ui.notisl.txt.name = "Notice";
+        string[] gray = { "Skill1 cooldown", "Skill2 cooldown", "Skill3 cooldown", "Dash cooldown" };
+        for (int i = 0; i < 4; i++)
+        {
+            ui.GraySkill[i].t.name = gray[i];
+            ui.GraySkill[i].gameObject.SetActive(false);
+        }
+        foreach (var (panel, name) in new[] { (ui.winUi, "Win"), (ui.loseUi, "Lose") })
+        {
+            panel.name = name + " panel";
+            panel.t[0].name = "Exp"; panel.t[1].name = "Gold"; panel.t[2].name = "Time played";
+            for (int i = 0; i < panel.doG.Length; i++) panel.doG[i].t.name = "Gear" + (i + 1);
+            panel.gameObject.SetActive(false);
+        }
+        foreach (var go in new[] { ui.AutoPlayBt, ui.StartTower.gameObject, ui.textAnim.gameObject, ui.lvUp.gameObject, ui.notisl.gameObject })
+            go.SetActive(false);
+    }
+
+    /// <summary>
+    /// Pool "player" in play: the hero's slashes (seven kinds, five colours), skill objects and their
+    /// hitboxes, afterimages, and the coin and gear he picks up.
+    /// </summary>
+    static void HeroPool()
+    {
+        var pool = PoolManager.Pools["player"];
+        foreach (string kind in new[] { "Slash1", "Slash2", "Slash3", "Slash4", "SlashDash", "SlashJump2", "SlashJumpAttack1" })
+            for (int k = 1; k <= 5; k++)
+                pool.Add(Hitbox(kind + "-" + k, new Vector3(0.9f, 0.8f, 0), new Vector3(1.8f, 1.6f, 2f), false, "0.25"));
+        // Skill 1: five swords fall across the view; skill 2: the slam around the hero.
+        pool.Add(Hitbox("EffSwordSkill1", new Vector3(0, -1.5f, 0), new Vector3(2.5f, 3f, 2f), true, "0.3"));
+        pool.Add(Hitbox("SlashSkill2", new Vector3(0, 0.8f, -1), new Vector3(5f, 2f, 2f), true, "0.3"));
+        pool.Add(Prefabs.Asset(() =>
+        {
+            var k = Wire.Make<Skill1RenderControl>("Skill1");
+            for (int i = 0; i < 5; i++) k.ListSword[i].localPosition = new Vector3(-6 + 3 * i, 0, 0);
+            k.gameObject.AddComponent<Animator>().runtimeAnimatorController = Clips.Parse(
+                "Skill1=1.5: 0.2 CallGround 0, 0.45 CallGround 1, 0.7 CallGround 2, 0.95 CallGround 3, 1.2 CallGround 4, 1.5 DeActive");
+            return k.gameObject;
+        }));
+        // Skill 3: the flying slash.
+        pool.Add(Prefabs.Asset(() =>
+        {
+            var s = Wire.Make<Skill3RenderControl>("SlashSkill3Obj");
+            s.speed = 12;
+            var box = s.gameObject.AddComponent<BoxCollider>();
+            box.isTrigger = true; box.center = new Vector3(0, 0.8f, 0); box.size = new Vector3(1.2f, 1.6f, 2f);
+            return s.gameObject;
+        }));
+        foreach (int n in Enumerable.Range(0, 15))
+            pool.Add(Prefabs.Asset(() =>
+            {
+                var root = new GameObject("Player_Clone" + n);
+                Wire.Make<ClonePlayerControl>("body", root.transform);
+                return root;
+            }));
+        pool.Add(Pickup<goldControl>("Gold", "gold"));
+        pool.Add(Pickup<GearInGameControl>("Do", "do"));
+    }
+
+    /// <summary>A hero hitbox that its clip returns to the pool after life seconds.</summary>
+    static GameObject Hitbox(string name, Vector3 center, Vector3 size, bool isFall, string life) => Prefabs.Asset(() =>
+    {
+        var go = new GameObject(name);
+        go.AddComponent<SlashControl>().isFall = isFall;
+        var box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true; box.center = center; box.size = size;
+        go.AddComponent<Animator>().runtimeAnimatorController = Clips.Parse("Hit=" + life + ": " + life + " DeActive");
+        return go;
+    });
+
+    /// <summary>Something lying on the ground that the hero's touch picks up.</summary>
+    static GameObject Pickup<T>(string name, string tag) where T : Component => Prefabs.Asset(() =>
+    {
+        var go = new GameObject(name) { tag = tag };
+        go.AddComponent<T>();
+        var box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true; box.center = new Vector3(0, 0.3f, 0); box.size = new Vector3(0.6f, 0.6f, 1f);
+        return go;
+    });
+
+    static string[] Names(string kind, int n) => Enumerable.Range(1, n).Select(i => kind + " " + i).ToArray();
+}
