@@ -3,8 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The owned gear, one list a slot, kept in PlayerPrefs as JSON ("listweapon" ... "listwing").
-/// The lists are read when first used, and again whenever the saved texts are not the ones they
-/// hold (another player's save). A player with nothing saved starts owning and wearing
+/// The lists are read when first used. A player with nothing saved starts owning and wearing
 /// CreateGearControl's first gear. The worn piece of each slot writes its picture index to
 /// "indexweapon", "indexhelmet", "indexbody" or "indexwing" (100 = none) for the hero's model.
 /// </summary>
@@ -15,7 +14,6 @@ public static class AddGearControl
     static ListBody body;
     static ListRing ring;
     static ListWing wing;
-    static string loaded;
 
     public static ListWeapon listweapon { get { Load(); return weapon; } }
     public static ListHelmet listhelmet { get { Load(); return helmet; } }
@@ -23,22 +21,14 @@ public static class AddGearControl
     public static ListRing listring { get { Load(); return ring; } }
     public static ListWing listwing { get { Load(); return wing; } }
 
-    static string Saved()
-    {
-        return PlayerPrefs.GetString("listweapon") + PlayerPrefs.GetString("listhelmet") + PlayerPrefs.GetString("listbody")
-            + PlayerPrefs.GetString("listring") + PlayerPrefs.GetString("listwing");
-    }
-
     static void Load()
     {
-        string saved = Saved();
-        if (weapon != null && saved == loaded) return;
+        if (weapon != null) return;
         weapon = Read<ListWeapon>("listweapon");
         helmet = Read<ListHelmet>("listhelmet");
         body = Read<ListBody>("listbody");
         ring = Read<ListRing>("listring");
         wing = Read<ListWing>("listwing");
-        loaded = saved;
         if (PlayerPrefs.GetString("listweapon") == "")
         {
             GearBase first = CreateGearControl.Instance.CreateFirstGear();
@@ -60,7 +50,6 @@ public static class AddGearControl
         PlayerPrefs.SetString("listbody", JsonUtility.ToJson(body));
         PlayerPrefs.SetString("listring", JsonUtility.ToJson(ring));
         PlayerPrefs.SetString("listwing", JsonUtility.ToJson(wing));
-        loaded = Saved();
     }
 
     /// <summary>
