@@ -21,7 +21,12 @@ public abstract class GameTest : IDisposable
     /// <summary>Saved data as an earlier run would have left it.</summary>
     protected void Saved(string key, int value) { PlayerPrefs.SetInt(key, value); PlayerPrefs.Save(); }
 
-    protected void Start() => Host.Start(prefs);
+    /// <summary>Starts the game; the random draws are the same at every run of a test.</summary>
+    protected void Start()
+    {
+        UnityEngine.Random.InitState(7);
+        Host.Start(prefs);
+    }
     protected string Run(string command) => Host.Run(command);
 
     public void Dispose()
