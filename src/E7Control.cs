@@ -163,7 +163,7 @@ public class E7Control : EnemyBase
         animator.Play("Die",0,0);
         if (bl != null&&bl.Count>0)
         {
-            for(int i = 0; i < bl.Count; i++)
+            for(int i = bl.Count - 1; i >= 0; i--)
             {
                 bl[i].DisableAll();
             }
@@ -177,7 +177,7 @@ public class E7Control : EnemyBase
         animator.Play("Die", 0, 0);
         if (bl != null && bl.Count > 0)
         {
-            for (int i = 0; i < bl.Count; i++)
+            for (int i = bl.Count - 1; i >= 0; i--)
             {
                 bl[i].DisableAll();
             }
