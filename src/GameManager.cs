@@ -137,7 +137,8 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Saves the level's result once; false when already saved. A campaign win adds the reward the
     /// level popup promises (gold 100+10n, exp 100+5n², n = stage + 30 hard / 60 god), stars and
-    /// unlocks; a defeat keeps only the exp and the coins picked up.
+    /// unlocks; a tower win saves the tower stage's stars; a defeat keeps only the exp and the coins
+    /// picked up.
     /// </summary>
     public bool EndGame(bool win)
     {
@@ -153,6 +154,8 @@ public class GameManager : MonoBehaviour
             exp += 100 + 5 * n * n;
             SaveStars(mode, stage);
         }
+        else if (win && GameStatesControl.Instance.gameType == GameStatesControl.GameType.tower)
+            SaveStars("tower", WaveInfo.Instace.indexMap);
         ChangeExp(exp, false);
         PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold") + gold);
         PlayerPrefs.SetFloat("timeplayed", PlayerPrefs.GetFloat("timeplayed") + timePlay);
@@ -161,11 +164,14 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Stars are the three missions of the level popup: clear, clear within 120 s, damage taken
-    /// under 15% of max HP. Earned stars stay; the next stage opens, after stage 30 the next mode.
+    /// under 15% of max HP (the tower's: clear, under 15%, under 5%). Earned stars stay; the next
+    /// stage opens, after stage 30 the next mode; the tower keeps only its stars.
     /// </summary>
     void SaveStars(string mode, int stage)
     {
-        bool[] got = { true, timePlay <= 120, PlayerControl.Instance.DamageTaken > 0 };
+        PlayerControl p = PlayerControl.Instance;
+        bool tower = mode == "tower";
+        bool[] got = { true, tower ? p.DamageTaken > 0 : timePlay <= 120, (tower ? p.DamageTaken2 : p.DamageTaken) > 0 };
         int count = 0;
         for (int j = 1; j < 4; j++)
         {
@@ -174,6 +180,8 @@ public class GameManager : MonoBehaviour
                 PlayerPrefs.SetInt(key, 1);
             count += PlayerPrefs.GetInt(key);
         }
+        if (tower)
+            return;
         PlayerPrefs.SetInt("countStar" + mode + stage, count);
         if (stage < 30)
         {

@@ -3,11 +3,15 @@ using UnityEngine;
 /// <summary>
 /// The tower panel of the menu: each time it opens it reads the stars of every stage, saved as the
 /// campaign's are with "tower" as the mode and the stage number from 1 ("countStarmaptower" + stage
-/// + "-" + 1..3); a stage button opens the level popup in tower mode.
+/// + "-" + 1..3); a stage button opens the level popup in tower mode and readies the run: its Play
+/// (SelectLevelControl.Play) loads "GamePlayTower" at that stage. "selectmap" stays the campaign's, as
+/// the map reads it.
 /// </summary>
 public class TowerBase : MonoBehaviour
 {
     public static TowerBase Instance;
+    /// <summary>The stage last picked (from 0), kept across the scene load as MenuControl.indexGeartry is.</summary>
+    public static int indexTower;
     public ListItemTower listItemTower;
 
     void Awake()
@@ -31,6 +35,8 @@ public class TowerBase : MonoBehaviour
     {
         AudioControl.Instance.OnButton(0);
         GameStatesControl.Instance.gameType = GameStatesControl.GameType.tower;
+        indexTower = index;
+        PlayerPrefs.SetString("nextscenes", "GamePlayTower");
         MenuControl.Instance.popup.activeObj(index, "tower");
     }
 }
