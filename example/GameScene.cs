@@ -7,9 +7,10 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The gameplay scenes: GamePlay (stages 1-10), GamePlay 1 (11-20), GamePlay 2 (21-30), the tutorial
-/// level and the try level. Each holds the ground, the main camera with CameraControl and, under it,
-/// WaveManager with its wave list; GameManager with the hero's start; the HUD with its end panels; the
-/// map data (WaveInfo) of the stage that "selectmap" names, as the level popup left it; and the pools
+/// level, the try level and the tower (GamePlayTower). Each holds the ground, the main camera with
+/// CameraControl and, under it, WaveManager with its wave list; GameManager with the hero's start; the
+/// HUD with its end panels; the map data (WaveInfo) of the stage that "selectmap" names, as the level
+/// popup left it (the tower's: the stage its panel picked); and the pools
 /// "player", "enemy" and "effect" with their prefabs. A scene's waves are one entry in Maps.
 /// </summary>
 public static class GameScene
@@ -24,13 +25,25 @@ public static class GameScene
     /// </summary>
     public static readonly Dictionary<string, (int first, Func<Wave[]> waves)> Maps = new Dictionary<string, (int, Func<Wave[]>)>
     {
-        ["GamePlay"] = (1, () => new[] { W(4, 12, 1000, 3, "E1,E1,E1"), W(24, 34, 1000, 4, "E1,E2,E1,E2"), W(46, 56, 1, 3, "E1,E2,E1,E1") }),
-        ["GamePlay 1"] = (11, () => new[] { W(4, 12, 1000, 4, "E1,E2,E1,E2"), W(24, 34, 2, 3, "E2,E1,E2,E2"), W(46, 56, 1000, 6, "E1,E1,E2,E1,E2,E1") }),
-        ["GamePlay 2"] = (21, () => new[] { W(4, 12, 1000, 5, "E1,E1,E2,E1,E2"), W(24, 34, 1, 4, "E1,E2,E1,E1,E1"), W(46, 56, 1000, 7, "E1,E2,E1,E2,E1,E2,E1") }),
+        // (foes1, G6-G9) E3-E5 and E7 join the E1/E2 waves: E7 and E5 open GamePlay 1, E3 and E4 GamePlay 2.
+        ["GamePlay"] = (1, () => new[] { W(4, 12, 1000, 3, "E1,E1,E1"), W(24, 34, 1000, 4, "E1,E3,E2,E4"),
+            // (boss, G18-G22) a boss ends the last wave of each level: every enemy of that wave to kill.
+            W(46, 56, 1000, 5, "E1,E2,E1,E1,Boss1") }),
+        ["GamePlay 1"] = (11, () => new[] { W(4, 12, 1000, 4, "E7,E5,E1,E2"), W(24, 34, 2, 3, "E2,E1,E2,E2"), W(46, 56, 1000, 6, "E1,E7,E2,E5,E3,E4"),
+            // (foes2, G10-G17) the shooters and brawlers E8-E11, then the flyer E12 with E14.
+            W(68, 78, 1000, 4, "E8,E9,E10,E11"),
+            // (boss) Boss2 ends the last wave.
+            W(90, 100, 1000, 4, "E12,E14,E12,Boss2") }),
+        ["GamePlay 2"] = (21, () => new[] { W(4, 12, 1000, 5, "E3,E4,E2,E1,E5"), W(24, 34, 1, 4, "E1,E2,E1,E1,E1"), W(46, 56, 1000, 7, "E1,E7,E3,E2,E4,E5,E1"),
+            // (foes2, G15, G17) the summoner E16 among E15s.
+            // (boss) Boss3 ends the last wave.
+            W(68, 78, 1000, 5, "E15,E16,E15,E15,Boss3") }),
         // The tutorial's waves start at its steps 10, 15 and 17; the last is too strong to win.
         ["GamePlayTur"] = (1, () => new[] { W(0, 10, 1000, 1, "E1"), W(0, 10, 1000, 2, "E1,E2"), W(0, 10, 1000, 30, "E1,E1,E2,E1,E2,E1,E1,E2") }),
         // Try mode sends its first wave again and again.
         ["GamePlayTry"] = (1, () => new[] { W(0, 10, 1000, 3, "E1,E2,E1") }),
+        // --- Tower (H5): three waves of sub-waves; the next starts when every enemy of one is killed.
+        ["GamePlayTower"] = (1, () => new[] { T(S(0, 1, "E1,E1"), S(2, 1, "E2")), T(S(0, 1, "E1,E2"), S(2, 1, "E1,E1")), T(S(0, 1, "E1,E2,E1"), S(3, 1, "E2,E1")) }),
     };
 
     static Wave W(float minCam, float maxCam, int mission, int count, string enemies) => new Wave
@@ -38,6 +51,19 @@ public static class GameScene
         MinPosCam = minCam, MaxPosCam = maxCam, typeMission = mission, countMission = count, delayTime = 0.5f, TimeRateEnemy = 1f,
         ListE = enemies, ListEH = "", ListEG = "", listEnemyInWaves = new ListEnemyInWave[0],
     };
+
+    // --- Tower (H5): a wave of sub-waves that start together after its delay; a sub-wave waits its own
+    // delay, then spawns its list at its rate.
+    static Wave T(params ListEnemyInWave[] subs)
+    {
+        var w = W(0, 10, 1000, 0, "");
+        w.delayTime = 1.5f;
+        w.listEnemyInWaves = subs;
+        return w;
+    }
+
+    static ListEnemyInWave S(float delay, float rate, string enemies) => new ListEnemyInWave { startTimeDelay = delay, timeRateSpawn = rate, ListE = enemies };
+    // --- end of tower (H5)
 
     static readonly (string key, int size)[] sizes =
     {
@@ -54,7 +80,8 @@ public static class GameScene
         Wire.ClipsOf[typeof(HitTextControl)] = "HitAnim=2: 2 EndHit";
         Wire.ClipsOf[typeof(ClonePlayerControl)] = Clips.Hero;
         var (first, waves) = Maps[scene];
-        var (mode, stage) = Selected(first);
+        // The tower's stage is the one its panel last picked (H5).
+        var (mode, stage) = scene == "GamePlayTower" ? ("tower", TowerBase.indexTower + 1) : Selected(first);
 
         var systems = new GameObject("Systems");
         systems.AddComponent<PoolPlayer>();
@@ -77,7 +104,7 @@ public static class GameScene
 
         var map = new GameObject("Map").AddComponent<WaveInfo>();
         map.modeMap = mode; map.indexMap = stage;
-        map.mapName = scene == "GamePlayTur" ? "TUTORIAL" : scene == "GamePlayTry" ? "TRY THE SET" : "LEVEL " + ((stage - 1) / 10 + 1) + "-" + ((stage - 1) % 10 + 1);
+        map.mapName = scene == "GamePlayTur" ? "TUTORIAL" : scene == "GamePlayTry" ? "TRY THE SET" : mode == "tower" ? "TOWER " + stage : "LEVEL " + ((stage - 1) / 10 + 1) + "-" + ((stage - 1) % 10 + 1);
         var ground = new GameObject("Ground") { tag = "ground", layer = LayerMask.NameToLayer("ground") };
         var gb = ground.AddComponent<BoxCollider>();
         gb.center = new Vector3(30, Ground - 1, 0); gb.size = new Vector3(200, 2, 10);
@@ -99,6 +126,9 @@ public static class GameScene
         gm.go.AddComponent<Text>().text = "GO! >>";
         gm.posStart.position = new Vector3(-3, Ground, 0);
         gm.bosHp.gameObject.SetActive(false);
+        Bosses.HpBar(gm.bosHp); // (boss, G21) the boss HP bar and its banner
+        // The tower sends its waves where the hero stands: no "GO" arrow (H5).
+        if (mode == "tower") gm.go.SetActive(false);
 
         var cam = new GameObject("Main Camera") { tag = "MainCamera" };
         cam.transform.position = new Vector3(0, 0, -10);
@@ -164,7 +194,9 @@ public static class GameScene
                 pool.Add(Hitbox(kind + "-" + k, new Vector3(0.9f, 0.8f, 0), new Vector3(1.8f, 1.6f, 2f), false, "0.25"));
         // Skill 1: five swords fall across the view; skill 2: the slam around the hero.
         pool.Add(Hitbox("EffSwordSkill1", new Vector3(0, -1.5f, 0), new Vector3(2.5f, 3f, 2f), true, "0.3"));
-        pool.Add(Hitbox("SlashSkill2", new Vector3(0, 0.8f, -1), new Vector3(5f, 2f, 2f), true, "0.3"));
+        // (foes1) The slam sits 1 ahead in z of the hero, turned with him: centred on its own z it reaches
+        // the enemies whichever way he faces.
+        pool.Add(Hitbox("SlashSkill2", new Vector3(0, 0.8f, 0), new Vector3(5f, 2f, 4f), true, "0.3"));
         pool.Add(Prefabs.Asset(() =>
         {
             var k = Wire.Make<Skill1RenderControl>("Skill1");

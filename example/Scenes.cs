@@ -18,6 +18,8 @@ public static class Scenes
         ["GamePlay 2"] = () => GameScene.Build("GamePlay 2"),
         ["GamePlayTur"] = () => GameScene.Build("GamePlayTur"),
         ["GamePlayTry"] = () => GameScene.Build("GamePlayTry"),
+        // Tower mode (H5): the tower's stages, one scene.
+        ["GamePlayTower"] = () => GameScene.Build("GamePlayTower"),
     };
 
     public static bool Has(string name) => table.ContainsKey(name);
