@@ -162,23 +162,14 @@ public static class Bosses
         b.SetActive(false);
     }
 
-    /// <summary>A boss: tagged and layered "enemy", a solid body on the ground, its number over the head.</summary>
+    /// <summary>A boss: an enemy body, wider, its number higher over the head.</summary>
     static GameObject Boss<T>(string name, string clips, int id, float hp, float damage, Action<T> set) where T : EnemyBase
-        => Prefabs.Asset(() =>
+        => Enemies.Body<T>(name, clips, id, hp, damage, e =>
         {
-            Wire.ClipsOf[typeof(T)] = clips;
-            var e = Wire.Make<T>(name);
-            e.gameObject.tag = "enemy";
-            e.gameObject.layer = LayerMask.NameToLayer("enemy");
-            var box = e.GetComponent<BoxCollider>() ?? e.gameObject.AddComponent<BoxCollider>();
-            box.center = new Vector3(0, 0.8f, 0);
-            box.size = new Vector3(1.4f, 1.6f, 1f);
+            e.GetComponent<BoxCollider>().size = new Vector3(1.4f, 1.6f, 1f);
             e.PosHp.localPosition = new Vector3(0, 2.2f, 0);
-            e.id = id; e.typeEnemy = 1;
-            e.OriHp = e.hp = hp; e.damage = damage;
             set(e);
-            return e.gameObject;
-        });
+        }).gameObject;
 
     /// <summary>A boss shot: a trigger ball on layer attackPl (a dash passes through it).</summary>
     static void Shot(GameObject go, float radius)
