@@ -15,13 +15,7 @@ public class BossTests : GameTest
     /// <summary>A level of that scene played on autoplay by a hero with 60 health upgrades (he outlives every boss).</summary>
     void Play(string scene, string map)
     {
-        Saved("tur", 1);
-        PlayerPrefs.SetFloat("healths", 60);
-        foreach (int n in new[] { 1, 2, 3 }) PlayerPrefs.SetFloat("skill" + n + "countdown", 5 + n);
-        PlayerPrefs.SetString("selectmap", map);
-        PlayerPrefs.Save();
-        Start();
-        Run("tick 300");
+        Veteran(map, 60);
         PowerUpControl.AutoPlay = true;
         Run("scene " + scene);
     }

@@ -18,12 +18,7 @@ public class EnemiesTests : GameTest
     /// </summary>
     EnemyBase Meet(string map, string kind)
     {
-        Saved("tur", 1);
-        PlayerPrefs.SetFloat("healths", 60);
-        PlayerPrefs.SetString("selectmap", map);
-        PlayerPrefs.Save();
-        Start();
-        Run("tick 300");
+        Veteran(map, 60, false);
         UnityEngine.Random.InitState(7);
         int stage = int.Parse(new string(map.Where(char.IsDigit).ToArray()));
         Run("scene GamePlay" + (stage > 10 ? " " + (stage - 1) / 10 : ""));

@@ -44,13 +44,7 @@ public class EnemiesTests2 : GameTest, IDisposable
     /// <summary>Level 11 or 21, a sturdy hero (20 health upgrades) with the autoplay power-up, until that stage starts.</summary>
     void ToStage(string scene, int stage)
     {
-        Saved("tur", 1);
-        PlayerPrefs.SetFloat("healths", 20);
-        foreach (int n in new[] { 1, 2, 3 }) PlayerPrefs.SetFloat("skill" + n + "countdown", 5 + n);
-        PlayerPrefs.SetString("selectmap", "mapnormal" + (scene == "GamePlay 1" ? 11 : 21));
-        PlayerPrefs.Save();
-        Start();
-        Run("tick 300");
+        Veteran("mapnormal" + (scene == "GamePlay 1" ? 11 : 21), 20);
         PowerUpControl.AutoPlay = true;
         Run("scene " + scene);
         for (int i = 0; i < 1000 && !Shown.Contains("Stage: Stage " + stage + "/"); i++) Run("tick 10");

@@ -21,6 +21,21 @@ public abstract class GameTest : IDisposable
     /// <summary>Saved data as an earlier run would have left it.</summary>
     protected void Saved(string key, int value) { PlayerPrefs.SetInt(key, value); PlayerPrefs.Save(); }
 
+    /// <summary>
+    /// A player past the tutorial, with that many health upgrades and (with cooldowns) bought skills, whose
+    /// level popup left "selectmap" at that stage: started and in the Menu.
+    /// </summary>
+    protected void Veteran(string map, float healths, bool cooldowns = true)
+    {
+        Saved("tur", 1);
+        PlayerPrefs.SetFloat("healths", healths);
+        if (cooldowns) foreach (int n in new[] { 1, 2, 3 }) PlayerPrefs.SetFloat("skill" + n + "countdown", 5 + n);
+        PlayerPrefs.SetString("selectmap", map);
+        PlayerPrefs.Save();
+        Start();
+        Run("tick 300");
+    }
+
     /// <summary>Starts the game; the random draws are the same at every run of a test.</summary>
     protected void Start()
     {

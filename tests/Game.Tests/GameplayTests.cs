@@ -205,14 +205,8 @@ public class GameplayTests : GameTest
     [Fact]
     public void TheExpAdOnABigRewardKeepsTheShortForm()
     {
-        Saved("tur", 1);
         // (boss) A hero built up for hard 30 (60 health upgrades), so that he outlives its Boss3 (G20).
-        PlayerPrefs.SetFloat("healths", 60);
-        foreach (int n in new[] { 1, 2, 3 }) PlayerPrefs.SetFloat("skill" + n + "countdown", 5 + n);
-        PlayerPrefs.SetString("selectmap", "maphard30");
-        PlayerPrefs.Save();
-        Start();
-        Run("tick 300");
+        Veteran("maphard30", 60);
         PowerUpControl.AutoPlay = true;
         Run("scene GamePlay 2");
         UntilEndPanel();
