@@ -92,7 +92,7 @@ public static class Bosses
     {
         var b = Wire.Make<BulletBoss1Control>("BulletBoss1");
         b.speed = 8; b.delayTime = 2;
-        Shot(b.gameObject, 0.3f);
+        Enemies.Shot(b.gameObject, 0.3f);
         return b.gameObject;
     });
 
@@ -118,7 +118,7 @@ public static class Bosses
         var b = Wire.Make<BulletBoss3Control>("BulletBoss3");
         b.speed = 9; b.delayTime = 3;
         b.gameObject.AddComponent<Renderer>();
-        Shot(b.gameObject, 0.3f);
+        Enemies.Shot(b.gameObject, 0.3f);
         return b.gameObject;
     });
 
@@ -127,7 +127,7 @@ public static class Bosses
     {
         var b = Wire.Make<Bullet2Boss3Control>("bullet2Boss3");
         b.speed = 10; b.delayTime = 3;
-        Shot(b.gameObject, 0.3f);
+        Enemies.Shot(b.gameObject, 0.3f);
         return b.gameObject;
     });
 
@@ -171,11 +171,4 @@ public static class Bosses
             set(e);
         }).gameObject;
 
-    /// <summary>A boss shot: a trigger ball on layer attackPl (a dash passes through it).</summary>
-    static void Shot(GameObject go, float radius)
-    {
-        go.layer = LayerMask.NameToLayer("attackPl");
-        var c = go.AddComponent<SphereCollider>();
-        c.isTrigger = true; c.radius = radius;
-    }
 }

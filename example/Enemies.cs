@@ -40,9 +40,7 @@ public static class Enemies
         {
             var b = Wire.Make<BulletE2>("BulletE2");
             b.speed = 8;
-            b.gameObject.layer = LayerMask.NameToLayer("attackPl");
-            var c = b.gameObject.AddComponent<SphereCollider>();
-            c.isTrigger = true; c.radius = 0.2f;
+            Shot(b.gameObject, 0.2f);
             return b.gameObject;
         }),
         // --- G6-G9 (foes1): E3, E4, E5, E7 and their shots, built in Enemies1.cs.
@@ -88,6 +86,14 @@ public static class Enemies
             set(e);
             return e;
         });
+
+    /// <summary>A shot: a trigger ball on layer attackPl (a dash passes through it).</summary>
+    public static void Shot(GameObject go, float radius)
+    {
+        go.layer = LayerMask.NameToLayer("attackPl");
+        var c = go.AddComponent<SphereCollider>();
+        c.isTrigger = true; c.radius = radius;
+    }
 
     /// <summary>A melee hitbox child (off until the attack clip switches it on) that names its enemy.</summary>
     public static void Hitbox(EnemyBase e, string name, string tag, Vector3 center, Vector3 size)

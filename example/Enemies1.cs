@@ -40,7 +40,7 @@ public static class Enemies1
     {
         var b = Wire.Make<BulletE3Control>("BulletE3");
         b.speed = 7;
-        Shot(b.gameObject, 0.2f);
+        Enemies.Shot(b.gameObject, 0.2f);
         return b.gameObject;
     });
 
@@ -92,7 +92,7 @@ public static class Enemies1
     public static GameObject BulletE7() => Prefabs.Asset(() =>
     {
         var b = Wire.Make<BulletR7Control>("BulletE7");
-        Shot(b.gameObject, 0.25f);
+        Enemies.Shot(b.gameObject, 0.25f);
         return b.gameObject;
     });
 
@@ -103,11 +103,4 @@ public static class Enemies1
         t.localEulerAngles = new Vector3(0, 180, angle);
     }
 
-    /// <summary>An enemy shot: a trigger ball on layer attackPl (a dash passes through it), falling under gravity.</summary>
-    static void Shot(GameObject go, float radius)
-    {
-        go.layer = LayerMask.NameToLayer("attackPl");
-        var c = go.AddComponent<SphereCollider>();
-        c.isTrigger = true; c.radius = radius;
-    }
 }

@@ -60,7 +60,7 @@ public static class Enemies2
         var b = Wire.Make<BulletE8Control>("bullet1E8");
         b.speed = 8; b.delayTime = 1.2f;
         b.rbody.useGravity = false;
-        Shot(b.gameObject, 0.25f);
+        Enemies.Shot(b.gameObject, 0.25f);
         return b.gameObject;
     });
 
@@ -100,7 +100,7 @@ public static class Enemies2
     {
         var b = Wire.Make<BulletE9Control>("BulletE9");
         b.speed = 8;
-        Shot(b.gameObject, 0.3f);
+        Enemies.Shot(b.gameObject, 0.3f);
         return b.gameObject;
     });
 
@@ -155,13 +155,6 @@ public static class Enemies2
         return t;
     }
 
-    /// <summary>An enemy shot: a trigger ball on layer attackPl (a dash passes through it).</summary>
-    static void Shot(GameObject go, float radius)
-    {
-        go.layer = LayerMask.NameToLayer("attackPl");
-        var c = go.AddComponent<SphereCollider>();
-        c.isTrigger = true; c.radius = radius;
-    }
 
     static void Box(GameObject go, Vector3 center, Vector3 size)
     {
