@@ -36,6 +36,17 @@ public abstract class GameTest : IDisposable
         Run("tick 300");
     }
 
+    /// <summary>A player as the tutorial level left him (level 1-1 open, selected): started and in the Menu.</summary>
+    protected void AfterTutorial()
+    {
+        Saved("tur", 1);
+        Saved("unlocklevelnormal", 1);
+        PlayerPrefs.SetString("selectmap", "mapnormal1");
+        PlayerPrefs.Save();
+        Start();
+        Run("tick 300");
+    }
+
     /// <summary>Starts the game; the random draws are the same at every run of a test.</summary>
     protected void Start()
     {

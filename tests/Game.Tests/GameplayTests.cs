@@ -9,12 +9,7 @@ public class GameplayTests : GameTest
     /// <summary>From the start: the menu's campaign map, level 1-1's popup (power-ups clicked there), Play.</summary>
     void PlayLevel1(params string[] popupClicks)
     {
-        Saved("tur", 1);
-        Saved("unlocklevelnormal", 1);
-        PlayerPrefs.SetString("selectmap", "mapnormal1");
-        PlayerPrefs.Save();
-        Start();
-        Run("tick 300");
+        AfterTutorial();
         Run("click MenuControl.Campain false");
         Run("click Level1/levelControl.ClickMe");
         foreach (string c in popupClicks) Run("click PopUpSlLevelControl." + c);

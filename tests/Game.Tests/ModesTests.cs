@@ -74,13 +74,7 @@ public class ModesTests : GameTest
     [Fact]
     public void MenuTutorialWalksThroughUpgradeAndInventoryThenTheMapOpens()
     {
-        // As the tutorial level left it.
-        Saved("tur", 1);
-        Saved("unlocklevelnormal", 1);
-        PlayerPrefs.SetString("selectmap", "mapnormal1");
-        PlayerPrefs.Save();
-        Start();
-        Run("tick 300");
+        AfterTutorial();
         var m = MenuControl.Instance;
         Run("click TutorialMenu.Next");
         Assert.True(m.UpgradePanel.activeSelf);
