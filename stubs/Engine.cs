@@ -30,7 +30,7 @@ namespace UnityEngine
         static string pendingScene;
         static bool building;
 
-        internal sealed class Invocation { public MonoBehaviour owner; public string method; public float time, repeat; }
+        internal sealed class Invocation { public MonoBehaviour owner; public string method; public float time; }
 
         static Engine() { CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture; CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
 
@@ -79,9 +79,8 @@ namespace UnityEngine
             foreach (var b in Behaviours())
                 if (b.started && b.isActiveAndEnabled) Call(b, "Update");
             RunInvokes();
-            RunCoroutines(false);
+            RunCoroutines();
             AfterUpdate?.Invoke();
-            RunCoroutines(true);
             foreach (var d in toDestroy.Where(d => d.time <= Time.time).ToList()) { toDestroy.Remove(d); DestroyNow(d.obj); }
             Input.EndFrame();
             PlayerPrefs.Flush();
@@ -310,14 +309,14 @@ namespace UnityEngine
             => Log("exception: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
 
         // ---- Invoke ----
-        internal static void AddInvoke(MonoBehaviour b, string method, float time, float repeat)
-            => invokes.Add(new Invocation { owner = b, method = method, time = Time.time + Math.Max(time, 0f), repeat = repeat });
+        internal static void AddInvoke(MonoBehaviour b, string method, float time)
+            => invokes.Add(new Invocation { owner = b, method = method, time = Time.time + Math.Max(time, 0f) });
         static void RunInvokes()
         {
             foreach (var inv in invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToList())
             {
                 if (!invokes.Contains(inv)) continue;
-                if (inv.repeat > 0) inv.time += inv.repeat; else invokes.Remove(inv);
+                invokes.Remove(inv);
                 if (!inv.owner.destroyed) Call(inv.owner, inv.method);
             }
         }
@@ -331,20 +330,19 @@ namespace UnityEngine
             Step(c);
             return c;
         }
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (var c in coroutines.ToList())
             {
                 if (c.done) continue;
                 if (c.waitFor != null ? !c.waitFor.done : (Time.time < c.waitScaled || Time.unscaledTime < c.waitReal)) continue;
-                if (endOfFrame != c.atEndOfFrame) continue;
                 Step(c);
             }
             coroutines.RemoveAll(c => c.done);
         }
         static void Step(Coroutine c)
         {
-            c.waitFor = null; c.waitScaled = c.waitReal = float.NegativeInfinity; c.atEndOfFrame = false;
+            c.waitFor = null; c.waitScaled = c.waitReal = float.NegativeInfinity;
             while (!c.done && c.stack.Count > 0)
             {
                 if (c.owner.destroyed) { c.done = true; break; }
@@ -357,7 +355,6 @@ namespace UnityEngine
                 {
                     case WaitForSeconds w: c.waitScaled = Time.time + w.seconds; return;
                     case WaitForSecondsRealtime w: c.waitReal = Time.unscaledTime + w.seconds; return;
-                    case WaitForEndOfFrame _: c.atEndOfFrame = true; return;
                     case Coroutine other: c.waitFor = other; return;
                     case IEnumerator nested: c.stack.Push(nested); continue;
                     default: return;
@@ -376,13 +373,11 @@ namespace UnityEngine
         public static float fixedDeltaTime => Engine.FrameTime * timeScale;
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static int frameCount { get; private set; }
         internal static void Advance(float dt)
         {
             deltaTime = dt * timeScale; unscaledDeltaTime = dt;
-            time += deltaTime; unscaledTime += dt; frameCount++;
+            time += deltaTime; unscaledTime += dt;
         }
-        internal static void Reset() { timeScale = 1f; time = deltaTime = unscaledTime = unscaledDeltaTime = 0f; frameCount = 0; }
+        internal static void Reset() { timeScale = 1f; time = deltaTime = unscaledTime = unscaledDeltaTime = 0f; }
     }
 }

@@ -60,10 +60,6 @@ namespace UnityEngine
     public class CreateAssetMenuAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
 
     public class GameObject : Object
     {
@@ -122,8 +118,6 @@ namespace UnityEngine
         public void SendMessage(string method, object value = null) => Engine.SendMessage(this, method, value);
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 
     public class Component : Object
@@ -137,13 +131,13 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class => gameObject_.GetComponent<T>();
         public T[] GetComponents<T>() where T : class => gameObject_.GetComponents<T>();
         public Component GetComponent(Type type) => gameObject_.GetComponent(type);
-        public T GetComponentInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() where T : class
         {
             for (Transform t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
             return null;
         }
+        public T GetComponentInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string method, object value = null) => Engine.SendMessage(gameObject_, method, value);
     }
 
@@ -166,12 +160,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public static void print(object message) => Debug.Log(message);
-        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
+        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.method == methodName);
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
@@ -239,11 +230,7 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
-        public void Translate(Vector3 v, Space space = Space.Self) => position += space == Space.Self ? rotation * v : v;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
         public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parent_) if (t == p) return true; return false; }
 
         internal IEnumerable<Transform> Tree(bool includeInactive)
         {
@@ -265,17 +252,8 @@ namespace UnityEngine
         internal bool done;
         internal float waitScaled = float.NegativeInfinity, waitReal = float.NegativeInfinity;
         internal Coroutine waitFor;
-        internal bool atEndOfFrame;
     }
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
-    public class CustomYieldInstruction : IEnumerator
-    {
-        public virtual bool keepWaiting => false;
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
     public sealed class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float s) { seconds = s; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 }

@@ -43,8 +43,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Values[key] = value; dirty = true; }
         public static void SetFloat(string key, float value) { Values[key] = value; dirty = true; }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; dirty = true; }
-        public static void DeleteKey(string key) { Values.Remove(key); dirty = true; }
-        public static void DeleteAll() { Values.Clear(); dirty = true; }
         public static void Save() { dirty = true; Flush(); }
         internal static void Flush()
         {
@@ -130,9 +128,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode k) => held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
         public static bool GetKeyUp(KeyCode k) => up.Contains(k);
-        public static bool GetMouseButton(int b) => held.Contains(KeyCode.Mouse0);
-        public static bool GetMouseButtonDown(int b) => down.Contains(KeyCode.Mouse0);
-        public static bool GetMouseButtonUp(int b) => up.Contains(KeyCode.Mouse0);
         internal static void EndFrame() { down.Clear(); up.Clear(); }
         internal static void Reset() { held.Clear(); EndFrame(); mousePosition = Vector3.zero; }
     }
