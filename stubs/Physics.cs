@@ -89,14 +89,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Upright (along local y), as Unity's default.</summary>
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f, height = 2f;
-        internal override Box WorldBox() => Oriented(center, new Vector3(2 * radius, Math.Max(height, 2 * radius), 2 * radius));
-    }
-
     internal struct Box
     {
         public Vector3 min, max;

@@ -68,7 +68,6 @@ namespace UnityEngine
         public static int targetFrameRate;
         public static RuntimePlatform platform = RuntimePlatform.Android;
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static bool isPlaying => true;
         /// <summary>Loads the scene at the end of the frame, as Unity does.</summary>
         public static void LoadLevel(string name) => Engine.RequestScene(name);
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);

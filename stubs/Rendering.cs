@@ -45,7 +45,6 @@ namespace UnityEngine
         public Renderer() { all.Add(this); }
 
         public void SetPropertyBlock(MaterialPropertyBlock properties) => block.CopyFrom(properties);
-        public void GetPropertyBlock(MaterialPropertyBlock dest) => dest.CopyFrom(block);
 
         static void CheckViews()
         {
@@ -67,8 +66,6 @@ namespace UnityEngine
         readonly Dictionary<int, Color> colors = new Dictionary<int, Color>();
         public void SetColor(int nameID, Color value) => colors[nameID] = value;
         public void SetColor(string name, Color value) => SetColor(Shader.PropertyToID(name), value);
-        public Color GetColor(int nameID) => colors.TryGetValue(nameID, out var c) ? c : default;
-        public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
         internal void CopyFrom(MaterialPropertyBlock other)
         {
             if (other == this) return;
