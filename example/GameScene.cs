@@ -9,8 +9,8 @@ using UnityEngine.UI;
 /// The gameplay scenes: GamePlay (stages 1-10), GamePlay 1 (11-20), GamePlay 2 (21-30), the tutorial
 /// level, the try level and the tower (GamePlayTower). Each holds the ground, the main camera with
 /// CameraControl and, under it, WaveManager with its wave list; GameManager with the hero's start; the
-/// HUD with its end panels; the map data (WaveInfo) of the stage that "selectmap" names, as the level
-/// popup left it (the tower's: the stage its panel picked); and the pools
+/// HUD with its end panels; the tutorial's and try level's map data (WaveInfo), and the map prefab of
+/// every stage that GameManager loads by name ("mapnormal12", "maptower3"); and the pools
 /// "player", "enemy" and "effect" with their prefabs. A scene's waves are one entry in Maps.
 /// </summary>
 public static class GameScene
@@ -19,31 +19,31 @@ public static class GameScene
     public const float Ground = -2.5f;
 
     /// <summary>
-    /// The first stage of each scene and its waves: start x of the camera (the wave begins when it gets
-    /// there), its right bound, the mission (1000 = any enemy, else the enemy id) and its count, the
-    /// normal enemies in spawn order.
+    /// The waves of each scene: start x of the camera (the wave begins when it gets there), its right
+    /// bound, the mission (1000 = any enemy, else the enemy id) and its count, the normal enemies in
+    /// spawn order.
     /// </summary>
-    public static readonly Dictionary<string, (int first, Func<Wave[]> waves)> Maps = new Dictionary<string, (int, Func<Wave[]>)>
+    public static readonly Dictionary<string, Func<Wave[]>> Maps = new Dictionary<string, Func<Wave[]>>
     {
         // (foes1, G6-G9) E3-E5 and E7 join the E1/E2 waves: E7 and E5 open GamePlay 1, E3 and E4 GamePlay 2.
-        ["GamePlay"] = (1, () => new[] { W(4, 12, 1000, 3, "E1,E1,E1"), W(24, 34, 1000, 4, "E1,E3,E2,E4"),
+        ["GamePlay"] = () => new[] { W(4, 12, 1000, 3, "E1,E1,E1"), W(24, 34, 1000, 4, "E1,E3,E2,E4"),
             // (boss, G18-G22) a boss ends the last wave of each level: every enemy of that wave to kill.
-            W(46, 56, 1000, 5, "E1,E2,E1,E1,Boss1") }),
-        ["GamePlay 1"] = (11, () => new[] { W(4, 12, 1000, 4, "E7,E5,E1,E2"), W(24, 34, 2, 3, "E2,E1,E2,E2"), W(46, 56, 1000, 6, "E1,E7,E2,E5,E3,E4"),
+            W(46, 56, 1000, 5, "E1,E2,E1,E1,Boss1") },
+        ["GamePlay 1"] = () => new[] { W(4, 12, 1000, 4, "E7,E5,E1,E2"), W(24, 34, 2, 3, "E2,E1,E2,E2"), W(46, 56, 1000, 6, "E1,E7,E2,E5,E3,E4"),
             // (foes2, G10-G17) the shooters and brawlers E8-E11, then the flyer E12 with E14.
             W(68, 78, 1000, 4, "E8,E9,E10,E11"),
             // (boss) Boss2 ends the last wave.
-            W(90, 100, 1000, 4, "E12,E14,E12,Boss2") }),
-        ["GamePlay 2"] = (21, () => new[] { W(4, 12, 1000, 5, "E3,E4,E2,E1,E5"), W(24, 34, 1, 4, "E1,E2,E1,E1,E1"), W(46, 56, 1000, 7, "E1,E7,E3,E2,E4,E5,E1"),
+            W(90, 100, 1000, 4, "E12,E14,E12,Boss2") },
+        ["GamePlay 2"] = () => new[] { W(4, 12, 1000, 5, "E3,E4,E2,E1,E5"), W(24, 34, 1, 4, "E1,E2,E1,E1,E1"), W(46, 56, 1000, 7, "E1,E7,E3,E2,E4,E5,E1"),
             // (foes2, G15, G17) the summoner E16 among E15s.
             // (boss) Boss3 ends the last wave.
-            W(68, 78, 1000, 5, "E15,E16,E15,E15,Boss3") }),
+            W(68, 78, 1000, 5, "E15,E16,E15,E15,Boss3") },
         // The tutorial's waves start at its steps 10, 15 and 17; the last is too strong to win.
-        ["GamePlayTur"] = (1, () => new[] { W(0, 10, 1000, 1, "E1"), W(0, 10, 1000, 2, "E1,E2"), W(0, 10, 1000, 30, "E1,E1,E2,E1,E2,E1,E1,E2") }),
+        ["GamePlayTur"] = () => new[] { W(0, 10, 1000, 1, "E1"), W(0, 10, 1000, 2, "E1,E2"), W(0, 10, 1000, 30, "E1,E1,E2,E1,E2,E1,E1,E2") },
         // Try mode sends its first wave again and again.
-        ["GamePlayTry"] = (1, () => new[] { W(0, 10, 1000, 3, "E1,E2,E1") }),
+        ["GamePlayTry"] = () => new[] { W(0, 10, 1000, 3, "E1,E2,E1") },
         // --- Tower (H5): three waves of sub-waves; the next starts when every enemy of one is killed.
-        ["GamePlayTower"] = (1, () => new[] { T(S(0, 1, "E1,E1"), S(2, 1, "E2")), T(S(0, 1, "E1,E2"), S(2, 1, "E1,E1")), T(S(0, 1, "E1,E2,E1"), S(3, 1, "E2,E1")) }),
+        ["GamePlayTower"] = () => new[] { T(S(0, 1, "E1,E1"), S(2, 1, "E2")), T(S(0, 1, "E1,E2"), S(2, 1, "E1,E1")), T(S(0, 1, "E1,E2,E1"), S(3, 1, "E2,E1")) },
     };
 
     static Wave W(float minCam, float maxCam, int mission, int count, string enemies) => new Wave
@@ -79,9 +79,6 @@ public static class GameScene
         Wire.ClipsOf[typeof(InitUIPlayerControl)] = "mauidle=0.1 | mau=0.5";
         Wire.ClipsOf[typeof(HitTextControl)] = "HitAnim=2: 2 EndHit";
         Wire.ClipsOf[typeof(ClonePlayerControl)] = Clips.Hero;
-        var (first, waves) = Maps[scene];
-        // The tower's stage is the one its panel last picked (H5).
-        var (mode, stage) = scene == "GamePlayTower" ? ("tower", TowerBase.indexTower + 1) : Selected(first);
 
         var systems = new GameObject("Systems");
         systems.AddComponent<PoolPlayer>();
@@ -102,9 +99,12 @@ public static class GameScene
             return soul.gameObject;
         }));
 
-        var map = new GameObject("Map").AddComponent<WaveInfo>();
-        map.modeMap = mode; map.indexMap = stage;
-        map.mapName = scene == "GamePlayTur" ? "TUTORIAL" : scene == "GamePlayTry" ? "TRY THE SET" : mode == "tower" ? "TOWER " + stage : "LEVEL " + ((stage - 1) / 10 + 1) + "-" + ((stage - 1) % 10 + 1);
+        // The map of each stage, a prefab named as "selectmap" names it; the tutorial and try levels hold theirs.
+        foreach (string mode in new[] { "normal", "hard", "god", "tower" })
+            for (int stage = 1; stage <= (mode == "tower" ? 10 : 30); stage++)
+                Resources.prefabs["map" + mode + stage] = Prefabs.Asset(() => Map(mode, stage,
+                    mode == "tower" ? "TOWER " + stage : "LEVEL " + ((stage - 1) / 10 + 1) + "-" + ((stage - 1) % 10 + 1)).gameObject);
+        if (scene == "GamePlayTur" || scene == "GamePlayTry") Map("normal", 1, scene == "GamePlayTur" ? "TUTORIAL" : "TRY THE SET");
         var ground = new GameObject("Ground") { tag = "ground", layer = LayerMask.NameToLayer("ground") };
         var gb = ground.AddComponent<BoxCollider>();
         gb.center = new Vector3(30, Ground - 1, 0); gb.size = new Vector3(200, 2, 10);
@@ -127,28 +127,25 @@ public static class GameScene
         gm.posStart.position = new Vector3(-3, Ground, 0);
         gm.bosHp.gameObject.SetActive(false);
         Bosses.HpBar(gm.bosHp); // (boss, G21) the boss HP bar and its banner
-        // The tower sends its waves where the hero stands: no "GO" arrow (H5).
-        if (mode == "tower") gm.go.SetActive(false);
+        // The tower sends its waves where the hero stands: no "GO" arrow.
+        if (scene == "GamePlayTower") gm.go.SetActive(false);
 
         var cam = new GameObject("Main Camera") { tag = "MainCamera" };
         cam.transform.position = new Vector3(0, 0, -10);
         cam.AddComponent<Camera>();
         var cc = cam.AddComponent<CameraControl>();
-        var list = waves();
+        var list = Maps[scene]();
         cc.MaxX = list[0].MinPosCam;
         var wm = new GameObject("WaveManager").AddComponent<WaveManager>();
         wm.transform.SetParent(cam.transform, false);
         wm.listWave = list.ToList();
-        wm.level = stage - 1 + (mode == "hard" ? 30 : mode == "god" ? 60 : 0);
     }
 
-    /// <summary>The stage "selectmap" names ("map" + mode + stage), else this scene's first normal stage.</summary>
-    static (string mode, int stage) Selected(int first)
+    static WaveInfo Map(string mode, int stage, string title)
     {
-        string s = PlayerPrefs.GetString("selectmap");
-        int i = s.Length;
-        while (i > 3 && char.IsDigit(s[i - 1])) i--;
-        return s.StartsWith("map") && i < s.Length ? (s.Substring(3, i - 3), int.Parse(s.Substring(i))) : ("normal", first);
+        var map = new GameObject("Map").AddComponent<WaveInfo>();
+        map.modeMap = mode; map.indexMap = stage; map.mapName = title;
+        return map;
     }
 
     /// <summary>

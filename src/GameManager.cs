@@ -29,6 +29,23 @@ public class GameManager : MonoBehaviour
     {
         Instance = this;
         damageCrital = PlayerPrefs.GetFloat("MaxCritDamage");
+        // A campaign or tower level plays the map of the stage picked in the menu, loaded by its name
+        // ("mapnormal12", "maptower3"); the tutorial and try scenes hold their own.
+        GameStatesControl.GameType type = GameStatesControl.Instance.gameType;
+        if (type == GameStatesControl.GameType.campaign)
+            Instantiate(Resources.Load(PlayerPrefs.GetString("selectmap")));
+        else if (type == GameStatesControl.GameType.tower)
+            Instantiate(Resources.Load("maptower" + (TowerBase.indexTower + 1)));
+    }
+
+    /// <summary>The stage's level on the 90-level scale of the level popup: stage, +30 hard, +60 god.</summary>
+    public int Level
+    {
+        get
+        {
+            string mode = WaveInfo.Instace.modeMap;
+            return WaveInfo.Instace.indexMap + (mode == "hard" ? 30 : mode == "god" ? 60 : 0);
+        }
     }
 
     /// <summary>
@@ -50,6 +67,7 @@ public class GameManager : MonoBehaviour
         }
         p.Init(indexW, PlayerPrefs.GetInt("indexhelmet"), PlayerPrefs.GetInt("indexwing", 100), posStart.position);
         CameraControl.Instance.cameraState = CameraControl.CameraState.move;
+        WaveManager.Instance.level = Level;
     }
 
     void Update()
@@ -147,12 +165,10 @@ public class GameManager : MonoBehaviour
         isEnd = true;
         if (win && GameStatesControl.Instance.gameType == GameStatesControl.GameType.campaign)
         {
-            string mode = WaveInfo.Instace.modeMap;
-            int stage = WaveInfo.Instace.indexMap;
-            int n = stage + (mode == "hard" ? 30 : mode == "god" ? 60 : 0);
+            int n = Level;
             gold += 100 + 10 * n;
             exp += 100 + 5 * n * n;
-            SaveStars(mode, stage);
+            SaveStars(WaveInfo.Instace.modeMap, WaveInfo.Instace.indexMap);
         }
         else if (win && GameStatesControl.Instance.gameType == GameStatesControl.GameType.tower)
             SaveStars("tower", WaveInfo.Instace.indexMap);

@@ -4,8 +4,8 @@ using UnityEngine;
 /// The tower panel of the menu: each time it opens it reads the stars of every stage, saved as the
 /// campaign's are with "tower" as the mode and the stage number from 1 ("countStarmaptower" + stage
 /// + "-" + 1..3); a stage button opens the level popup in tower mode and readies the run: its Play
-/// (SelectLevelControl.Play) loads "GamePlayTower" at that stage. "selectmap" stays the campaign's, as
-/// the map reads it.
+/// (SelectLevelControl.Play) loads "GamePlayTower", where GameManager loads that stage's map.
+/// "selectmap" stays the campaign's.
 /// </summary>
 public class TowerBase : MonoBehaviour
 {

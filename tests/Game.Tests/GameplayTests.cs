@@ -122,12 +122,12 @@ public class GameplayTests : GameTest
         Assert.Equal("Kill enemies: " + kills + "/3", Shown("Mission"));
         Assert.Contains("Attack2", clips);
         Assert.Matches(@"^\d+ hit!$", Shown("Combo"));
-        Assert.Equal(5 * kills, GameManager.Instance.exp);
+        Assert.Equal(6 * kills, GameManager.Instance.exp);
 
-        // A coin lies where an enemy fell; walking onto it adds its 5 gold.
+        // A coin lies where an enemy fell; walking onto it adds its 6 gold (5 + the level, 1).
         for (int i = 0; i < 20 && GameManager.Instance.gold == 0; i++)
             Toward(Object.FindObjectOfType<goldControl>().transform.position.x, 10);
-        Assert.True(GameManager.Instance.gold > 0 && GameManager.Instance.gold % 5 == 0);
+        Assert.True(GameManager.Instance.gold > 0 && GameManager.Instance.gold % 6 == 0);
         NoException();
     }
 
@@ -169,18 +169,26 @@ public class GameplayTests : GameTest
         Saved("autoplay", 1);
         PlayerPrefs.SetFloat("healths", 10);
         foreach (int n in new[] { 1, 2, 3 }) PlayerPrefs.SetFloat("skill" + n + "countdown", 5 + n);
-        PlayLevel1("OnPOwerAutoplay");
+        AfterTutorial();
+        Saved("unlocklevelnormal", 2);
+        Run("click MenuControl.Campain false");
+        Run("click Level2/levelControl.ClickMe");
+        Run("click PopUpSlLevelControl.OnPOwerAutoplay");
+        Run("click SelectLevelControl.Play true");
+        Run("tick 300");
+        // Level 1-2 plays in the scene of stages 1-10, as its own stage.
+        Assert.Equal(("GamePlay", "LEVEL 1-2"), (Engine.SceneName, Shown("Title")));
         Assert.Equal(0, PlayerPrefs.GetInt("autoplay"));
         float goldBefore = PlayerPrefs.GetFloat("gold");
         UntilEndPanel();
         Assert.Equal(GameStatesControl.GameState.win, GameStatesControl.Instance.gameState);
-        // Stage 1 pays 110 gold and 105 exp, on top of 5 exp a kill (ten at least) and the coins.
+        // Stage 2 pays 120 gold and 120 exp, on top of 7 exp a kill (ten at least) and the coins.
         var gm = GameManager.Instance;
-        Assert.True(gm.gold >= 110 && gm.exp >= 155);
+        Assert.True(gm.gold >= 120 && gm.exp >= 190);
         Assert.Equal(gm.gold.ToString(), Shown("Gold"));
         Assert.Equal(goldBefore + gm.gold, PlayerPrefs.GetFloat("gold"));
-        Assert.Equal(1, PlayerPrefs.GetInt("countStarmapnormal1-1"));
-        Assert.Equal(2, PlayerPrefs.GetInt("unlocklevelnormal"));
+        Assert.Equal((1, 0), (PlayerPrefs.GetInt("countStarmapnormal2-1"), PlayerPrefs.GetInt("countStarmapnormal1-1")));
+        Assert.Equal(3, PlayerPrefs.GetInt("unlocklevelnormal"));
         Assert.Equal("LEVEL UP! Lv " + PlayerPrefs.GetInt("levelnv"), Shown("Level up"));
 
         // The gold ad multiplies the panel's gold by its factor, 2 to 4.
