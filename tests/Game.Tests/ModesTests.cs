@@ -72,6 +72,24 @@ public class ModesTests : GameTest
     }
 
     [Fact]
+    public void ANewPlayerWhoLeavesTheTutorialLevelEarlyFindsStage1AndSkill1Open()
+    {
+        Start();
+        Run("tick 300");
+        Assert.Equal("GamePlayTur", Engine.SceneName);
+        Start();
+        Run("tick 300");
+        Assert.Equal("Menu", Engine.SceneName);
+        Run("click MenuControl.SkillBt false");
+        Assert.Equal(("Skill 1", "Lv.0"), (Shown("NameSkill"), Shown("Level")));
+        Assert.StartsWith("+0% damage /  Cooldown 12 s", Shown("CurrentText"));
+        Run("click MenuControl.Campain false");
+        Run("click Level1/levelControl.ClickMe");
+        Assert.Equal("LEVEL 1-1", Shown("txtLevel"));
+        NoException();
+    }
+
+    [Fact]
     public void MenuTutorialWalksThroughUpgradeAndInventoryThenTheMapOpens()
     {
         AfterTutorial();

@@ -9,7 +9,8 @@ public class SkillUpgradeTests : MenuPlayerTest
     {
         Menu(250, 6);
         Run("click MenuControl.SkillBt false");
-        Assert.Equal(("Skill 1", "Locked"), (Shown("NameSkill"), Shown("goldText")));
+        Run("click SkillUIControl.clickinforSkill 2");
+        Assert.Equal(("Skill 3", "Locked"), (Shown("NameSkill"), Shown("goldText")));
         Run("click SkillUIControl.BuyGold");
         Assert.Equal("250", Shown("Gold"));
 
