@@ -1466,7 +1466,7 @@ public class CreateGearControl : MonoBehaviour
         if (gWeapon != null)
         {
             // The base value plus its upgrade counts toward a different stat for each slot: Damage
-            // for weapon and wing, Heal for helmet, Amor for body, and DamageCritD for ring.
+            // for weapon and wing, Heal for helmet, Amor for body, and DamageCrit for ring.
             returnValueGear.Damage += gWeapon.OriValue + gWeapon.valueUpgrade;
             for (int i = 0; i < gWeapon.indexProperties.Count; i++)
             {
@@ -1623,7 +1623,7 @@ public class CreateGearControl : MonoBehaviour
 
         if (gRing != null)
         {
-            returnValueGear.DamageCritD += gRing.OriValue + gRing.valueUpgrade;
+            returnValueGear.DamageCrit += gRing.OriValue + gRing.valueUpgrade;
             for (int i = 0; i < gRing.indexProperties.Count; i++)
             {
                 switch (gRing.indexProperties[i])

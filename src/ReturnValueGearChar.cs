@@ -23,7 +23,6 @@ public class ReturnValueGearChar
     public float PerHealth;
     public float PerAmor;
     public float Amor;
-    public float DamageCritD;
     public float Exp;
     public int TimeBonus;
 }

@@ -69,9 +69,9 @@ public class GearTests : MenuPlayerTest
     [Fact]
     public void WearingAndTakingOffGearMovesItsBonusToAndFromTheHero()
     {
-        Menu(0, 0, G(0, 1, 20, true), G(0, 2, 30), G(1, 0, 50));
+        Menu(0, 0, G(0, 1, 20, true), G(0, 2, 30), G(1, 0, 50), G(3, 0, 40));
         Run("click MenuControl.InventoryBt false");
-        int attack = Figure("Attack"), health = Figure("Health");
+        int attack = Figure("Attack"), health = Figure("Health"), critDamage = Figure("CritDamage");
 
         Run("click GearUIControl.ClickItem 0");
         Run("click inforGear/InfoGearUIControl.Equid");
@@ -92,6 +92,12 @@ public class GearTests : MenuPlayerTest
         Assert.Equal("Helmet 1", Shown("itemText0"));
         Assert.Equal(100, PlayerPrefs.GetInt("indexhelmet"));
         Assert.Null(PlayerControl.Instance.hm);
+
+        // A ring's main value is crit damage.
+        Run("click GearUIControl.OpenRingopUp");
+        Run("click GearUIControl.ClickItem 0");
+        Run("click inforGear/InfoGearUIControl.Equid");
+        Assert.Equal(critDamage + 40, Figure("CritDamage"));
         NoException();
     }
 
