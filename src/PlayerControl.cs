@@ -82,38 +82,38 @@ public class PlayerControl : MonoBehaviour
         // Every bonus is in percent. The upgrade value, the per-stack combo bonus and the
         // post-skill bonus are summed, then divided by 100. For example, 20 + 5*3 + 0 gives a
         // multiplier of 1.35.
-        CurrentDame = (OriDamage * basePlayer.ScaleDA1 * (1 + (PlayerPrefs.GetFloat("attack1value") + rtValue.DamageCombo * currentComboDamage
+        CurrentDame = (OriDamage * basePlayer.ScaleDA1 * (1 + (PlayerPrefs.GetFloat("Passiveskill1value") + rtValue.DamageCombo * currentComboDamage
             + (ScaleDamageAfterSkill ? rtValue.DamageAfterSkill : 0f)) / 100));
     }
     public void MathfDameA2()
     {
-        CurrentDame = (OriDamage * basePlayer.ScaleDA2 * (1 + (PlayerPrefs.GetFloat("attack1value") + rtValue.DamageCombo * currentComboDamage
+        CurrentDame = (OriDamage * basePlayer.ScaleDA2 * (1 + (PlayerPrefs.GetFloat("Passiveskill1value") + rtValue.DamageCombo * currentComboDamage
             + (ScaleDamageAfterSkill ? rtValue.DamageAfterSkill : 0f)) / 100));
     }
     public void MathfDameA3()
     {
-        CurrentDame = (OriDamage * basePlayer.ScaleDA3 * (1 + (PlayerPrefs.GetFloat("attack1value") + rtValue.DamageCombo * currentComboDamage
+        CurrentDame = (OriDamage * basePlayer.ScaleDA3 * (1 + (PlayerPrefs.GetFloat("Passiveskill1value") + rtValue.DamageCombo * currentComboDamage
             + (ScaleDamageAfterSkill ? rtValue.DamageAfterSkill : 0f)) / 100));
     }
     public void MathfDameJA1()
     {
-        CurrentDame = (OriDamage * basePlayer.ScaleDJA1 * (1 + (PlayerPrefs.GetFloat("attack1value") + rtValue.DamageCombo * currentComboDamage
+        CurrentDame = (OriDamage * basePlayer.ScaleDJA1 * (1 + (PlayerPrefs.GetFloat("Passiveskill1value") + rtValue.DamageCombo * currentComboDamage
             + (ScaleDamageAfterSkill ? rtValue.DamageAfterSkill : 0f)) / 100));
     }
     public void MathfDameJA2()
     {
-        CurrentDame = (OriDamage * basePlayer.ScaleDJA2 * (1 + (PlayerPrefs.GetFloat("attack1value") + rtValue.DamageCombo * currentComboDamage
+        CurrentDame = (OriDamage * basePlayer.ScaleDJA2 * (1 + (PlayerPrefs.GetFloat("Passiveskill1value") + rtValue.DamageCombo * currentComboDamage
             + (ScaleDamageAfterSkill ? rtValue.DamageAfterSkill : 0f)) / 100));
     }
     public void MathfDameDA1()
     {
-        CurrentDame = (OriDamage * basePlayer.ScaleDDA1 * (1 + (PlayerPrefs.GetFloat("attack1value") + rtValue.DamageCombo * currentComboDamage
+        CurrentDame = (OriDamage * basePlayer.ScaleDDA1 * (1 + (PlayerPrefs.GetFloat("Passiveskill1value") + rtValue.DamageCombo * currentComboDamage
             + (ScaleDamageAfterSkill ? rtValue.DamageAfterSkill : 0f)) / 100));
     }
     public void MathfDameS1()
     {
         // Skills also add the flat DamageSkill percent from gear, and they read their own upgrade
-        // key instead of attack1value.
+        // key instead of Passiveskill1value.
         CurrentDame = (OriDamage * basePlayer.ScaleDS1 * (1 + (PlayerPrefs.GetFloat("skill1value") + rtValue.DamageCombo * currentComboDamage + rtValue.DamageSkill
             + (ScaleDamageAfterSkill ? rtValue.DamageAfterSkill : 0f)) / 100));
     }

@@ -4,7 +4,8 @@ using UnityEngine;
 /// The hitbox of the hero's slashes and skill effects (pool "player"): each enemy it touches takes
 /// the hero's CurrentDame, set by the MathfDame* event of the clip, or a crit of 2 + CreateDamageSacle
 /// times that at PerScreat + critalBonus percent, as Skill3RenderControl rolls it. A slash staggers the
-/// enemy away from the hero, a skill effect (isFall) knocks it down; every hit counts in the combo.
+/// enemy away from the hero, a skill effect (isFall) knocks it down; every hit counts in the combo and
+/// heals the hero by his gear's life on hit.
 /// Its clip's DeActive event returns it to the pool.
 /// </summary>
 public class SlashControl : MonoBehaviour
@@ -24,6 +25,7 @@ public class SlashControl : MonoBehaviour
         else
             e.hit(d, p.transform.position, crit);
         p.ChangeCountComboDamage();
+        p.Healing(p.rtValue.Healing);
         InitUIPlayerControl.Instance.hitTextControl.Hit(1);
     }
 

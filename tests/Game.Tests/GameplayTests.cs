@@ -49,6 +49,7 @@ public class GameplayTests : GameTest
     {
         Saved("powerupHealths", 1);
         Saved("currentvip", 1);
+        PlayerPrefs.SetString("timeendvip", System.DateTime.Now.AddDays(9).ToString());
         PlayerPrefs.SetFloat("healths", 2);
         PlayLevel1("OnPOwerHealths");
         Assert.Equal("GamePlay", Engine.SceneName);
@@ -128,6 +129,29 @@ public class GameplayTests : GameTest
         for (int i = 0; i < 20 && GameManager.Instance.gold == 0; i++)
             Toward(Object.FindObjectOfType<goldControl>().transform.position.x, 10);
         Assert.True(GameManager.Instance.gold > 0 && GameManager.Instance.gold % 6 == 0);
+        NoException();
+    }
+
+    [Fact]
+    public void PassiveSkill1RaisesANormalHitAndLifeOnHitHealsTheHero()
+    {
+        // Passive skill 1 bought to +50%; a worn sword with 10 life on hit.
+        PlayerPrefs.SetFloat("Passiveskill1value", 50);
+        var sword = new GearBase { indexImage = 1, OriValue = 20, speedUpgrade = 1, TypeRate = 76, isSelect = true };
+        sword.indexProperties.Add(4); sword.valueProperties.Add(10);
+        PlayerPrefs.SetString("listweapon", "{\"listweapon\":[" + JsonUtility.ToJson(sword) + "]}");
+        PlayLevel1();
+        StartFirstWave();
+        Run("tick 240");
+        Hero._hp = Hero.hp - 50;
+        for (int i = 0; i < 40 && Hero._hp <= Hero.hp - 50; i++)
+        {
+            Toward(WaveManager.Instance.ListEBase.OrderBy(e => Mathf.Abs(e.transform.position.x - Hero.transform.position.x)).First().transform.position.x, 1);
+            Run("key Space 12");
+            if (i == 0) Assert.Equal(Hero.OriDamage * 1.5f, Hero.CurrentDame, 3);
+            Run("tick 20");
+        }
+        Assert.Equal(Hero.hp - 40, Hero._hp);
         NoException();
     }
 
