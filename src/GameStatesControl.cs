@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -16,7 +17,10 @@ public class GameStatesControl : MonoBehaviour
     private void Awake()
     {
         Instance = this;
-        // The menu swaps this asset when a VIP pack is bought; tier 0 is "no VIP".
+        // The menu swaps this asset when a VIP pack is bought; tier 0 is "no VIP", as a tier is again
+        // once its "timeendvip" has passed.
+        if (PlayerPrefs.GetInt("currentvip") > 0 && DateTime.Now > Convert.ToDateTime(PlayerPrefs.GetString("timeendvip")))
+            PlayerPrefs.SetInt("currentvip", 0);
         vipCur = Resources.Load("Database/vip/vip" + PlayerPrefs.GetInt("currentvip")) as VipInfo;
     }
 }

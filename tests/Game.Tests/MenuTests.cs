@@ -139,6 +139,9 @@ public class MenuTests : GameTest
             Assert.Contains(line, s);
 
         Run("click ProfileControl.ChangeName");
+        UnityEngine.Object.FindObjectOfType<NameChange>().Ok("");
+        Assert.Contains("Gem: 40", Run("show"));
+        Assert.Equal("Ann", PlayerPrefs.GetString("name"));
         Run("click NameChange.Ok Bob");
         s = Run("show");
         Assert.Contains("NAME: Bob", s);
@@ -254,7 +257,7 @@ public class MenuTests : GameTest
     [Fact]
     public void OneSkillUnlocksPerLoadAndAVipHeroWearsTheTiersAura()
     {
-        Home(("levelnv", 12), ("currentvip", 2));
+        Home(("levelnv", 12), ("currentvip", 2), ("timeendvip", DateTime.Now.AddDays(9).ToString()));
         Assert.Equal((1, 0), (PlayerPrefs.GetInt("ulskill2"), PlayerPrefs.GetInt("ulPassiveskill1")));
         Assert.Equal("Shadow2", PlayerControl.Instance.shadow.name);
         Start();

@@ -171,6 +171,13 @@ public class ShopTests : GameTest
         Run("click Vip1/ItemVipUi.Clickme");
         Assert.Equal(20f, PlayerPrefs.GetFloat("gem"));
         Assert.Contains("Vip1: Collected", Show());
+
+        // Once "timeendvip" has passed, the tier has ended and the card offers the purchase again.
+        PlayerPrefs.SetString("timeendvip", DateTime.Now.AddMinutes(-1).ToString());
+        Menu();
+        Run("click VipUIControl.Init");
+        Assert.Equal((0, 0), (PlayerPrefs.GetInt("currentvip"), GameStatesControl.Instance.vipCur.idVip));
+        Assert.Contains("Vip1: <size=25>Purchase</size> / 4.99$ <size=20>/month</size>", Show());
         NoException();
     }
 
