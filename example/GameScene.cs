@@ -110,6 +110,8 @@ public static class GameScene
         gb.center = new Vector3(30, Ground - 1, 0); gb.size = new Vector3(200, 2, 10);
 
         Hud();
+        systems.AddComponent<IapControl>();
+        SalePopup();
         if (scene == "GamePlayTur")
         {
             // The tutorial's hints, and the mark ahead that the hero's run to the right reaches (step 8).
@@ -177,6 +179,17 @@ public static class GameScene
         }
         foreach (var go in new[] { ui.AutoPlayBt, ui.StartTower.gameObject, ui.textAnim.gameObject, ui.lvUp.gameObject, ui.notisl.gameObject })
             go.SetActive(false);
+    }
+
+    /// <summary>The sale popup: a gear piece's picture, name and count, and its buy button.</summary>
+    public static void SalePopup()
+    {
+        var sale = Wire.Make<SaleInventoryIngame>("SaleInventory");
+        foreach (var c in new Component[] { sale.img, sale.nameText, sale.countText }) c.transform.SetParent(sale.popup.transform, false);
+        sale.buyBt.transform.SetParent(sale.popup.transform, false);
+        sale.nameText.name = "Sale"; sale.countText.name = "Sale count";
+        sale.buyBt.AddComponent<Text>().text = "BUY";
+        sale.popup.SetActive(false);
     }
 
     /// <summary>

@@ -188,10 +188,7 @@ public static class MenuScene
             menu.itemShop[i].nameItem.name = "Reward" + (i + 1);
             menu.itemShop[i].countText.name = "Reward" + (i + 1) + " count";
         }
-        var sale = Wire.Make<SaleInventoryIngame>("SaleInventory");
-        foreach (var c in new Component[] { sale.img, sale.nameText, sale.countText }) c.transform.SetParent(sale.popup.transform, false);
-        sale.nameText.name = "Sale"; sale.countText.name = "Sale count";
-        sale.popup.SetActive(false);
+        GameScene.SalePopup();
     }
 
     /// <summary>The hot-sale offer: one preview a set (destroyer, green, purple, blue, as Init prices them).</summary>

@@ -50,7 +50,8 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Spawns the hero as the menu does, but free to move; in try mode he holds the offered set's
-    /// weapon (images 11, 13, 14, 12 for the offers 0-3).
+    /// weapon (images 11, 13, 14, 12 for the offers 0-3). A campaign level offers the missing piece
+    /// of a set he half wears.
     /// </summary>
     void Start()
     {
@@ -68,6 +69,8 @@ public class GameManager : MonoBehaviour
         p.Init(indexW, PlayerPrefs.GetInt("indexhelmet"), PlayerPrefs.GetInt("indexwing", 100), posStart.position);
         CameraControl.Instance.cameraState = CameraControl.CameraState.move;
         WaveManager.Instance.level = Level;
+        if (type == GameStatesControl.GameType.campaign)
+            SaleInventoryIngame.Instance.Offer(p.CheckDo());
     }
 
     void Update()

@@ -167,4 +167,28 @@ public class GearTests : MenuPlayerTest
         Assert.Equal("20", Shown("levelGearText"));
         NoException();
     }
+
+    [Fact]
+    public void ALevelOffersTheMissingPieceOfAHalfWornSetAndOnlyAPaidBuyGrantsIt()
+    {
+        Saved("unlocklevelnormal", 1);
+        PlayerPrefs.SetString("selectmap", "mapnormal1");
+        Menu(0, 0, G(0, 0, 20, true), G(1, 1, 50, true));
+        Run("click MenuControl.Campain false");
+        Run("click Level1/levelControl.ClickMe");
+        Run("click SelectLevelControl.Play true");
+        Run("tick 300");
+        Assert.Equal(("Armor 1", "x1", "BUY"), (Shown("Sale"), Shown("Sale count"), Shown("buyBt")));
+
+        Run("click SaleInventoryIngame.Buy");
+        Assert.Contains("log: OnPurchaseFailed: FAIL. Product: 'salearmor1', PurchaseFailureReason: PaymentDeclined", log);
+        Assert.Equal(("Armor 1", "BUY"), (Shown("Sale"), Shown("buyBt")));
+        Assert.Empty(AddGearControl.ListOf(2));
+
+        UnityEngine.Purchasing.FakeStore.ApproveNextPurchase();
+        Run("click SaleInventoryIngame.Buy");
+        Assert.Equal(0, JsonUtility.FromJson<ListBody>(PlayerPrefs.GetString("listbody")).listbody.Single().indexImage);
+        Assert.Equal(("Armor 1", "x1", null), (Shown("Sale"), Shown("Sale count"), Shown("buyBt")));
+        NoException();
+    }
 }
