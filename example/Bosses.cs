@@ -139,7 +139,7 @@ public static class Bosses
     {
         Wire.ClipsOf[typeof(RockControl)] = "Knockdown=0.5*";
         var r = Wire.Make<RockControl>("Rock");
-        r.damage = 10;
+        r.damage = 10; r.OriHp = 1;
         var box = r.gameObject.AddComponent<BoxCollider>();
         box.isTrigger = true; box.size = new Vector3(0.8f, 0.8f, 1f);
         return r.gameObject;

@@ -91,7 +91,9 @@ public static class Enemies1
 
     public static GameObject BulletE7() => Prefabs.Asset(() =>
     {
-        var b = Wire.Make<BulletR7Control>("BulletE7");
+        // Its E7 (edame) is the one that throws it, set by Init.
+        var b = new GameObject("BulletE7").AddComponent<BulletR7Control>();
+        b.rbody = b.gameObject.AddComponent<Rigidbody>();
         Enemies.Shot(b.gameObject, 0.25f);
         return b.gameObject;
     });

@@ -118,8 +118,9 @@ public static class Enemies2
 
     public static GameObject E12() => Enemies.Body<E12Control>("E12", E12Clips, 12, 150, 18, e =>
     {
+        // A run clip carries it 1.5, less than the width of its attack range on both sides of the hero.
         e.speed = 3f;
-        e.ClampDistanceAttack = new[] { 0.2f, 1f };
+        e.ClampDistanceAttack = new[] { 0.8f, 1.2f };
         e.ClampTimeAttack = new[] { 0.5f, 1.5f };
         // Its body hangs 1 below its anchor: a jump attack reaches it hovering, and it lands 1 over the ground.
         var box = e.GetComponent<BoxCollider>();

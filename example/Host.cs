@@ -76,6 +76,8 @@ public static class Host
     static MonoBehaviour Target(string spec, out string member)
     {
         int dot = spec.LastIndexOf('.');
+        member = null;
+        if (dot < 0) return null;
         string typeName = spec.Substring(0, dot), obj = null;
         member = spec.Substring(dot + 1);
         int slash = typeName.IndexOf('/');

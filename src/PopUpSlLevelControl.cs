@@ -65,6 +65,8 @@ public class PopUpSlLevelControl : MonoBehaviour
             // Ten levels per chapter: index 1 gives "1-1", index 10 gives "1-10", index 11 gives
             // "2-1".
             txtLevel.text = "LEVEL " + ((index - 1) / 10 + 1) + "-" + ((index - 1) % 10 + 1);
+            goldreward.gameObject.SetActive(true);
+            expreward.gameObject.SetActive(true);
             // Example: hard level 5 gives 100 + 10 * 35 = 450 gold.
             goldreward.text = "+ " + (100 + 10 * (i + index)).ToString() + " GOLD";
             // EXP grows with the square: hard level 5 gives 100 + 5 * 35 * 35 = 6225.
@@ -95,8 +97,7 @@ public class PopUpSlLevelControl : MonoBehaviour
         {
             // Tower index is 0-based, so index 0 is shown as "TOWER 1".
             txtLevel.text = "TOWER " + (index + 1);
-            // Tower hides the reward texts, and nothing here shows them again; a later non-tower
-            // open keeps them hidden unless something outside this method turns them back on.
+            // Tower hides the reward texts.
             goldreward.gameObject.SetActive(false);
             expreward.gameObject.SetActive(false);
             for (int j = 0; j < 3; j++)

@@ -83,7 +83,7 @@ namespace UnityEngine.Purchasing
         static bool approveNext;
         readonly IStoreListener listener;
         public ProductCollection products { get; }
-        internal FakeStore(IStoreListener listener, IEnumerable<Product> list) { this.listener = listener; products = new ProductCollection(list); }
+        internal FakeStore(IStoreListener listener, IEnumerable<Product> list) { this.listener = listener; products = new ProductCollection(list); approveNext = false; }
 
         /// <summary>For tests only: the next InitiatePurchase is paid (ProcessPurchase) instead of declined. Nothing in the game or host calls it.</summary>
         public static void ApproveNextPurchase() => approveNext = true;

@@ -109,6 +109,7 @@ public class BossTests : GameTest
         // Below half its HP the boss stomps; the hero, off autoplay now, runs under the nearest rock of each stomp.
         Run("set Player1Control.AutoPlay False");
         bool stunned = false;
+        float killed = PlayerPrefs.GetFloat("enemykilled");
         for (int n = 0; n < 6 && !stunned; n++)
         {
             var rock = Until(Live<RockControl>, 60);
@@ -131,6 +132,8 @@ public class BossTests : GameTest
             stunned &= Hero.DamageTaken < taken;
         }
         Assert.True(stunned);
+        // A rock that breaks is no kill.
+        Assert.Equal(killed, PlayerPrefs.GetFloat("enemykilled"));
         Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
     }
 

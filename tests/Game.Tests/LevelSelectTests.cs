@@ -211,6 +211,11 @@ public class LevelSelectTests : GameTest
         var popup = MenuControl.Instance.popup;
         Assert.Equal(new[] { true, false, false }, popup.starMission.Select(m => m.activeSelf));
         Assert.Equal(GameStatesControl.GameType.tower, GameStatesControl.Instance.gameType);
+
+        // A campaign level's popup after it shows its rewards again.
+        Run("click MenuControl.Campain false");
+        Run("click Level1/levelControl.ClickMe");
+        Assert.Contains("goldreward: + 110 GOLD", Run("show"));
         NoException();
     }
 }
