@@ -31,6 +31,19 @@ public class CreateGearControl : MonoBehaviour
     }
 
     /// <summary>
+    /// The picture of the piece of that slot (0 weapon, 1 helmet, 2 body, 3 ring, 4 wing) and image.
+    /// </summary>
+    public Sprite ImgGear(int type, int index)
+    {
+        return new[] { ListImgWeapon, ListImgHelmet, ListImgBody, ListImgRing, ListImgWing }[type][index];
+    }
+
+    public string NameGear(int type, int index)
+    {
+        return new[] { ListNameWeapon, ListNameHelmet, ListNameBody, ListNameRing, ListNameWing }[type][index];
+    }
+
+    /// <summary>
     /// Returns the first weapon marked isSelect in the owned list, or null if none is marked. Only
     /// the first match counts when several are selected.
     /// </summary>

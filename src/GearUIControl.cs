@@ -141,15 +141,15 @@ public class GearUIControl : MonoBehaviour
             itemImg[i].gameObject.SetActive(i < shown.Count);
             if (i < shown.Count)
             {
-                itemImg[i].sprite = Img(shown[i]);
-                itemText[i].text = Name(shown[i]) + (shown[i].levelGear > 0 ? " +" + shown[i].levelGear : "");
+                itemImg[i].sprite = CreateGearControl.Instance.ImgGear(shown[i].TypeGear, shown[i].indexImage);
+                itemText[i].text = CreateGearControl.Instance.NameGear(shown[i].TypeGear, shown[i].indexImage) + (shown[i].levelGear > 0 ? " +" + shown[i].levelGear : "");
             }
         }
     }
 
     void SetSlot(GearBase g, int s)
     {
-        slotImg[s].sprite = g != null ? Img(g) : slotEmpty[s];
+        slotImg[s].sprite = g != null ? CreateGearControl.Instance.ImgGear(g.TypeGear, g.indexImage) : slotEmpty[s];
         slotLv[s].text = g != null && g.levelGear > 0 ? "+" + g.levelGear : "";
     }
 
@@ -165,17 +165,5 @@ public class GearUIControl : MonoBehaviour
     {
         PlayerControl p = PlayerControl.Instance;
         return new[] { p.wp, p.hm, p.am, p.rg, p.wi }[s];
-    }
-
-    static Sprite Img(GearBase g)
-    {
-        CreateGearControl c = CreateGearControl.Instance;
-        return new[] { c.ListImgWeapon, c.ListImgHelmet, c.ListImgBody, c.ListImgRing, c.ListImgWing }[g.TypeGear][g.indexImage];
-    }
-
-    static string Name(GearBase g)
-    {
-        CreateGearControl c = CreateGearControl.Instance;
-        return new[] { c.ListNameWeapon, c.ListNameHelmet, c.ListNameBody, c.ListNameRing, c.ListNameWing }[g.TypeGear][g.indexImage];
     }
 }

@@ -46,10 +46,9 @@ public class SaleInventoryIngame : MonoBehaviour
 
     void Show(int type, int image, int count)
     {
-        CreateGearControl c = CreateGearControl.Instance;
         popup.SetActive(true);
-        img.sprite = new[] { c.ListImgWeapon, c.ListImgHelmet, c.ListImgBody, c.ListImgRing, c.ListImgWing }[type][image];
-        nameText.text = new[] { c.ListNameWeapon, c.ListNameHelmet, c.ListNameBody, c.ListNameRing, c.ListNameWing }[type][image];
+        img.sprite = CreateGearControl.Instance.ImgGear(type, image);
+        nameText.text = CreateGearControl.Instance.NameGear(type, image);
         countText.text = "x" + count;
     }
 

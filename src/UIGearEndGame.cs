@@ -20,8 +20,7 @@ public class UIGearEndGame : MonoBehaviour
             t.text = string.Empty;
             return;
         }
-        CreateGearControl c = CreateGearControl.Instance;
-        img.sprite = new[] { c.ListImgWeapon, c.ListImgHelmet, c.ListImgBody, c.ListImgRing, c.ListImgWing }[g.TypeGear][g.indexImage];
-        t.text = new[] { c.ListNameWeapon, c.ListNameHelmet, c.ListNameBody, c.ListNameRing, c.ListNameWing }[g.TypeGear][g.indexImage];
+        img.sprite = CreateGearControl.Instance.ImgGear(g.TypeGear, g.indexImage);
+        t.text = CreateGearControl.Instance.NameGear(g.TypeGear, g.indexImage);
     }
 }
