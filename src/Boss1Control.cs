@@ -106,18 +106,10 @@ public class Boss1Control : EnemyBase
         b.Init(PosAttack, this);
         ListBl.Add(b);
     }
-    public override void hit(float value, bool isFall, bool isCreat)
+    /// <summary>Every hit, either kind: the gear's boss damage on top, the HP bar, a spark; death at 0.</summary>
+    protected override void TakeDamage(float value, bool isCreat)
     {
-        base.hit(value * (1 + PlayerControl.Instance.rtValue.DamageBoss / 100), isFall, isCreat);
-        OnHit();
-    }
-    public override void hit(float value, Vector3 PosAttack, bool isCreat)
-    {
-        base.hit(value * (1 + PlayerControl.Instance.rtValue.DamageBoss / 100), PosAttack, isCreat);
-        OnHit();
-    }
-    void OnHit()
-    {
+        base.TakeDamage(value * (1 + PlayerControl.Instance.rtValue.DamageBoss / 100), isCreat);
         GameManager.Instance.bosHp.Change(hp, OriHp);
         Transform t = PoolManager.Pools["effect"].Spawn("EffHit");
         t.position = transform.position + new Vector3(0, 1.8f, 0) + new Vector3(Random.Range(-0.3f, 0.3f), Random.Range(-0.2f, 0.2f));

@@ -102,7 +102,7 @@ public class EnemyBase : MonoBehaviour
     /// Lowers hp after the shield, plays the hit sound, flashes white and shows the number. Death and
     /// the hit reaction are left to the subclass.
     /// </summary>
-    void TakeDamage(float value, bool isCreat)
+    protected virtual void TakeDamage(float value, bool isCreat)
     {
         value = (int)((value * (100 - shield) / 100) + Random.Range(-shield, shield));
         if (value > 0)

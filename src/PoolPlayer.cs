@@ -24,15 +24,15 @@ public class PoolPlayer : MonoBehaviour
     /// </summary>
     public Transform CreateWeapon(string name)
     {
-        return PoolManager.Pools["player"].Spawn(name);
+        return CreatePlayer(name);
     }
     public Transform CreateHelmet(string name)
     {
-        return PoolManager.Pools["player"].Spawn(name);
+        return CreatePlayer(name);
     }
     public Transform ChangeWing(string name)
     {
-        return PoolManager.Pools["player"].Spawn(name);
+        return CreatePlayer(name);
     }
     public void DesObj(Transform obj)
     {
