@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Pool "enemy", the bosses and what they spawn (G18-G22): Boss1-Boss3, their shots, Boss2's falling
+/// Pool "enemy", the bosses and what they spawn: Boss1-Boss3, their shots, Boss2's falling
 /// Rock; and the boss HP bar's banner. Each builder is one entry of Enemies.Kinds.
 /// </summary>
 public static class Bosses

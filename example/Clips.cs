@@ -11,7 +11,7 @@ public static class Clips
 {
     public const string Loading = "LoadingIdle=1: 0 ChangeTimeScale 0, 1 OnChaneLevel | New Animation=1: 0.5 ChangeTimeScale 1, 1 OutLoading";
 
-    // --- The hero (Player1Control), gameplay (F): Idle first, as the menu shows him. The attacks lunge and stop
+    // The hero (Player1Control): Idle first, as the menu shows him. The attacks lunge and stop
     // (AddForceAttack), set the damage (MathfDame*) and spawn the slash hitbox at the hit frame, let a held
     // button chain the next hit (CheckOutAttack*) and end (OutAttack*); loops end with OutFallIdle, which
     // strikes the victory pose once the level is won.
@@ -29,7 +29,6 @@ public static class Clips
         + " | Skill2=0.8: 0 ChangeCurr Skill2, 0.1 MathfDameS2, 0.25 CheckMaxSkill2, 0.3 CreateSlashSkillSword1 SlashSkill2, 0.3 CallShake, 0.5 ChangeCanOutSkill, 0.8 OutSkill"
         + " | Skill3=0.7: 0 ChangeCurr Skill3, 0.1 CreateEffHandSkill3 EffHandSkill3, 0.25 MathfDameS3, 0.3 CallSkill3, 0.3 CreateSlashSkill3 SlashSkill3, 0.45 AddForceSkill3, 0.55 ChangeCanOutSkill, 0.7 OutSkill"
         + " | BeHit=0.3: 0.3 OutHit | Stun=1: 1 OutHit | Shackle=1* | Die=1.5: 1.5 OutDie | Victory=1.5: 0.2 TimeScale1, 1.5 OutPush";
-    // --- end of the hero (F)
 
     public static RuntimeAnimatorController Parse(string table)
     {

@@ -43,19 +43,16 @@ public static class Enemies
             Shot(b.gameObject, 0.2f);
             return b.gameObject;
         }),
-        // --- G6-G9 (foes1): E3, E4, E5, E7 and their shots, built in Enemies1.cs.
+        // E3, E4, E5, E7 and their shots, built in Enemies1.cs.
         ["E3"] = Enemies1.E3, ["BulletE3"] = Enemies1.BulletE3, ["E4"] = Enemies1.E4, ["E5"] = Enemies1.E5,
         ["E7"] = Enemies1.E7, ["BulletE7"] = Enemies1.BulletE7,
-        // --- end of G6-G9
-        // --- G10-G17 (foes2): E8-E12, E14-E16 and their shots, built in Enemies2.cs.
+        // E8-E12, E14-E16 and their shots, built in Enemies2.cs.
         ["E8"] = Enemies2.E8, ["bullet1E8"] = Enemies2.Bullet1E8, ["bullet2E8"] = Enemies2.Bullet2E8,
         ["E9"] = Enemies2.E9, ["BulletE9"] = Enemies2.BulletE9, ["E10"] = Enemies2.E10, ["E11"] = Enemies2.E11,
         ["E12"] = Enemies2.E12, ["E14"] = Enemies2.E14, ["E15"] = Enemies2.E15, ["E16"] = Enemies2.E16,
-        // --- end of G10-G17
-        // --- G18-G22 (boss): the bosses, their shots and Boss2's rocks, built in Bosses.cs.
+        // The bosses, their shots and Boss2's rocks, built in Bosses.cs.
         ["Boss1"] = Bosses.Boss1, ["BulletBoss1"] = Bosses.BulletBoss1, ["Boss2"] = Bosses.Boss2, ["BulletBoss2"] = Bosses.BulletBoss2,
         ["Rock"] = Bosses.Rock, ["Boss3"] = Bosses.Boss3, ["BulletBoss3"] = Bosses.BulletBoss3, ["bullet2Boss3"] = Bosses.Bullet2Boss3,
-        // --- end of G18-G22
     };
 
     /// <summary>Registers every kind in the scene's pool "enemy".</summary>
@@ -76,7 +73,7 @@ public static class Enemies
             var e = Wire.Make<T>(name);
             e.gameObject.tag = "enemy";
             e.gameObject.layer = LayerMask.NameToLayer("enemy");
-            // (foes1) the body box is the one an Inspector field may already name (E5's _box).
+            // The body box is the one an Inspector field may already name (E5's _box).
             var box = e.GetComponent<BoxCollider>() ?? e.gameObject.AddComponent<BoxCollider>();
             box.center = new Vector3(0, 0.8f, 0);
             box.size = new Vector3(0.8f, 1.6f, 1f);

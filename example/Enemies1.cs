@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Pool "enemy", kinds E3, E4, E5 and E7 (G6-G9) and the shots they spawn: bodies, hitboxes,
+/// Pool "enemy", kinds E3, E4, E5 and E7 and the shots they spawn: bodies, hitboxes,
 /// numbers and clip tables. Each builder is one entry of Enemies.Kinds.
 /// </summary>
 public static class Enemies1

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Pool "enemy", kinds E8-E12 and E14-E16 (G10-G17) and the shots they spawn: bodies, hitboxes,
+/// Pool "enemy", kinds E8-E12 and E14-E16 and the shots they spawn: bodies, hitboxes,
 /// numbers and clip tables. Each builder is one entry of Enemies.Kinds.
 /// </summary>
 public static class Enemies2

@@ -25,24 +25,24 @@ public static class GameScene
     /// </summary>
     public static readonly Dictionary<string, Func<Wave[]>> Maps = new Dictionary<string, Func<Wave[]>>
     {
-        // (foes1, G6-G9) E3-E5 and E7 join the E1/E2 waves: E7 and E5 open GamePlay 1, E3 and E4 GamePlay 2.
+        // E3-E5 and E7 join the E1/E2 waves: E7 and E5 open GamePlay 1, E3 and E4 GamePlay 2.
         ["GamePlay"] = () => new[] { W(4, 12, 1000, 3, "E1,E1,E1"), W(24, 34, 1000, 4, "E1,E3,E2,E4"),
-            // (boss, G18-G22) a boss ends the last wave of each level: every enemy of that wave to kill.
+            // A boss ends the last wave of each level: every enemy of that wave to kill.
             W(46, 56, 1000, 5, "E1,E2,E1,E1,Boss1") },
         ["GamePlay 1"] = () => new[] { W(4, 12, 1000, 4, "E7,E5,E1,E2"), W(24, 34, 2, 3, "E2,E1,E2,E2"), W(46, 56, 1000, 6, "E1,E7,E2,E5,E3,E4"),
-            // (foes2, G10-G17) the shooters and brawlers E8-E11, then the flyer E12 with E14.
+            // The shooters and brawlers E8-E11, then the flyer E12 with E14.
             W(68, 78, 1000, 4, "E8,E9,E10,E11"),
-            // (boss) Boss2 ends the last wave.
+            // Boss2 ends the last wave.
             W(90, 100, 1000, 4, "E12,E14,E12,Boss2") },
         ["GamePlay 2"] = () => new[] { W(4, 12, 1000, 5, "E3,E4,E2,E1,E5"), W(24, 34, 1, 4, "E1,E2,E1,E1,E1"), W(46, 56, 1000, 7, "E1,E7,E3,E2,E4,E5,E1"),
-            // (foes2, G15, G17) the summoner E16 among E15s.
-            // (boss) Boss3 ends the last wave.
+            // The summoner E16 among E15s.
+            // Boss3 ends the last wave.
             W(68, 78, 1000, 5, "E15,E16,E15,E15,Boss3") },
         // The tutorial's waves start at its steps 10, 15 and 17; the last is too strong to win.
         ["GamePlayTur"] = () => new[] { W(0, 10, 1000, 1, "E1"), W(0, 10, 1000, 2, "E1,E2"), W(0, 10, 1000, 30, "E1,E1,E2,E1,E2,E1,E1,E2") },
         // Try mode sends its first wave again and again.
         ["GamePlayTry"] = () => new[] { W(0, 10, 1000, 3, "E1,E2,E1") },
-        // --- Tower (H5): three waves of sub-waves; the next starts when every enemy of one is killed.
+        // The tower: three waves of sub-waves; the next starts when every enemy of one is killed.
         ["GamePlayTower"] = () => new[] { T(S(0, 1, "E1,E1"), S(2, 1, "E2")), T(S(0, 1, "E1,E2"), S(2, 1, "E1,E1")), T(S(0, 1, "E1,E2,E1"), S(3, 1, "E2,E1")) },
     };
 
@@ -52,7 +52,7 @@ public static class GameScene
         ListE = enemies, ListEH = "", ListEG = "", listEnemyInWaves = new ListEnemyInWave[0],
     };
 
-    // --- Tower (H5): a wave of sub-waves that start together after its delay; a sub-wave waits its own
+    // A tower wave: sub-waves that start together after its delay; a sub-wave waits its own
     // delay, then spawns its list at its rate.
     static Wave T(params ListEnemyInWave[] subs)
     {
@@ -63,14 +63,11 @@ public static class GameScene
     }
 
     static ListEnemyInWave S(float delay, float rate, string enemies) => new ListEnemyInWave { startTimeDelay = delay, timeRateSpawn = rate, ListE = enemies };
-    // --- end of tower (H5)
 
     static readonly (string key, int size)[] sizes =
     {
         ("InitUIPlayerControl.GraySkill", 4), ("LoseUiControl.t", 3), ("LoseUiControl.doG", 4), ("LoseUiControl.spr", 3),
         ("Skill1RenderControl.ListSword", 5),
-        ("CreateGearControl.ListImgWeapon", 15), ("CreateGearControl.ListImgHelmet", 15), ("CreateGearControl.ListImgBody", 15),
-        ("CreateGearControl.ListImgRing", 15), ("CreateGearControl.ListImgWing", 3),
     };
 
     public static void Build(string scene)
@@ -82,11 +79,7 @@ public static class GameScene
 
         var systems = new GameObject("Systems");
         systems.AddComponent<PoolPlayer>();
-        var gear = systems.AddComponent<CreateGearControl>();
-        Wire.Fill(gear, 0);
-        gear.value = (ListValueGearProperties)Resources.Load("Database/gear");
-        gear.ListNameWeapon = Names("Sword", 15); gear.ListNameHelmet = Names("Helmet", 15);
-        gear.ListNameBody = Names("Armor", 15); gear.ListNameRing = Names("Ring", 15); gear.ListNameWing = Names("Wings", 3);
+        Prefabs.Gear(systems);
         Prefabs.PlayerPool();
         HeroPool();
         Enemies.Pool();
@@ -128,7 +121,7 @@ public static class GameScene
         gm.go.AddComponent<Text>().text = "GO! >>";
         gm.posStart.position = new Vector3(-3, Ground, 0);
         gm.bosHp.gameObject.SetActive(false);
-        Bosses.HpBar(gm.bosHp); // (boss, G21) the boss HP bar and its banner
+        Bosses.HpBar(gm.bosHp);
         // The tower sends its waves where the hero stands: no "GO" arrow.
         if (scene == "GamePlayTower") gm.go.SetActive(false);
 
@@ -204,7 +197,7 @@ public static class GameScene
                 pool.Add(Hitbox(kind + "-" + k, new Vector3(0.9f, 0.8f, 0), new Vector3(1.8f, 1.6f, 2f), false, "0.25"));
         // Skill 1: five swords fall across the view; skill 2: the slam around the hero.
         pool.Add(Hitbox("EffSwordSkill1", new Vector3(0, -1.5f, 0), new Vector3(2.5f, 3f, 2f), true, "0.3"));
-        // (foes1) The slam sits 1 ahead in z of the hero, turned with him: centred on its own z it reaches
+        // The slam sits 1 ahead in z of the hero, turned with him: centred on its own z it reaches
         // the enemies whichever way he faces.
         pool.Add(Hitbox("SlashSkill2", new Vector3(0, 0.8f, 0), new Vector3(5f, 2f, 4f), true, "0.3"));
         pool.Add(Prefabs.Asset(() =>
@@ -255,6 +248,4 @@ public static class GameScene
         box.isTrigger = true; box.center = new Vector3(0, 0.3f, 0); box.size = new Vector3(0.6f, 0.6f, 1f);
         return go;
     });
-
-    static string[] Names(string kind, int n) => Enumerable.Range(1, n).Select(i => kind + " " + i).ToArray();
 }

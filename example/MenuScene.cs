@@ -36,7 +36,7 @@ public static class MenuScene
     public static void Build()
     {
         foreach (var (key, size) in sizes) Wire.Sizes[key] = size;
-        // Home screen (B): a panel that slides in refreshes its saved-number label; the home strip
+        // Home screen: a panel that slides in refreshes its saved-number label; the home strip
         // starts folded and refreshes the hero's figures as it unfolds.
         Wire.ClipsOf[typeof(UIMenuControl)] = "OnUi=0.3: 0 Change | OutUi=0.3: 0.3 EndOut";
         Wire.ClipsOf[typeof(infoGroundControl)] = "infoClose=0.3 | infoOpen=0.3: 0 ChangeText";
@@ -44,20 +44,13 @@ public static class MenuScene
         Resources.prefabs["tutorial"] = Prefabs.Asset(() => Wire.Make<TutorialMenu>("tutorial").gameObject);
         Resources.prefabs["HotSaleMenu"] = Prefabs.Asset(HotSale);
         Resources.prefabs["NameChange"] = Prefabs.Asset(() => new GameObject("NameChange").AddComponent<NameChange>().gameObject);
-        for (int i = 1; i <= 3; i++) Resources.prefabs["Icon_vip" + i] = Prefabs.Asset(() => Label(null, "Icon_vip" + i, "VIP " + i).gameObject);
+        for (int i = 1; i <= 3; i++) Resources.prefabs["Icon_vip" + i] = Prefabs.Asset(() => Scenes.Label(null, "Icon_vip" + i, "VIP " + i).gameObject);
 
         var systems = new GameObject("Systems");
         systems.AddComponent<StaminaControl>();
         systems.AddComponent<IapControl>();
         systems.AddComponent<PoolPlayer>();
-        var gear = systems.AddComponent<CreateGearControl>();
-        Wire.Sizes["CreateGearControl.ListImgWeapon"] = Wire.Sizes["CreateGearControl.ListImgHelmet"] = 15;
-        Wire.Sizes["CreateGearControl.ListImgBody"] = Wire.Sizes["CreateGearControl.ListImgRing"] = 15;
-        Wire.Sizes["CreateGearControl.ListImgWing"] = 3;
-        Wire.Fill(gear, 0);
-        gear.value = (ListValueGearProperties)Resources.Load("Database/gear");
-        gear.ListNameWeapon = Names("Sword", 15); gear.ListNameHelmet = Names("Helmet", 15);
-        gear.ListNameBody = Names("Armor", 15); gear.ListNameRing = Names("Ring", 15); gear.ListNameWing = Names("Wings", 3);
+        Prefabs.Gear(systems);
 
         var cam = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
         var menu = Wire.Make<MenuControl>("MenuControl");
@@ -75,7 +68,7 @@ public static class MenuScene
         menu.Slmap.popUp = Same(menu.Slmap.popUp, menu.popup);
         var tower = menu.TowerPanel.AddComponent<TowerBase>();
         tower.listItemTower = new ListItemTower { itemTowers = Enumerable.Range(0, 10).Select(_ => new ItemTower()).ToArray() };
-        // --- Level select (E): the level popup stays beside the map, over it and over the tower panel, both of
+        // Level select: the level popup stays beside the map, over it and over the tower panel, both of
         // which open it; it holds the power-up choices. The ten stage buttons by slot ("Level1/levelControl.ClickMe"),
         // each with its lock; the world's star bar and its three chests.
         menu.popup.gameObject.AddComponent<PowerUpControl>();
@@ -95,7 +88,6 @@ public static class MenuScene
             box.starNeed = 10 * (i + 1);
             box.t.name = "Chest" + (i + 1);
         }
-        // --- end of level select (E)
 
         // The stat upgrades, one row a stat, and the home button's badge.
         string[] stats = { "attacks", "shields", "healths", "critdamage" };
@@ -139,7 +131,6 @@ public static class MenuScene
             c.gameObject.SetActive(false);
     }
 
-    // --- Shop (D) ---
     /// <summary>
     /// The store's tabs, each titled by its packs, its remove-ads offer and info popup (a pack's info button
     /// sets its text); seven days of daily bonus ("Day2/ItemDailyBonusControl.CollectedItem"); the wheel's six
@@ -205,9 +196,7 @@ public static class MenuScene
         hot.price.name = "Hot sale price";
         return hot.gameObject;
     }
-    // --- end of shop (D)
 
-    // --- Gear, skills and stat upgrades (C) ---
     /// <summary>
     /// The inventory's cells (a name under each icon), the two gear popups (the list piece's
     /// "inforGear" with a sell button, the worn piece's "inforInChar" without), the property rows
@@ -258,9 +247,7 @@ public static class MenuScene
             row.AnimEff.SetActive(false);
         }
     }
-    // --- end of gear, skills and stat upgrades (C)
 
-    // --- Home screen (B) ---
     /// <summary>
     /// What the home screen's popups say and where they sit, the sign-in button's two faces, the hero's
     /// stage, and the tower panel that slides in and out (UIMenuControl) showing the stamina a run
@@ -268,9 +255,9 @@ public static class MenuScene
     /// </summary>
     static void HomeScreen(MenuControl menu)
     {
-        Label(menu.quitObj.transform, "QuitText", "Do you want to quit the game?");
-        Label(menu.ratenow.transform, "RateText", "Do you like the game? Rate us 5 stars!");
-        Label(menu.moreGameGalaxy.transform, "MoreGamesText", "More games for you: have a look!");
+        Scenes.Label(menu.quitObj.transform, "QuitText", "Do you want to quit the game?");
+        Scenes.Label(menu.ratenow.transform, "RateText", "Do you like the game? Rate us 5 stars!");
+        Scenes.Label(menu.moreGameGalaxy.transform, "MoreGamesText", "More games for you: have a look!");
         // Popups of the second canvas: Back leaves them to their own buttons and does not ask to quit over them.
         foreach (var popup in new[] { menu.ratenow, menu.moreGameGalaxy, menu.rewaredGalaxy.gameObject })
             popup.transform.SetParent(menu.Cv2, false);
@@ -280,17 +267,8 @@ public static class MenuScene
         Wire.Fill(menu.TowerPanel.AddComponent<UIMenuControl>(), 0);
         var stamina = menu.TowerPanel.AddComponent<textControl>();
         stamina.value = "stamina";
-        stamina.txt = Label(menu.TowerPanel.transform, "TowerStamina", "");
+        stamina.txt = Scenes.Label(menu.TowerPanel.transform, "TowerStamina", "");
     }
-
-    static Text Label(Transform parent, string name, string text)
-    {
-        var t = new GameObject(name).AddComponent<Text>();
-        if (parent != null) t.transform.SetParent(parent, false);
-        t.text = text;
-        return t;
-    }
-    // --- end of home screen (B)
 
     /// <summary>The script's own object stands for the panel; the placeholder goes.</summary>
     static GameObject Same(GameObject placeholder, Component c)
@@ -298,6 +276,4 @@ public static class MenuScene
         Object.Destroy(placeholder);
         return c.gameObject;
     }
-
-    static string[] Names(string kind, int n) => Enumerable.Range(1, n).Select(i => kind + " " + i).ToArray();
 }

@@ -18,6 +18,22 @@ public static class Prefabs
         finally { Engine.MakingAssets = was; }
     }
 
+    /// <summary>The gear tables on the scene's systems object: a blank picture and a name for each of the
+    /// 15 pieces of a slot (3 wings), and the gear data.</summary>
+    public static void Gear(GameObject systems)
+    {
+        var gear = systems.AddComponent<CreateGearControl>();
+        Wire.Sizes["CreateGearControl.ListImgWeapon"] = Wire.Sizes["CreateGearControl.ListImgHelmet"] = 15;
+        Wire.Sizes["CreateGearControl.ListImgBody"] = Wire.Sizes["CreateGearControl.ListImgRing"] = 15;
+        Wire.Sizes["CreateGearControl.ListImgWing"] = 3;
+        Wire.Fill(gear, 0);
+        gear.value = (ListValueGearProperties)Resources.Load("Database/gear");
+        gear.ListNameWeapon = Names("Sword", 15); gear.ListNameHelmet = Names("Helmet", 15);
+        gear.ListNameBody = Names("Armor", 15); gear.ListNameRing = Names("Ring", 15); gear.ListNameWing = Names("Wings", 3);
+    }
+
+    static string[] Names(string kind, int n) => Enumerable.Range(1, n).Select(i => kind + " " + i).ToArray();
+
     public static BaseGame[] BaseGames => new[] { "attack", "shield", "health", "critdamage" }
         .Select(s => (BaseGame)Resources.Load("Database/base/" + s)).ToArray();
 
@@ -51,7 +67,7 @@ public static class Prefabs
     static GameObject Popup(string name) => Asset(() =>
     {
         var h = Wire.Make<hpControl>(name);
-        h.t.name = name; // (F) the number shows under its popup's name
+        h.t.name = name; // the number shows under its popup's name
         h.gameObject.AddComponent<Animator>().runtimeAnimatorController = Clips.Parse("Popup=0.8: 0.8 des");
         return h.gameObject;
     });

@@ -12,13 +12,13 @@ public static class Scenes
     {
         ["Loading"] = Loading,
         ["Menu"] = MenuScene.Build,
-        // Gameplay (F): example/GameScene.cs.
+        // Gameplay: example/GameScene.cs.
         ["GamePlay"] = () => GameScene.Build("GamePlay"),
         ["GamePlay 1"] = () => GameScene.Build("GamePlay 1"),
         ["GamePlay 2"] = () => GameScene.Build("GamePlay 2"),
         ["GamePlayTur"] = () => GameScene.Build("GamePlayTur"),
         ["GamePlayTry"] = () => GameScene.Build("GamePlayTry"),
-        // Tower mode (H5): the tower's stages, one scene.
+        // The tower's stages, one scene.
         ["GamePlayTower"] = () => GameScene.Build("GamePlayTower"),
     };
 
@@ -31,16 +31,11 @@ public static class Scenes
         return true;
     }
 
-    static GameObject Child(GameObject parent, string name)
+    /// <summary>A text of that name and content, under parent where one is given.</summary>
+    public static Text Label(Transform parent, string name, string text = "")
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    static Text Label(GameObject parent, string name, string text = "")
-    {
-        var t = Child(parent, name).AddComponent<Text>();
+        var t = new GameObject(name).AddComponent<Text>();
+        if (parent != null) t.transform.SetParent(parent, false);
         t.text = text;
         return t;
     }
@@ -60,7 +55,7 @@ public static class Scenes
         anim.runtimeAnimatorController = Clips.Parse(Clips.Loading);
         var loading = root.AddComponent<LoadingControl>();
         loading.anim = anim;
-        loading.txt = Label(root, "Tip");
+        loading.txt = Label(root.transform, "Tip");
         loading.ListTip = new[]
         {
             "Upgrade your sword to hit harder.",
