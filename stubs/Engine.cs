@@ -34,7 +34,6 @@ namespace UnityEngine
 
         static Engine() { CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture; CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
 
-        public static IEnumerable<GameObject> Objects => objects.ToList();
         public static IEnumerable<MonoBehaviour> Behaviours() => behaviours.Where(b => !b.destroyed).ToList();
         internal static void Log(string s) { if (Logged != null) Logged(s); else Console.WriteLine(s); }
 
@@ -335,14 +334,14 @@ namespace UnityEngine
             foreach (var c in coroutines.ToList())
             {
                 if (c.done) continue;
-                if (c.waitFor != null ? !c.waitFor.done : (Time.time < c.waitScaled || Time.unscaledTime < c.waitReal)) continue;
+                if (c.waitFor != null ? !c.waitFor.done : Time.time < c.waitScaled) continue;
                 Step(c);
             }
             coroutines.RemoveAll(c => c.done);
         }
         static void Step(Coroutine c)
         {
-            c.waitFor = null; c.waitScaled = c.waitReal = float.NegativeInfinity;
+            c.waitFor = null; c.waitScaled = float.NegativeInfinity;
             while (!c.done && c.stack.Count > 0)
             {
                 if (c.owner.destroyed) { c.done = true; break; }
@@ -354,7 +353,6 @@ namespace UnityEngine
                 switch (top.Current)
                 {
                     case WaitForSeconds w: c.waitScaled = Time.time + w.seconds; return;
-                    case WaitForSecondsRealtime w: c.waitReal = Time.unscaledTime + w.seconds; return;
                     case Coroutine other: c.waitFor = other; return;
                     case IEnumerator nested: c.stack.Push(nested); continue;
                     default: return;
@@ -370,7 +368,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime => deltaTime;
-        public static float fixedDeltaTime => Engine.FrameTime * timeScale;
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         internal static void Advance(float dt)

@@ -35,12 +35,6 @@ namespace UnityEngine
         }
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var o = (T)Engine.Clone(original, null, position);
-            Engine.GetGameObject(o).transform.rotation = rotation;
-            return o;
-        }
         public static T FindObjectOfType<T>() where T : Object
             => Engine.Behaviours().OfType<T>().FirstOrDefault(b => (b as Component).gameObject.activeInHierarchy);
     }
@@ -51,10 +45,7 @@ namespace UnityEngine
         public static T GetComponent<T>(this Object o) where T : class => Engine.GetGameObject(o)?.GetComponent<T>();
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
-    }
+    public class ScriptableObject : Object { }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class CreateAssetMenuAttribute : Attribute { }
@@ -85,7 +76,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeSelf_;
         public bool activeInHierarchy => !destroyed && !isAsset && activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -114,8 +104,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() where T : class => components.Where(c => !c.destroyed).OfType<T>().ToArray();
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T GetComponentInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string method, object value = null) => Engine.SendMessage(this, method, value);
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
     }
@@ -126,7 +114,6 @@ namespace UnityEngine
         public GameObject gameObject => gameObject_;
         public Transform transform => gameObject_.transform;
         public override string name { get => gameObject_.name; set => gameObject_.name = value; }
-        public string tag { get => gameObject_.tag; set => gameObject_.tag = value; }
         public bool CompareTag(string t) => gameObject_.tag == t;
         public T GetComponent<T>() where T : class => gameObject_.GetComponent<T>();
         public T[] GetComponents<T>() where T : class => gameObject_.GetComponents<T>();
@@ -137,8 +124,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponentInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class => transform.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string method, object value = null) => Engine.SendMessage(gameObject_, method, value);
     }
 
     public class Behaviour : Component
@@ -162,7 +147,6 @@ namespace UnityEngine
     {
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
@@ -171,14 +155,10 @@ namespace UnityEngine
             return r == null ? null : Engine.StartCoroutine(this, r, methodName);
         }
         public void StopCoroutine(string methodName) { foreach (var c in Engine.coroutines) if (c.owner == this && c.name == methodName) c.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines) if (c.owner == this && c.stack.Contains(routine)) c.done = true; }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true; }
     }
 
-    public enum Space { World, Self }
-
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parent_;
         internal readonly List<Transform> children = new List<Transform>();
@@ -190,7 +170,6 @@ namespace UnityEngine
         public Transform root => parent_ == null ? this : parent_.root;
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -221,8 +200,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.FromToRotation(Vector3.forward, value); }
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -240,8 +217,6 @@ namespace UnityEngine
         }
         public new T GetComponentInChildren<T>(bool includeInactive = false) where T : class
             => Tree(includeInactive).Select(t => t.gameObject.GetComponent<T>()).FirstOrDefault(c => c != null);
-        public new T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class
-            => Tree(includeInactive).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -250,10 +225,9 @@ namespace UnityEngine
         internal string name;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
-        internal float waitScaled = float.NegativeInfinity, waitReal = float.NegativeInfinity;
+        internal float waitScaled = float.NegativeInfinity;
         internal Coroutine waitFor;
     }
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float s) { seconds = s; } }
 }
