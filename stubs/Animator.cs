@@ -40,10 +40,7 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal string state;
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
-        public bool IsName(string name) => state == name;
     }
 
     public class Animator : Behaviour
@@ -63,7 +60,6 @@ namespace UnityEngine
         public string CurrentState => clip?.name;
 
         public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
-        public void Play(string stateName, int layer) => Play(stateName, layer, float.NegativeInfinity);
         public void Play(string stateName, int layer, float normalizedTime)
         {
             var c = runtimeAnimatorController?[stateName];
@@ -85,7 +81,7 @@ namespace UnityEngine
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
-            => new AnimatorStateInfo { state = clip?.name, length = clip?.length ?? 0f, normalizedTime = clip == null || clip.length <= 0 ? 0f : clipTime / clip.length };
+            => new AnimatorStateInfo { normalizedTime = clip == null || clip.length <= 0 ? 0f : clipTime / clip.length };
 
         // An animator that becomes active starts again from its first state, as Unity's does.
         internal void OnActivate()

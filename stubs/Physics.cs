@@ -99,27 +99,21 @@ namespace UnityEngine
         static bool Within(float a0, float a1, float b0, float b1) => a0 <= b1 + 1e-3f && b0 <= a1 + 1e-3f;
     }
 
-    /// <summary>What OnCollisionEnter/Stay/Exit receive: the other collider.</summary>
+    /// <summary>What OnCollisionEnter/Stay/Exit receive: the other collider's object.</summary>
     public class Collision
     {
-        public Collider collider { get; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        internal Collision(Collider other) { collider = other; }
+        readonly Collider other;
+        public GameObject gameObject => other.gameObject;
+        internal Collision(Collider other) { this.other = other; }
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
         public Collider collider;
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-    }
+    public struct Ray { }
 
     /// <summary>
     /// Runs before Update each frame (as Unity's physics step does), and not while time is stopped:

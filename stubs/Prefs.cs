@@ -96,7 +96,6 @@ namespace UnityEngine
             o.name = Path.GetFileName(path);
             return o;
         }
-        public static T Load<T>(string path) where T : Object => Load(path) as T;
     }
 
     public static class Debug
