@@ -1,7 +1,5 @@
 // Stand-in for Unity's audio (AudioClip, AudioSource): no sound device; a source keeps its clip and
-// volume and records the names of the clips it played.
-using System.Collections.Generic;
-
+// volume and plays nothing.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -13,14 +11,11 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        /// <summary>Names of the clips played so far, oldest first.</summary>
-        public readonly List<string> played = new List<string>();
 
         public void Play() => PlayOneShot(clip);
         public void PlayOneShot(AudioClip c)
         {
-            if (c == null) { Debug.LogWarning("PlayOneShot was called with a null AudioClip on " + name); return; }
-            played.Add(c.name);
+            if (c == null) Debug.LogWarning("PlayOneShot was called with a null AudioClip on " + name);
         }
     }
 }

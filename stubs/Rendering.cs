@@ -31,20 +31,19 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Holds the property block last set. After each frame's update, a renderer whose position was in the
-    /// main camera's view and has left it sends OnBecameInvisible to its object's scripts.
+    /// After each frame's update, a renderer whose position was in the main camera's view and has left it
+    /// sends OnBecameInvisible to its object's scripts.
     /// </summary>
     public class Renderer : Component
     {
         static readonly List<Renderer> all = new List<Renderer>();
         public bool enabled = true;
         bool seen;
-        readonly MaterialPropertyBlock block = new MaterialPropertyBlock();
 
         static Renderer() { Engine.AfterUpdate += CheckViews; }
         public Renderer() { all.Add(this); }
 
-        public void SetPropertyBlock(MaterialPropertyBlock properties) => block.CopyFrom(properties);
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { }
 
         static void CheckViews()
         {
@@ -66,12 +65,6 @@ namespace UnityEngine
         readonly Dictionary<int, Color> colors = new Dictionary<int, Color>();
         public void SetColor(int nameID, Color value) => colors[nameID] = value;
         public void SetColor(string name, Color value) => SetColor(Shader.PropertyToID(name), value);
-        internal void CopyFrom(MaterialPropertyBlock other)
-        {
-            if (other == this) return;
-            colors.Clear();
-            foreach (var kv in other.colors) colors[kv.Key] = kv.Value;
-        }
     }
 
     public static class Shader
@@ -91,11 +84,10 @@ namespace UnityEngine
         public Sprite(string name) { this.name = name; }
     }
 
-    /// <summary>Plays or not; no particles.</summary>
+    /// <summary>No particles.</summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
     }
 }
