@@ -60,10 +60,10 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Takes the colours a script sets; nothing is drawn, so it keeps none.</summary>
     public sealed class MaterialPropertyBlock
     {
-        readonly Dictionary<int, Color> colors = new Dictionary<int, Color>();
-        public void SetColor(int nameID, Color value) => colors[nameID] = value;
+        public void SetColor(int nameID, Color value) { }
         public void SetColor(string name, Color value) => SetColor(Shader.PropertyToID(name), value);
     }
 
