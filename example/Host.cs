@@ -17,6 +17,7 @@ public static class Host
         Engine.Reset();
         ResetStatics();
         PlayerPrefs.FilePath = prefsFile;
+        ProjectSettings.Apply();
         Engine.SceneBuilder = Scenes.Build;
         Engine.HasScene = Scenes.Has;
         Engine.LoadScene("Loading");

@@ -1,21 +1,9 @@
 // Stand-in for Unity's 3D physics, plain: Rigidbody, colliders as world-space axis-aligned boxes,
 // trigger and collision messages, Physics queries and LayerMask.
 //
-// Layers, as the code's masks fix them:
-//    0 Default       everything not named below (pick-ups, the hero's attack hitboxes, effects)
-//    8 player        the hero          (E5Control.cs:66 OverlapBox mask 256 = 1<<8 finds the "Player")
-//    9 dash          the hero dashing  (E12Control.cs:283 mask 1<<8|1<<9|1<<10: the hero in any of
-//   10 skill         the hero in a skill                      these three states takes the blast)
-//   11 enemy         a live enemy (Boss3Control.cs:250)
-//   12 edie          a dead enemy, the dead hero (PlayerControl.cs:442), the E7 shield in easy/normal
-//   13 attackPl      an enemy attack that a dash dodges (the E7 shield in hard)
-//   14 attackPlDash  an enemy attack that hits a dashing hero too (the rock, the E7 shield above hard)
-//   17 ground        the ground (PlayerControl.cs:502 raycasts 1<<17 down to put the shadow on it)
-// Collision matrix: every pair collides except
-//   - edie with anything but ground: the dead stop being hit (E12Control.cs:253) but still lie on the ground;
-//   - player, dash and skill with enemy: bodies never push each other here, and any contact of the
-//     hero counts as landing (Player1Control.cs:2036), so the hero passes through enemy bodies;
-//   - dash with attackPl, skill with attackPl and attackPlDash: what the layer names say.
+// Layer names and which layers collide are the project's settings: the host sets them at start
+// (example/ProjectSettings.cs). Here only layer 0 has a name, "Default", and every pair of layers
+// collides until Physics.IgnoreLayerCollision turns it off.
 // Queries (Raycast, OverlapBox, OverlapSphere) take only their mask, as in Unity.
 using System;
 using System.Collections.Generic;
@@ -25,12 +13,9 @@ namespace UnityEngine
 {
     public struct LayerMask
     {
-        internal static readonly string[] names = new string[32];
-        static LayerMask()
-        {
-            names[0] = "Default"; names[8] = "player"; names[9] = "dash"; names[10] = "skill"; names[11] = "enemy";
-            names[12] = "edie"; names[13] = "attackPl"; names[14] = "attackPlDash"; names[17] = "ground";
-        }
+        /// <summary>The layers' names by number, as the project's Tags and Layers settings give them; the host fills them.</summary>
+        public static readonly string[] names = new string[32];
+        static LayerMask() { names[0] = "Default"; }
         public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
     }
 
@@ -127,23 +112,14 @@ namespace UnityEngine
         internal static readonly List<Collider> colliders = new List<Collider>();
         // Touching pairs by collider ids (lower first): the two colliders and whether it is a trigger pair.
         static Dictionary<(int, int), (Collider a, Collider b, bool trigger)> contacts = new Dictionary<(int, int), (Collider, Collider, bool)>();
-        static readonly int[] matrix = Matrix();
+        // Which layers collide, a bit a layer: every pair, until the project's settings turn some off.
+        static readonly int[] matrix = Enumerable.Repeat(~0, 32).ToArray();
 
         static Physics() { Engine.BeforeUpdate += Step; }
 
-        static int[] Matrix()
+        public static void IgnoreLayerCollision(int layer1, int layer2)
         {
-            var m = Enumerable.Repeat(~0, 32).ToArray();
-            void Ignore(string a, string b)
-            {
-                int i = LayerMask.NameToLayer(a), j = LayerMask.NameToLayer(b);
-                m[i] &= ~(1 << j); m[j] &= ~(1 << i);
-            }
-            int edie = LayerMask.NameToLayer("edie"), ground = LayerMask.NameToLayer("ground");
-            for (int i = 0; i < 32; i++) if (i != ground) { m[i] &= ~(1 << edie); m[edie] &= ~(1 << i); }
-            foreach (var hero in new[] { "player", "dash", "skill" }) Ignore(hero, "enemy");
-            Ignore("dash", "attackPl"); Ignore("skill", "attackPl"); Ignore("skill", "attackPlDash");
-            return m;
+            matrix[layer1] &= ~(1 << layer2); matrix[layer2] &= ~(1 << layer1);
         }
         static bool Collides(int a, int b) => (matrix[a] & (1 << b)) != 0;
 
