@@ -10,8 +10,6 @@ using Xunit;
 /// </summary>
 public class BossTests : GameTest
 {
-    static PlayerControl Hero => PlayerControl.Instance;
-
     /// <summary>A level of that scene played on autoplay by a hero with 60 health upgrades (he outlives every boss).</summary>
     void Play(string scene, string map)
     {
@@ -20,25 +18,15 @@ public class BossTests : GameTest
         Run("scene " + scene);
     }
 
-    /// <summary>Runs frame by frame until the value is there (at most that many seconds).</summary>
-    T Until<T>(Func<T> value, int seconds = 200)
-    {
-        T v = value();
-        for (int i = 0; i < seconds * 60 && (v == null || v.Equals(false)); i++) { Run("tick"); v = value(); }
-        return v;
-    }
-
     static T Live<T>() where T : MonoBehaviour => Engine.Behaviours().OfType<T>().FirstOrDefault(b => b.isActiveAndEnabled);
-
-    string Shown(string label) => Run("show").Split('\n').Where(l => l.StartsWith(label + ": ")).Select(l => l.Substring(label.Length + 2)).FirstOrDefault();
 
     /// <summary>The boss's clips until it dies, and that the level is then won.</summary>
     HashSet<string> FightToTheEnd(EnemyBase boss, Action each = null)
     {
         var clips = new HashSet<string>();
-        Until(() => { clips.Add(boss.animator.CurrentState); each?.Invoke(); return boss.enemyState == EnemyBase.EnemyState.die; });
+        Until(() => { clips.Add(boss.animator.CurrentState); each?.Invoke(); return boss.enemyState == EnemyBase.EnemyState.die; }, 200 * 60);
         Assert.Equal("0/" + boss.OriHp, Shown("Boss HP"));
-        Assert.True(Until(() => Shown("Time played") != null, 60));
+        Assert.True(Until(() => Shown("Time played") != null, 60 * 60));
         Assert.Equal(GameStatesControl.GameState.win, GameStatesControl.Instance.gameState);
         Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
         return clips;
@@ -49,7 +37,7 @@ public class BossTests : GameTest
     {
         Play("GamePlay", "mapnormal1");
         Assert.Null(Shown("Boss HP"));
-        var boss = Until(Live<Boss1Control>);
+        var boss = Until(Live<Boss1Control>, 200 * 60);
         Assert.Equal("Stage 3/3", Shown("Stage"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("WARNING! BOSS", Shown("Boss banner"));
@@ -72,7 +60,7 @@ public class BossTests : GameTest
     public void Boss2LeapsToABoundDashesAcrossAndBelowHalfItsHpStompsUntouchableInThoseSkills()
     {
         Play("GamePlay 1", "mapnormal11");
-        var boss = Until(Live<Boss2Control>);
+        var boss = Until(Live<Boss2Control>, 200 * 60);
         Assert.Equal(0f, Time.timeScale);
         Run("tick 130");
         Assert.Equal(1f, Time.timeScale);
@@ -104,15 +92,15 @@ public class BossTests : GameTest
     public void RocksAreMarkedFallAfterASecondAndAHalfStunTheHeroAndBreak()
     {
         Play("GamePlay 1", "mapnormal11");
-        var boss = Until(Live<Boss2Control>);
-        Until(() => boss.hp <= boss.OriHp / 2);
+        var boss = Until(Live<Boss2Control>, 200 * 60);
+        Until(() => boss.hp <= boss.OriHp / 2, 200 * 60);
         // Below half its HP the boss stomps; the hero, off autoplay now, runs under the nearest rock of each stomp.
         Run("set Player1Control.AutoPlay False");
         bool stunned = false;
         float killed = PlayerPrefs.GetFloat("enemykilled");
         for (int n = 0; n < 6 && !stunned; n++)
         {
-            var rock = Until(Live<RockControl>, 60);
+            var rock = Until(Live<RockControl>, 60 * 60);
             Assert.Equal((5.4f, true), (rock.transform.position.y, rock.rbody.isKinematic));
             Assert.NotNull(GameObject.Find("EffRockInit"));
             Assert.Equal("Skill4", boss.animator.CurrentState);
@@ -141,15 +129,15 @@ public class BossTests : GameTest
     public void Boss3LiftsTheHeroItCatchesThenShootsLungesAndBelowHalfRainsShots()
     {
         Play("GamePlay 2", "mapnormal21");
-        var boss = Until(Live<Boss3Control>);
+        var boss = Until(Live<Boss3Control>, 200 * 60);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(1.3f, boss.transform.position.y);
         // Off autoplay the hero stands still: a dive catches him at the hand and lifts him until the boss is back up.
         Run("set Player1Control.AutoPlay False");
-        Assert.Equal("Hand", Until(() => Hero.transform.parent, 60)?.name);
+        Assert.Equal("Hand", Until(() => Hero.transform.parent, 60 * 60)?.name);
         Assert.Equal(("Skill5", "Shackle"), (boss.animator.CurrentState, Hero.anim.CurrentState));
         float from = Hero.transform.position.y, lifted = from;
-        Until(() => { lifted = Mathf.Max(lifted, Hero.transform.position.y); return Hero.transform.parent == null; }, 10);
+        Until(() => { lifted = Mathf.Max(lifted, Hero.transform.position.y); return Hero.transform.parent == null; }, 10 * 60);
         Assert.True(lifted > from + 0.5f);
         Assert.Equal((1.3f, "Idle"), (boss.transform.position.y, boss.animator.CurrentState));
 

@@ -10,8 +10,6 @@ using Xunit;
 /// </summary>
 public class EnemiesTests : GameTest
 {
-    static PlayerControl Hero => PlayerControl.Instance;
-
     /// <summary>
     /// From the start: the gameplay scene of that stage (as its popup leaves "selectmap"), the hero walks
     /// right into the first wave; the first enemy of that kind that comes.
@@ -27,12 +25,6 @@ public class EnemiesTests : GameTest
         EnemyBase e = null;
         Until(() => (e = WaveManager.Instance.ListEBase.FirstOrDefault(b => b.name == kind + "(Clone)")) != null, 300);
         return e;
-    }
-
-    void Until(Func<bool> done, int frames)
-    {
-        for (int i = 0; i < frames && !done(); i++) Run("tick");
-        Assert.True(done());
     }
 
     IEnumerable<Component> Active(string name) => Engine.Behaviours().Where(b => b.name == name + "(Clone)" && b.gameObject.activeInHierarchy);
@@ -79,10 +71,6 @@ public class EnemiesTests : GameTest
         Assert.False(e.gameObject.activeSelf);
         return clips;
     }
-
-    string Shown(string label) => Run("show").Split('\n').Where(l => l.StartsWith(label + ": ")).Select(l => l.Substring(label.Length + 2)).FirstOrDefault();
-
-    void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
 
     [Fact]
     public void E1RunsInSwingsItsSwordAndFallsUnderTheHerosBlows()

@@ -35,8 +35,6 @@ public class EnemiesTests2 : GameTest, IDisposable
         lastHp = h._hp;
     }
 
-    static PlayerControl Hero => PlayerControl.Instance;
-    string Shown => Run("show");
     float Dx => watched.transform.position.x - Hero.transform.position.x;
     /// <summary>What a hit of d costs the hero through his shield.</summary>
     static int Taken(float d) => (int)(d * d / (d + Hero.shield));
@@ -47,7 +45,7 @@ public class EnemiesTests2 : GameTest, IDisposable
         Veteran("mapnormal" + (scene == "GamePlay 1" ? 11 : 21), 20);
         PowerUpControl.AutoPlay = true;
         Run("scene " + scene);
-        for (int i = 0; i < 1000 && !Shown.Contains("Stage: Stage " + stage + "/"); i++) Run("tick 10");
+        for (int i = 0; i < 1000 && !Run("show").Contains("Stage: Stage " + stage + "/"); i++) Run("tick 10");
         // The player takes over; the same draws from here on.
         Hero.AutoPlay = false;
         Run("click Player1Control.OutRightBt");
@@ -65,13 +63,6 @@ public class EnemiesTests2 : GameTest, IDisposable
         }
         Assert.NotNull(watched);
         return (T)watched;
-    }
-
-    /// <summary>Plays on until the condition holds (at most that many frames).</summary>
-    void Until(Func<bool> done, int frames = 900)
-    {
-        for (int i = 0; i < frames && !done(); i++) Run("tick");
-        Assert.True(done());
     }
 
     /// <summary>
@@ -106,9 +97,11 @@ public class EnemiesTests2 : GameTest, IDisposable
         Until(() => returned, 300);
     }
 
-    void NoException()
+    /// <summary>No exception, and every animator state the game asked for was there.</summary>
+    void NoExceptionNorMissingState()
     {
-        Assert.DoesNotContain(log, l => l.StartsWith("exception:") || l.Contains("could not be found"));
+        NoException();
+        Assert.DoesNotContain(log, l => l.Contains("could not be found"));
     }
 
     [Fact]
@@ -120,7 +113,7 @@ public class EnemiesTests2 : GameTest, IDisposable
         Until(() => clips.Contains("Skill1") && clips.Contains("Skill2") && taken.Contains(Taken(e.damage)), 1800);
         Kill();
         Assert.Superset(new HashSet<string> { "Run", "Idle", "Knockdown", "Die" }, clips);
-        NoException();
+        NoExceptionNorMissingState();
     }
 
     [Fact]
@@ -147,7 +140,7 @@ public class EnemiesTests2 : GameTest, IDisposable
         Kill();
         Assert.Superset(new HashSet<string> { "Run", "Skill1", "Behit", "Knockdown" }, clips);
         Assert.True(clips.Contains("Die0") || clips.Contains("Die1"));
-        NoException();
+        NoExceptionNorMissingState();
     }
 
     [Fact]
@@ -159,7 +152,7 @@ public class EnemiesTests2 : GameTest, IDisposable
         Kill();
         Assert.Superset(new HashSet<string> { "Run", "Skill1", "Idle", "Behit", "Knockdown" }, clips);
         Assert.True(clips.Contains("Die0") || clips.Contains("Die1"));
-        NoException();
+        NoExceptionNorMissingState();
     }
 
     [Fact]
@@ -172,7 +165,7 @@ public class EnemiesTests2 : GameTest, IDisposable
         Assert.Superset(new HashSet<string> { "Run", "Skill1", "Idle" }, clips);
         Assert.DoesNotContain(EnemyBase.EnemyState.hit, states);
         Assert.DoesNotContain(EnemyBase.EnemyState.fall, states);
-        NoException();
+        NoExceptionNorMissingState();
     }
 
     [Fact]
@@ -188,13 +181,13 @@ public class EnemiesTests2 : GameTest, IDisposable
         float hp = e.hp;
         Run("key C");
         Run("tick 30");
-        Assert.Contains("Block!", Shown);
+        Assert.Contains("Block!", Run("show"));
         Assert.Equal(hp, e.hp);
         Assert.Contains(Taken(e.damage), taken);
-        Until(() => Shown.Contains("TextBonusHp: +9"), 60);
+        Until(() => Run("show").Contains("TextBonusHp: +9"), 60);
         Kill(jump: true);
         Assert.DoesNotContain(EnemyBase.EnemyState.fall, states);
-        NoException();
+        NoExceptionNorMissingState();
     }
 
     [Fact]
@@ -207,7 +200,7 @@ public class EnemiesTests2 : GameTest, IDisposable
         Assert.DoesNotContain(EnemyBase.EnemyState.hit, states);
         Assert.DoesNotContain(EnemyBase.EnemyState.fall, states);
         Assert.True(clips.Contains("Die0") || clips.Contains("Die1"));
-        NoException();
+        NoExceptionNorMissingState();
     }
 
     [Fact]
@@ -218,7 +211,7 @@ public class EnemiesTests2 : GameTest, IDisposable
         Until(() => taken.Contains(Taken(e.damage)));
         Kill();
         Assert.Superset(new HashSet<string> { "Run", "Skill1", "Behit", "Knockdown", "Die" }, clips);
-        NoException();
+        NoExceptionNorMissingState();
     }
 
     [Fact]
@@ -237,6 +230,6 @@ public class EnemiesTests2 : GameTest, IDisposable
         Assert.DoesNotContain(minions(), m => m.transform.position.y > GameScene.Ground + 0.01f);
         Assert.True(clips.Contains("Skill2") || clips.Contains("Skill3"));
         Assert.Superset(new HashSet<string> { "Run", "Idle", "Knockdown", "Die" }, clips);
-        NoException();
+        NoExceptionNorMissingState();
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -54,6 +55,22 @@ public abstract class GameTest : IDisposable
         Host.Start(prefs);
     }
     protected string Run(string command) => Host.Run(command);
+
+    protected static PlayerControl Hero => PlayerControl.Instance;
+
+    /// <summary>The text of the first label of that name in "show", or null when none is shown.</summary>
+    protected string Shown(string label) => Run("show").Split('\n').FirstOrDefault(l => l.StartsWith(label + ": "))?.Substring(label.Length + 2);
+
+    /// <summary>Plays frame by frame until the value is there (neither null nor false), at most that many frames; asserts it came.</summary>
+    protected T Until<T>(Func<T> value, int frames = 900)
+    {
+        T v = value();
+        for (int i = 0; i < frames && (v == null || v.Equals(false)); i++) { Run("tick"); v = value(); }
+        Assert.False(v == null || v.Equals(false));
+        return v;
+    }
+
+    protected void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
 
     public void Dispose()
     {

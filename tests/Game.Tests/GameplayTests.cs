@@ -17,11 +17,6 @@ public class GameplayTests : GameTest
         Run("tick 300");
     }
 
-    /// <summary>The text of that label in "show", or null when it is not shown.</summary>
-    string Shown(string label) => Run("show").Split('\n').Where(l => l.StartsWith(label + ": ")).Select(l => l.Substring(label.Length + 2)).FirstOrDefault();
-
-    static PlayerControl Hero => PlayerControl.Instance;
-
     /// <summary>Walks right until the camera reaches the first wave's start.</summary>
     void StartFirstWave() => Run("key RightArrow 130");
 
@@ -41,8 +36,6 @@ public class GameplayTests : GameTest
     {
         for (int i = 0; i < 40 && Shown("Time played") == null; i++) Run("tick 300");
     }
-
-    void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
 
     [Fact]
     public void PickALevelPlayWithAPowerUpAndTheFirstWaveComes()

@@ -20,11 +20,8 @@ public abstract class MenuPlayerTest : GameTest
         Run("tick 300");
     }
 
-    /// <summary>The text of the first active label of that name, as "show" prints it; null if none.</summary>
-    protected string Shown(string name) => Run("show").Split('\n').FirstOrDefault(l => l.StartsWith(name + ": "))?.Substring(name.Length + 2);
     protected int Figure(string name) => int.Parse(Shown(name).TrimEnd('%'));
     protected static ListWeapon Weapons => JsonUtility.FromJson<ListWeapon>(PlayerPrefs.GetString("listweapon"));
-    protected void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
 }
 
 public class GearTests : MenuPlayerTest

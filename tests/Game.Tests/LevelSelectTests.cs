@@ -21,8 +21,6 @@ public class LevelSelectTests : GameTest
         Run("click MenuControl.Campain false");
     }
 
-    void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
-
     [Fact]
     public void MapOpensAtTheSavedStageWithLocksStarsAndWorldPages()
     {

@@ -21,8 +21,6 @@ public class MenuTests : GameTest
         Run("tick 300");
     }
 
-    void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
-
     [Fact]
     public void StartGoesThroughTheLoaderToTheMenuWithTheSavedCurrencies()
     {

@@ -6,13 +6,6 @@ using Xunit;
 /// <summary>The tutorial level and the menu tutorial, the try level and the tower (jobs H1-H5).</summary>
 public class ModesTests : GameTest
 {
-    /// <summary>The text of that label in "show", or null when it is not shown.</summary>
-    string Shown(string label) => Run("show").Split('\n').Where(l => l.StartsWith(label + ": ")).Select(l => l.Substring(label.Length + 2)).FirstOrDefault();
-
-    static PlayerControl Hero => PlayerControl.Instance;
-
-    void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
-
     /// <summary>Faces the nearest enemy and holds the attack key, until done.</summary>
     void Fight(Func<bool> done)
     {

@@ -17,7 +17,6 @@ public class ShopTests : GameTest
     }
 
     string[] Show() => Run("show").Split('\n');
-    void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
 
     [Fact]
     public void StoreOpensOnItsTabsAndAGemPackIsGrantedOnlyWhenPaid()
