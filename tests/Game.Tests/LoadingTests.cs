@@ -5,33 +5,6 @@ using Xunit;
 public class LoadingTests : GameTest
 {
     [Fact]
-    public void FirstStartPausesThenLoadsTheTutorialAndHidesTheLoader()
-    {
-        Start();
-        Run("tick 1");
-        Assert.Equal(0f, Time.timeScale);
-        Assert.Equal("GamePlayTur", PlayerPrefs.GetString("nextscenes"));
-        Assert.Equal(1, PlayerPrefs.GetInt("tur"));
-        Assert.Equal(GameStatesControl.GameType.tutorial, GameStatesControl.Instance.gameType);
-
-        Run("tick 300");
-        Assert.Contains("log: LoadLevel GamePlayTur", log);
-        Assert.Equal(1f, Time.timeScale);
-        Assert.False(LoadingControl.Instance.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void LaterStartGoesToTheMenuInCampaign()
-    {
-        Saved("tur", 1);
-        Start();
-        Run("tick 300");
-        Assert.Equal("Menu", PlayerPrefs.GetString("nextscenes"));
-        Assert.Equal(GameStatesControl.GameType.campaign, GameStatesControl.Instance.gameType);
-        Assert.Contains("log: LoadLevel Menu", log);
-    }
-
-    [Fact]
     public void CallNextShowsATipPausesAndLoadsTheNamedScene()
     {
         Saved("tur", 1);

@@ -28,6 +28,7 @@ public class MenuTests : GameTest
 
         string s = Run("show");
         Assert.StartsWith("scene: Menu  timeScale: 1", s);
+        Assert.Equal(GameStatesControl.GameType.campaign, GameStatesControl.Instance.gameType);
         Assert.Contains("Gold: 12.3K", s);
         Assert.Contains("Gem: 2.5M", s);
         Assert.Contains("Stamina: 150", s);

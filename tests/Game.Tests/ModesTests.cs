@@ -29,8 +29,11 @@ public class ModesTests : GameTest
     {
         UnityEngine.Random.InitState(1);
         Start();
-        Run("tick 300");
+        Run("tick 1");
+        Assert.Equal(0f, Time.timeScale);
+        Run("tick 299");
         Assert.Equal("GamePlayTur", Engine.SceneName);
+        Assert.False(LoadingControl.Instance.gameObject.activeSelf);
         Assert.Equal("TUTORIAL", Shown("Title"));
         Tap(7);
         Assert.Equal("Run right!", Shown("Hint"));
