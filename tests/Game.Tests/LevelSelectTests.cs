@@ -128,30 +128,6 @@ public class LevelSelectTests : GameTest
         NoException();
     }
 
-    static HotPackMenuControl Offer() => Engine.Behaviours().OfType<HotPackMenuControl>().FirstOrDefault(h => h.isActiveAndEnabled);
-
-    [Fact]
-    public void TryOfferLoadsGamePlayTryAndReopensBackInTheMenu()
-    {
-        Finished("mapeasy1");
-        Start();
-        Run("tick 300");
-        if (Offer() == null) Run("click MenuControl.ShowInven");
-        string offer = Offer().img.sprite.name;
-        Run("click HotPackMenuControl.Try");
-        Assert.Equal("GamePlayTry", PlayerPrefs.GetString("nextscenes"));
-        Assert.Equal(GameStatesControl.GameType.trymode, GameStatesControl.Instance.gameType);
-        NoException();
-        Run("tick 100");
-        Assert.Contains("log: LoadLevel GamePlayTry", log);
-
-        Run("scene Menu");
-        Run("tick 2");
-        Assert.Equal(offer, Offer().img.sprite.name);
-        Run("click HotPackMenuControl.Disable");
-        Assert.Equal(100, MenuControl.indexGeartry);
-    }
-
     [Fact]
     public void LockedLevelsAndModesDoNothingButSayWhy()
     {

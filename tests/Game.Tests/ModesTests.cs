@@ -143,6 +143,8 @@ public class ModesTests : GameTest
         Run("tick 300");
         Assert.Equal("Menu", Engine.SceneName);
         Assert.Equal(offer, Offer().img.sprite.name);
+        Run("click HotPackMenuControl.Disable");
+        Assert.Equal(100, MenuControl.indexGeartry);
         NoException();
     }
 
