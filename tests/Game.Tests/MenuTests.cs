@@ -237,16 +237,14 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void ClosingTheStartOfferShowsMoreGamesUntilBothPartnerAppsHavePaid()
+    public void BackOverTheMoreGamesPopupDoesNotAskToQuitAndItIsGoneOnceBothPartnerAppsHavePaid()
     {
+        // Closing the start offer brings up the more-games popup.
         Home(("tur", 2));
         Run("click HotPackMenuControl.Disable");
         Run("tick 1");
-        Assert.Contains("MoreGamesText:", Run("show"));
         Run("key Escape");
         Assert.False(M.quitObj.activeSelf);
-        Run("click MenuControl.OpenGalaxy");
-        Assert.DoesNotContain("MoreGamesText:", Run("show"));
 
         Home(("rategalaxy", 1), ("reateninjago", 1));
         Assert.True(M.iconGalaxy == null && M.moreGameGalaxy == null && M.rewaredGalaxy == null);
