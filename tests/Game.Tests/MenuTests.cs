@@ -189,13 +189,11 @@ public class MenuTests : GameTest
         Assert.Contains("Reward4: Ring 12", s);
         Assert.DoesNotContain("Reward5", s);
 
+        // The VIP popup (its tier, then its gear) shows its gear slot again too.
         Run("click MenuControl.EndSaleGem1");
         FakeStore.ApproveNextPurchase();
         Run("click IapControl.BuyProductID vippack11");
-        s = Run("show");
-        Assert.Contains("Reward1: Vip Blue", s);
-        Assert.Contains("Reward2 count: 1", s);
-        Assert.Contains("Icon_vip1(Clone): VIP 1", s);
+        Assert.Contains("Reward2 count: 1", Run("show"));
         NoException();
     }
 

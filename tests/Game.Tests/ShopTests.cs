@@ -164,6 +164,7 @@ public class ShopTests : GameTest
         var end = DateTime.Now.AddDays(30);
         Assert.Contains("Vip expiry: Purchase / Expired " + end.Day + "/" + end.Month + "/" + end.Year, Show());
         Assert.Contains("Reward1: Vip Blue", Show());
+        Assert.Contains("Icon_vip1(Clone): VIP 1", Show());
         Assert.Contains("Vip1: <size=25>Collect</size> / 20<sprite=1>", Show());
 
         Run("click Vip1/ItemVipUi.Clickme");
