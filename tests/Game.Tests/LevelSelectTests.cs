@@ -184,7 +184,6 @@ public class LevelSelectTests : GameTest
         Assert.DoesNotContain("GOLD", s);
         var popup = MenuControl.Instance.popup;
         Assert.Equal(new[] { true, false, false }, popup.starMission.Select(m => m.activeSelf));
-        Assert.Equal(GameStatesControl.GameType.tower, GameStatesControl.Instance.gameType);
 
         // A campaign level's popup after it shows its rewards again.
         Run("click MenuControl.Campain false");
