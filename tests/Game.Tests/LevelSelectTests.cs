@@ -175,8 +175,12 @@ public class LevelSelectTests : GameTest
         Finished("mapeasy1");
         Saved("levelnv", 10);
         Saved("countStarmaptower2-1", 1);
+        Saved("countStarmapeasy1-3", 1);
         Start();
         Run("tick 300");
+        // Opened after the popup of a campaign level with its third star, whose rewards and star it must hide.
+        Run("click MenuControl.Campain false");
+        Run("click Level1/levelControl.ClickMe");
         Run("click MenuControl.EndLessMode");
         Run("click TowerBase.ClickTower 1");
         string s = Run("show");
