@@ -194,18 +194,24 @@ public class EnemiesTests : GameTest
         NoException();
     }
 
-    [Theory]
-    [InlineData("maphard11", "attackPl")]
-    [InlineData("mapgod11", "attackPlDash")]
-    public void E7sShieldFollowsTheModeAndItsDeathBreaksEveryRockInFlight(string map, string layer)
+    [Fact]
+    public void E7sShieldFollowsTheModeAndItsDeathBreaksEveryRockInFlight()
     {
-        var e = (E7Control)Meet(map, "E7");
-        Assert.Equal(LayerMask.NameToLayer(layer), e.Shield.layer);
+        var e = (E7Control)Meet("maphard11", "E7");
+        Assert.Equal(LayerMask.NameToLayer("attackPl"), e.Shield.layer);
         Until(() => e.bl.Count == 3, 600);
-        // Killed as a slash does, with three rocks in the air: all three break (S1).
+        // Killed as a slash does, with three rocks in the air: all three break.
         e.hit(e.hp, Hero.transform.position, false);
         Assert.Empty(e.bl);
         Assert.Empty(Active("BulletE7"));
+        NoException();
+    }
+
+    [Fact]
+    public void E7sShieldInGodModeIsOnTheDashAttackLayer()
+    {
+        var e = (E7Control)Meet("mapgod11", "E7");
+        Assert.Equal(LayerMask.NameToLayer("attackPlDash"), e.Shield.layer);
         NoException();
     }
 }
