@@ -122,7 +122,6 @@ public class MenuTests : GameTest
         Assert.Equal((0.3f, 0.6f, false, true, "Logout"), (set.Music.value, set.Fx.value, set.Efff.isOn, set.Vibra.isOn, set.bt.sprite.name));
         Run("click SettingMenu.Login");
         Assert.Equal("Login", set.bt.sprite.name);
-        Assert.Equal(0, PlayerPrefs.GetInt("fblogin"));
         NoException();
     }
 

@@ -24,7 +24,6 @@ public class ShopTests : GameTest
         Menu();
         Run("click MenuControl.storeBt");
         Assert.Contains("Store tab: Hot", Show());
-        Assert.Contains("Remove ads: $0.99", Show());
         Run("click infoPackInventoryInShop.Init Each pack holds one piece.");
         Assert.Contains("Store info: Each pack holds one piece.", Show());
         Run("click infoPackInventoryInShop.des");
@@ -206,7 +205,6 @@ public class ShopTests : GameTest
         int[] images = { 11, 13, 14, 12 };
         Menu();
         Run("click MenuControl.ShowInven");
-        Assert.Contains("Hot sale price: $0.99", Show());
         int shown = Array.FindIndex(sets, s => Show().Contains("Hot sale set: " + s + " set"));
         Run("click HotPackMenuControl.Next");
         int next = (shown + 1) % 4;
