@@ -201,13 +201,13 @@ public class MenuTests : GameTest
     {
         Home();
         var hero = PlayerControl.Instance.transform;
-        Input.mousePosition = new Vector3(100, 0, 0);  // the host has no typed command that moves the mouse
+        Run("mouse 100 0");
         Run("click MenuControl.OnDragM");
-        Input.mousePosition = new Vector3(130, 0, 0);
+        Run("mouse 130 0");
         Run("tick 1");
         Assert.Equal(330f, hero.eulerAngles.y, 3);
         Run("click MenuControl.OutDragM");
-        Input.mousePosition = new Vector3(200, 0, 0);
+        Run("mouse 200 0");
         Run("tick 1");
         Assert.Equal(330f, hero.eulerAngles.y, 3);
         NoException();
