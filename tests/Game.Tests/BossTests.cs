@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The bosses and Boss2's rocks (jobs G18-G22): each ends the last wave of its level, shows the boss HP
+/// The bosses and Boss2's rocks: each ends the last wave of its level, shows the boss HP
 /// bar and freezes time until its banner is gone, runs its skills and dies.
 /// </summary>
 public class BossTests : GameTest

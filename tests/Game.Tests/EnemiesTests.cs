@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Enemy kinds E1-E5 and E7 (G1-G9) met in the waves of the gameplay scenes: each comes in, attacks
+/// Enemy kinds E1-E5 and E7 met in the waves of the gameplay scenes: each comes in, attacks
 /// in its own way, hurts the hero, takes his blows (staggered or knocked down where its code says) and dies.
 /// </summary>
 public class EnemiesTests : GameTest

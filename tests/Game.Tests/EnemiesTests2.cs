@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Enemy kinds E8-E12 and E14-E16 (jobs G10-G17) in the last waves of GamePlay 1 and GamePlay 2: the
+/// Enemy kinds E8-E12 and E14-E16 in the last waves of GamePlay 1 and GamePlay 2: the
 /// autoplay power-up clears the waves before; when the wave starts the player takes over, stands and
 /// lets them come, then fights back. Every clip the enemy met plays and every HP loss of the hero is noted.
 /// </summary>

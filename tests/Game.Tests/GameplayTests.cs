@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Gameplay (jobs F): a level picked in the menu, the hero, the waves, the HUD, win and defeat.</summary>
+/// <summary>Gameplay: a level picked in the menu, the hero, the waves, the HUD, win and defeat.</summary>
 public class GameplayTests : GameTest
 {
     /// <summary>From the start: the menu's campaign map, level 1-1's popup (power-ups clicked there), Play.</summary>
@@ -225,12 +225,12 @@ public class GameplayTests : GameTest
     [Fact]
     public void TheExpAdOnABigRewardKeepsTheShortForm()
     {
-        // (boss) A hero built up for hard 30 (60 health upgrades), so that he outlives its Boss3 (G20).
+        // A hero built up for hard 30 (60 health upgrades), so that he outlives its Boss3.
         Veteran("maphard30", 60);
         PowerUpControl.AutoPlay = true;
         Run("scene GamePlay 2");
         UntilEndPanel();
-        // Hard 30 pays 100 + 5*60² = 18100 exp and more; times 2 to 4 it shows in thousands (S6).
+        // Hard 30 pays 100 + 5*60² = 18100 exp and more; times 2 to 4 it shows in thousands.
         int exp = GameManager.Instance.exp;
         Assert.True(exp >= 18100);
         Assert.Equal(1, PlayerPrefs.GetInt("unlocklevelgod"));
@@ -250,7 +250,7 @@ public class GameplayTests : GameTest
         Assert.Equal("HP: 0/140", Shown("HP"));
         Assert.Equal("0", Shown("Exp"));
         Assert.Equal("0", Shown("Gold"));
-        // Seconds padded (S9); the first gear slot shows empty, the others are hidden.
+        // Seconds padded; the first gear slot shows empty, the others are hidden.
         Assert.Matches(@"^\d:\d\d$", Shown("Time played"));
         Assert.Equal("", Shown("Gear1"));
         Assert.Null(Shown("Gear2"));
@@ -278,7 +278,7 @@ public class GameplayTests : GameTest
     [Fact]
     public void AStrongShieldStillLetsEveryHitCostOneHp()
     {
-        // Shield 156 against 10 (E1): 0.6 HP, at least 1 (S8).
+        // Shield 156 against E1's 10: 0.6 HP, at least 1.
         PlayerPrefs.SetFloat("shields", 22);
         PlayLevel1();
         StartFirstWave();

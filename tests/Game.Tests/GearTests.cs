@@ -151,7 +151,7 @@ public class GearTests : MenuPlayerTest
         Assert.Equal(("55", "1", attack + 1), (Shown("Gold"), Shown("levelGearText"), Figure("Attack")));
         Assert.Equal(new[] { 1, 1 }, Weapons.listweapon.Select(g => g.levelGear));
 
-        // Short of gold: the out-of-gold popup, nothing bought (S4).
+        // Short of gold: the out-of-gold popup, nothing bought.
         Run("click inforInChar/InfoGearUIControl.UpgradeInchar");
         Assert.Equal(("Not enough Coins!", "55"), (Shown("txt"), Shown("Gold")));
         Run("click OutOffGoldControl.NotNow");

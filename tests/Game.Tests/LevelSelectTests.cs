@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Level select and the way into a level (jobs E1-E9), from a player who finished the tutorial.</summary>
+/// <summary>Level select and the way into a level, from a player who finished the tutorial.</summary>
 public class LevelSelectTests : GameTest
 {
     void Finished(string selectmap)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>The home screen (jobs B1-B14), from a player who finished the tutorial.</summary>
+/// <summary>The home screen, from a player who finished the tutorial.</summary>
 public class MenuTests : GameTest
 {
     MenuControl M => MenuControl.Instance;

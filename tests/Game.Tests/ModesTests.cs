@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The tutorial level and the menu tutorial, the try level and the tower (jobs H1-H5).</summary>
+/// <summary>The tutorial level and the menu tutorial, the try level and the tower.</summary>
 public class ModesTests : GameTest
 {
     /// <summary>Faces the nearest enemy and holds the attack key, until done.</summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>The shop (jobs D1-D15): store and purchases, daily bonus, VIP, spin wheel, hot-sale offer.</summary>
+/// <summary>The shop: store and purchases, daily bonus, VIP, spin wheel, hot-sale offer.</summary>
 public class ShopTests : GameTest
 {
     /// <summary>A later start: the menu with no popup of its own.</summary>
