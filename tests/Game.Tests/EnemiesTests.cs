@@ -5,13 +5,11 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Enemy kinds E1-E5 and E7 (G1-G9) met in the waves of the gameplay scenes: each comes in, attacks
+/// Enemy kinds E1-E5 and E7 met in the waves of the gameplay scenes: each comes in, attacks
 /// in its own way, hurts the hero, takes his blows (staggered or knocked down where its code says) and dies.
 /// </summary>
 public class EnemiesTests : GameTest
 {
-    static PlayerControl Hero => PlayerControl.Instance;
-
     /// <summary>
     /// From the start: the gameplay scene of that stage (as its popup leaves "selectmap"), the hero walks
     /// right into the first wave; the first enemy of that kind that comes.
@@ -27,12 +25,6 @@ public class EnemiesTests : GameTest
         EnemyBase e = null;
         Until(() => (e = WaveManager.Instance.ListEBase.FirstOrDefault(b => b.name == kind + "(Clone)")) != null, 300);
         return e;
-    }
-
-    void Until(Func<bool> done, int frames)
-    {
-        for (int i = 0; i < frames && !done(); i++) Run("tick");
-        Assert.True(done());
     }
 
     IEnumerable<Component> Active(string name) => Engine.Behaviours().Where(b => b.name == name + "(Clone)" && b.gameObject.activeInHierarchy);
@@ -79,10 +71,6 @@ public class EnemiesTests : GameTest
         Assert.False(e.gameObject.activeSelf);
         return clips;
     }
-
-    string Shown(string label) => Run("show").Split('\n').Where(l => l.StartsWith(label + ": ")).Select(l => l.Substring(label.Length + 2)).FirstOrDefault();
-
-    void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
 
     [Fact]
     public void E1RunsInSwingsItsSwordAndFallsUnderTheHerosBlows()
@@ -206,18 +194,24 @@ public class EnemiesTests : GameTest
         NoException();
     }
 
-    [Theory]
-    [InlineData("maphard11", "attackPl")]
-    [InlineData("mapgod11", "attackPlDash")]
-    public void E7sShieldFollowsTheModeAndItsDeathBreaksEveryRockInFlight(string map, string layer)
+    [Fact]
+    public void E7sShieldFollowsTheModeAndItsDeathBreaksEveryRockInFlight()
     {
-        var e = (E7Control)Meet(map, "E7");
-        Assert.Equal(LayerMask.NameToLayer(layer), e.Shield.layer);
+        var e = (E7Control)Meet("maphard11", "E7");
+        Assert.Equal(LayerMask.NameToLayer("attackPl"), e.Shield.layer);
         Until(() => e.bl.Count == 3, 600);
-        // Killed as a slash does, with three rocks in the air: all three break (S1).
+        // Killed as a slash does, with three rocks in the air: all three break.
         e.hit(e.hp, Hero.transform.position, false);
         Assert.Empty(e.bl);
         Assert.Empty(Active("BulletE7"));
+        NoException();
+    }
+
+    [Fact]
+    public void E7sShieldInGodModeIsOnTheDashAttackLayer()
+    {
+        var e = (E7Control)Meet("mapgod11", "E7");
+        Assert.Equal(LayerMask.NameToLayer("attackPlDash"), e.Shield.layer);
         NoException();
     }
 }

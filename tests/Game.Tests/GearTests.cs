@@ -20,11 +20,8 @@ public abstract class MenuPlayerTest : GameTest
         Run("tick 300");
     }
 
-    /// <summary>The text of the first active label of that name, as "show" prints it; null if none.</summary>
-    protected string Shown(string name) => Run("show").Split('\n').FirstOrDefault(l => l.StartsWith(name + ": "))?.Substring(name.Length + 2);
     protected int Figure(string name) => int.Parse(Shown(name).TrimEnd('%'));
     protected static ListWeapon Weapons => JsonUtility.FromJson<ListWeapon>(PlayerPrefs.GetString("listweapon"));
-    protected void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
 }
 
 public class GearTests : MenuPlayerTest
@@ -154,7 +151,7 @@ public class GearTests : MenuPlayerTest
         Assert.Equal(("55", "1", attack + 1), (Shown("Gold"), Shown("levelGearText"), Figure("Attack")));
         Assert.Equal(new[] { 1, 1 }, Weapons.listweapon.Select(g => g.levelGear));
 
-        // Short of gold: the out-of-gold popup, nothing bought (S4).
+        // Short of gold: the out-of-gold popup, nothing bought.
         Run("click inforInChar/InfoGearUIControl.UpgradeInchar");
         Assert.Equal(("Not enough Coins!", "55"), (Shown("txt"), Shown("Gold")));
         Run("click OutOffGoldControl.NotNow");

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Level select and the way into a level (jobs E1-E9), from a player who finished the tutorial.</summary>
+/// <summary>Level select and the way into a level, from a player who finished the tutorial.</summary>
 public class LevelSelectTests : GameTest
 {
     void Finished(string selectmap)
@@ -20,8 +20,6 @@ public class LevelSelectTests : GameTest
         Run("tick 300");
         Run("click MenuControl.Campain false");
     }
-
-    void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
 
     [Fact]
     public void MapOpensAtTheSavedStageWithLocksStarsAndWorldPages()
@@ -130,30 +128,6 @@ public class LevelSelectTests : GameTest
         NoException();
     }
 
-    static HotPackMenuControl Offer() => Engine.Behaviours().OfType<HotPackMenuControl>().FirstOrDefault(h => h.isActiveAndEnabled);
-
-    [Fact]
-    public void TryOfferLoadsGamePlayTryAndReopensBackInTheMenu()
-    {
-        Finished("mapeasy1");
-        Start();
-        Run("tick 300");
-        if (Offer() == null) Run("click MenuControl.ShowInven");
-        string offer = Offer().img.sprite.name;
-        Run("click HotPackMenuControl.Try");
-        Assert.Equal("GamePlayTry", PlayerPrefs.GetString("nextscenes"));
-        Assert.Equal(GameStatesControl.GameType.trymode, GameStatesControl.Instance.gameType);
-        NoException();
-        Run("tick 100");
-        Assert.Contains("log: LoadLevel GamePlayTry", log);
-
-        Run("scene Menu");
-        Run("tick 2");
-        Assert.Equal(offer, Offer().img.sprite.name);
-        Run("click HotPackMenuControl.Disable");
-        Assert.Equal(100, MenuControl.indexGeartry);
-    }
-
     [Fact]
     public void LockedLevelsAndModesDoNothingButSayWhy()
     {
@@ -201,8 +175,12 @@ public class LevelSelectTests : GameTest
         Finished("mapeasy1");
         Saved("levelnv", 10);
         Saved("countStarmaptower2-1", 1);
+        Saved("countStarmapeasy1-3", 1);
         Start();
         Run("tick 300");
+        // Opened after the popup of a campaign level with its third star, whose rewards and star it must hide.
+        Run("click MenuControl.Campain false");
+        Run("click Level1/levelControl.ClickMe");
         Run("click MenuControl.EndLessMode");
         Run("click TowerBase.ClickTower 1");
         string s = Run("show");
@@ -210,7 +188,6 @@ public class LevelSelectTests : GameTest
         Assert.DoesNotContain("GOLD", s);
         var popup = MenuControl.Instance.popup;
         Assert.Equal(new[] { true, false, false }, popup.starMission.Select(m => m.activeSelf));
-        Assert.Equal(GameStatesControl.GameType.tower, GameStatesControl.Instance.gameType);
 
         // A campaign level's popup after it shows its rewards again.
         Run("click MenuControl.Campain false");

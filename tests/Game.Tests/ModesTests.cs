@@ -3,16 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The tutorial level and the menu tutorial, the try level and the tower (jobs H1-H5).</summary>
+/// <summary>The tutorial level and the menu tutorial, the try level and the tower.</summary>
 public class ModesTests : GameTest
 {
-    /// <summary>The text of that label in "show", or null when it is not shown.</summary>
-    string Shown(string label) => Run("show").Split('\n').Where(l => l.StartsWith(label + ": ")).Select(l => l.Substring(label.Length + 2)).FirstOrDefault();
-
-    static PlayerControl Hero => PlayerControl.Instance;
-
-    void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
-
     /// <summary>Faces the nearest enemy and holds the attack key, until done.</summary>
     void Fight(Func<bool> done)
     {
@@ -36,8 +29,11 @@ public class ModesTests : GameTest
     {
         UnityEngine.Random.InitState(1);
         Start();
-        Run("tick 300");
+        Run("tick 1");
+        Assert.Equal(0f, Time.timeScale);
+        Run("tick 299");
         Assert.Equal("GamePlayTur", Engine.SceneName);
+        Assert.False(LoadingControl.Instance.gameObject.activeSelf);
         Assert.Equal("TUTORIAL", Shown("Title"));
         Tap(7);
         Assert.Equal("Run right!", Shown("Hint"));
@@ -147,6 +143,8 @@ public class ModesTests : GameTest
         Run("tick 300");
         Assert.Equal("Menu", Engine.SceneName);
         Assert.Equal(offer, Offer().img.sprite.name);
+        Run("click HotPackMenuControl.Disable");
+        Assert.Equal(100, MenuControl.indexGeartry);
         NoException();
     }
 

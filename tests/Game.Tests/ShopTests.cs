@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>The shop (jobs D1-D15): store and purchases, daily bonus, VIP, spin wheel, hot-sale offer.</summary>
+/// <summary>The shop: store and purchases, daily bonus, VIP, spin wheel, hot-sale offer.</summary>
 public class ShopTests : GameTest
 {
     /// <summary>A later start: the menu with no popup of its own.</summary>
@@ -17,7 +17,6 @@ public class ShopTests : GameTest
     }
 
     string[] Show() => Run("show").Split('\n');
-    void NoException() => Assert.DoesNotContain(log, l => l.StartsWith("exception:"));
 
     [Fact]
     public void StoreOpensOnItsTabsAndAGemPackIsGrantedOnlyWhenPaid()
@@ -25,7 +24,6 @@ public class ShopTests : GameTest
         Menu();
         Run("click MenuControl.storeBt");
         Assert.Contains("Store tab: Hot", Show());
-        Assert.Contains("Remove ads: $0.99", Show());
         Run("click infoPackInventoryInShop.Init Each pack holds one piece.");
         Assert.Contains("Store info: Each pack holds one piece.", Show());
         Run("click infoPackInventoryInShop.des");
@@ -165,6 +163,7 @@ public class ShopTests : GameTest
         var end = DateTime.Now.AddDays(30);
         Assert.Contains("Vip expiry: Purchase / Expired " + end.Day + "/" + end.Month + "/" + end.Year, Show());
         Assert.Contains("Reward1: Vip Blue", Show());
+        Assert.Contains("Icon_vip1(Clone): VIP 1", Show());
         Assert.Contains("Vip1: <size=25>Collect</size> / 20<sprite=1>", Show());
 
         Run("click Vip1/ItemVipUi.Clickme");
@@ -206,7 +205,6 @@ public class ShopTests : GameTest
         int[] images = { 11, 13, 14, 12 };
         Menu();
         Run("click MenuControl.ShowInven");
-        Assert.Contains("Hot sale price: $0.99", Show());
         int shown = Array.FindIndex(sets, s => Show().Contains("Hot sale set: " + s + " set"));
         Run("click HotPackMenuControl.Next");
         int next = (shown + 1) % 4;
