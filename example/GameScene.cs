@@ -93,7 +93,7 @@ public static class GameScene
         }));
 
         // The map of each stage, a prefab named as "selectmap" names it; the tutorial and try levels hold theirs.
-        foreach (string mode in new[] { "normal", "hard", "god", "tower" })
+        foreach (string mode in new[] { "easy", "normal", "hard", "god", "tower" })
             for (int stage = 1; stage <= (mode == "tower" ? 10 : 30); stage++)
                 Resources.prefabs["map" + mode + stage] = Prefabs.Asset(() => Map(mode, stage,
                     mode == "tower" ? "TOWER " + stage : "LEVEL " + ((stage - 1) / 10 + 1) + "-" + ((stage - 1) % 10 + 1)).gameObject);

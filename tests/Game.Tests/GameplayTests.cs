@@ -219,6 +219,14 @@ public class GameplayTests : GameTest
         Run("tick 300");
         Assert.Equal("Menu", Engine.SceneName);
         Assert.Equal(PlayerPrefs.GetFloat("gold").ToString(), Shown("Gold"));
+
+        // Easy mode is always open; its stages have maps of their own.
+        Run("click MenuControl.Campain false");
+        Run("click SelectLevelControl.OpenMode easy");
+        Run("click Level1/levelControl.ClickMe");
+        Run("click SelectLevelControl.Play true");
+        Run("tick 300");
+        Assert.Equal(("GamePlay", "LEVEL 1-1"), (Engine.SceneName, Shown("Title")));
         NoException();
     }
 
