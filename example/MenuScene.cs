@@ -105,11 +105,21 @@ public static class MenuScene
         // The skills: three active, three passive; twenty levels each.
         var skills = Wire.Make<SkillUIControl>("SkillUI", menu.SkillPanel.transform);
         string[] skillNames = { "skill1", "skill2", "skill3", "Passiveskill1", "Passiveskill2", "Passiveskill3" };
+        string[] about =
+        {
+            "Five swords fall across the whole view on every enemy below.",
+            "A slam to the ground that strikes the enemies around the hero.",
+            "A flying slash that cuts through every enemy ahead.",
+            "Raises the damage of the hero's plain attacks.",
+            "Raises the health that each Health upgrade gives.",
+            "Raises the hero's chance of a critical hit."
+        };
         for (int i = 0; i < 6; i++)
         {
             var k = skills.skillObj[i];
             k.name = skillNames[i];
             k.nameSkill = "Skill " + (i + 1);
+            k.infor = about[i];
             k.isPassive = i >= 3;
             k.ValueOfSkill = i >= 3 ? "bonus" : "damage";
             k.dieukien = "Unlocks with the hero's level";

@@ -28,6 +28,13 @@ public class LoadingControl : MonoBehaviour
             PlayerPrefs.SetString("nextscenes", "GamePlayTur");
             GameStatesControl.Instance.gameType = GameStatesControl.GameType.tutorial;
             PlayerPrefs.SetInt("tur", 1);
+            // The new player's setup: the first normal stage open, skill 1 unlocked, the starting cooldowns.
+            PlayerPrefs.SetString("selectmap", "mapnormal1");
+            if (PlayerPrefs.GetInt("unlocklevelnormal") < 1)
+                PlayerPrefs.SetInt("unlocklevelnormal", 1);
+            PlayerPrefs.SetInt("ulskill1", 1);
+            for (int i = 1; i <= 3; i++)
+                PlayerPrefs.SetFloat("skill" + i + "countdown", 12);
         }
         else
         {

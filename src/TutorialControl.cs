@@ -5,8 +5,7 @@ using UnityEngine.UI;
 /// Tutorial level: hint steps 0-20 shown in txt, advanced by tapping (Next) or by the game: the
 /// hero reaching the "moveTur" mark (Skip8), tutorial waves 0 and 1 cleared (Skip14, Skip16) and
 /// his death in the last, too strong wave (Skip19). Steps 10, 15 and 17 start waves 0-2 in play
-/// state. A new player is set up as the level starts: normal stage 1 open and picked, the starting
-/// skill 1 open and the active skills' first cooldowns. The last tap goes to the menu.
+/// state. The last tap goes to the menu.
 /// </summary>
 public class TutorialControl : MonoBehaviour
 {
@@ -41,12 +40,6 @@ public class TutorialControl : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        PlayerPrefs.SetString("selectmap", "mapnormal1");
-        if (PlayerPrefs.GetInt("unlocklevelnormal") < 1)
-            PlayerPrefs.SetInt("unlocklevelnormal", 1);
-        PlayerPrefs.SetInt("ulskill1", 1);
-        for (int i = 1; i <= 3; i++)
-            PlayerPrefs.SetFloat("skill" + i + "countdown", 12);
     }
 
     void Start()

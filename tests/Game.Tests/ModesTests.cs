@@ -27,7 +27,6 @@ public class ModesTests : GameTest
     [Fact]
     public void FirstStartLeadsThroughTheTutorialLevelToTheMenuTutorial()
     {
-        UnityEngine.Random.InitState(1);
         Start();
         Run("tick 1");
         Assert.Equal(0f, Time.timeScale);
@@ -68,16 +67,18 @@ public class ModesTests : GameTest
     }
 
     [Fact]
-    public void ANewPlayerWhoLeavesTheTutorialLevelEarlyFindsStage1AndSkill1Open()
+    public void ANewPlayerWhoQuitsDuringTheFirstLoadingFindsStage1AndSkill1Open()
     {
+        // He quits while the first loading screen runs, before the tutorial level has loaded.
         Start();
-        Run("tick 300");
-        Assert.Equal("GamePlayTur", Engine.SceneName);
+        Run("tick 30");
+        Assert.Equal("Loading", Engine.SceneName);
         Start();
         Run("tick 300");
         Assert.Equal("Menu", Engine.SceneName);
         Run("click MenuControl.SkillBt false");
         Assert.Equal(("Skill 1", "Lv.0"), (Shown("NameSkill"), Shown("Level")));
+        Assert.Equal("Five swords fall across the whole view on every enemy below.", Shown("InforSkill"));
         Assert.StartsWith("+0% damage /  Cooldown 12 s", Shown("CurrentText"));
         Run("click MenuControl.Campain false");
         Run("click Level1/levelControl.ClickMe");
@@ -121,7 +122,6 @@ public class ModesTests : GameTest
     [Fact]
     public void TryLevelGivesTheOfferedWeaponSendsTheWaveAgainWithNoTimerAndGoesBackToTheOffer()
     {
-        UnityEngine.Random.InitState(2);
         Saved("tur", 2);
         Saved("ftur", 4);
         PlayerPrefs.SetFloat("attacks", 20);
@@ -168,7 +168,6 @@ public class ModesTests : GameTest
     [Fact]
     public void TowerRunSendsItsWavesCountsKillsAndAWinEarnsTheStageStars()
     {
-        UnityEngine.Random.InitState(3);
         Saved("autoplay", 1);
         PlayerPrefs.SetFloat("healths", 10);
         foreach (int n in new[] { 1, 2, 3 }) PlayerPrefs.SetFloat("skill" + n + "countdown", 5 + n);
@@ -209,7 +208,6 @@ public class ModesTests : GameTest
     [Fact]
     public void InTheTowerOnlyTheUnlockedSkillsWork()
     {
-        UnityEngine.Random.InitState(4);
         // Level 10: the menu unlocked skill 2 (level 6); skill 3 needs level 12 and nothing unlocks skill 1.
         PlayTower(0);
         Assert.Equal(1, PlayerPrefs.GetInt("ulskill2"));
