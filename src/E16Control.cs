@@ -237,7 +237,7 @@ public class E16Control : EnemyBase {
             die();
         }
         else
-        if (isFall && enemyState != EnemyState.moveback)
+        if (isFall && enemyState != EnemyState.moveback && enemyState != EnemyState.die)
         {
             enemyState = EnemyState.fall;
             animator.Play("Knockdown", 0, 0);

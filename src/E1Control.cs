@@ -177,7 +177,7 @@ public class E1Control : EnemyBase {
             die();
         }
         else
-        if (isFall && enemyState != EnemyState.moveback)
+        if (isFall && enemyState != EnemyState.moveback && enemyState != EnemyState.die)
         {
             enemyState = EnemyState.fall;
             animator.Play("Knockdown", 0, 0);

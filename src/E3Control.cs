@@ -260,7 +260,7 @@ public class E3Control : EnemyBase
         {
             die();
         }
-        else if (isFall&&enemyState!=EnemyState.fall)
+        else if (isFall&&enemyState!=EnemyState.fall&&enemyState!=EnemyState.die)
         {
             enemyState = EnemyState.fall;
             animator.Play("Knockdown", 0, 0);

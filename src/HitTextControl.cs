@@ -71,6 +71,7 @@ public class HitTextControl : MonoBehaviour
         if (PlayerControl.Instance != null)
             PlayerControl.Instance.critalBonus = 0;
         count = 0;
-        PlayerControl.Instance.currentComboDamage = 0;
+        if (PlayerControl.Instance != null)
+            PlayerControl.Instance.currentComboDamage = 0;
     }
 }

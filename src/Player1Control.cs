@@ -35,10 +35,12 @@ public class Player1Control : PlayerControl
     {
         base.Des();
 
-        // The shadow is returned to the pool along with the player.
+        // The shadow is returned to the pool along with the player; the next Init makes a new
+        // one.
         if (shadow != null)
         {
             PoolPlayer.Instance.DesObj(shadow);
+            shadow = null;
         }
     }
 
@@ -57,8 +59,8 @@ public class Player1Control : PlayerControl
     public override void Init(int indexW, int indexH, int indexWing, Vector3 Pos, bool isLock = false)
     {
         base.Init(indexW, indexH, indexWing, Pos, isLock);
-        // The shadow companion is created once, only for a non-zero VIP level. The pooled name
-        // includes that level.
+        // The shadow companion is created when none is held, only for a non-zero VIP level. The
+        // pooled name includes that level.
         if (shadow == null && GameStatesControl.Instance.vipCur.idVip != 0)
         {
             shadow = PoolPlayer.Instance.CreatePlayer("Shadow" + GameStatesControl.Instance.vipCur.idVip);

@@ -255,6 +255,7 @@ public class PlayerControl : MonoBehaviour
             || GameStatesControl.Instance.gameType == GameStatesControl.GameType.dong
             || GameStatesControl.Instance.gameType == GameStatesControl.GameType.tower)
         {
+            unlockSk1 = unlockSk2 = unlockSk3 = false;
             if (PlayerPrefs.GetInt("ulskill1") > 0)
             {
                 unlockSk1 = true;

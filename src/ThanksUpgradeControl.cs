@@ -75,8 +75,8 @@
      public bool checkLevel()
      {
          level = PlayerPrefs.GetFloat(nameThinks);
-         goldPrice = (int)((level+1) * baseGame.basePriceUp + (level + 2) * (level+1) * (level+1) * (level+1) * baseGame.valuePriceUp);
-         if(goldPrice <= PlayerPrefs.GetFloat("gold"))
+         float price = (int)((level+1) * baseGame.basePriceUp + (level + 2) * (level+1) * (level+1) * (level+1) * baseGame.valuePriceUp);
+         if(price <= PlayerPrefs.GetFloat("gold"))
          {
            return true;
          }

@@ -170,6 +170,11 @@ public class ShopTests : GameTest
         Run("click Vip1/ItemVipUi.Clickme");
         Assert.Equal(20f, PlayerPrefs.GetFloat("gem"));
         Assert.Contains("Vip1: Collected", Show());
+        // A higher tier bought after that one-item popup shows its gear beside the tier again.
+        FakeStore.ApproveNextPurchase();
+        Run("click Vip2/ItemVipUi.Clickme");
+        Assert.Contains("Reward1: Vip Yellow", Show());
+        Assert.Contains(Show(), l => l.StartsWith("Reward2: "));
 
         // Once "timeendvip" has passed, the tier has ended and the card offers the purchase again.
         PlayerPrefs.SetString("timeendvip", DateTime.Now.AddMinutes(-1).ToString());
@@ -207,6 +212,9 @@ public class ShopTests : GameTest
         Run("click MenuControl.ShowInven");
         int shown = Array.FindIndex(sets, s => Show().Contains("Hot sale set: " + s + " set"));
         Run("click HotPackMenuControl.Next");
+        // A one-item popup first: the set's four pieces are all shown after it.
+        Run("click MenuControl.ActiveDailyBonus");
+        Run("click Day1/ItemDailyBonusControl.CollectedItem");
         int next = (shown + 1) % 4;
         Assert.Contains("Hot sale set: " + sets[next] + " set", Show());
 

@@ -84,6 +84,8 @@ public class SkillUpgradeTests : MenuPlayerTest
         Run("click MenuControl.UpgreadBt false");
         Run("tick");
         Assert.Equal("10", Shown("shields price"));
+        // The home button's badge check reads the gold price and leaves the gem price to the row.
+        Assert.True(Engine.Behaviours().OfType<ThanksUpgradeControl>().Single(r => r.nameThinks == "shields").checkLevel());
         Run("click shields/ThanksUpgradeControl.ClickBuyGold");
         Assert.Equal(("5", "100.0K", "Lv.6"), (Shown("Gem"), Shown("Gold"), Shown("shields level")));
         Assert.Equal(5f, PlayerPrefs.GetFloat("shields"));
