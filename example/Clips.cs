@@ -25,7 +25,7 @@ public static class Clips
         + " | DashAttack=0.5: 0 AddForceAttack 6, 0.1 MathfDameDA1, 0.1 CreateSlashAttck SlashDash, 0.2 AddForceAttack 0, 0.35 CheckOutAttackDash, 0.5 OutAttackDash"
         + " | JumpAttack1=0.4: 0.1 MathfDameJA1, 0.1 CreateSlashAttck SlashJumpAttack1, 0.3 CheckOutAttackJump1, 0.4 OutAttackJump"
         + " | JumpAttack2=0.5: 0 OnAttackJump2, 0.15 CheckAttackJump2, 0.2 MathfDameJA2, 0.2 CreateSlashAttck SlashJump2, 0.2 CallShake, 0.4 CheckOutAttackJump, 0.5 OutAttackJump"
-        + " | Skill1=1.6: 0 ChangeCurr Skill1, 0 ChangeTimeScaleSkill1 0.5, 0.1 CreateSlashSkill1 EffHandSkill1, 0.2 MathfDameS1, 0.2 CallSkill1, 1.2 ChangeCanOutSkill, 1.5 ChangeTimeScaleSkill1 1, 1.6 OutSkill"
+        + " | Skill1=1.6: 0 ChangeCurr Skill1, 0 ChangeTimeScaleSkill1 0.5, 0.1 CreateSlashSkill1 EffHandSkill1, 0.2 MathfDameS1, 0.2 CallSkill1, 1.2 ChangeTimeScaleSkill1 1, 1.2 ChangeCanOutSkill, 1.6 OutSkill"
         + " | Skill2=0.8: 0 ChangeCurr Skill2, 0.1 MathfDameS2, 0.25 CheckMaxSkill2, 0.3 CreateSlashSkillSword1 SlashSkill2, 0.3 CallShake, 0.5 ChangeCanOutSkill, 0.8 OutSkill"
         + " | Skill3=0.7: 0 ChangeCurr Skill3, 0.1 CreateEffHandSkill3 EffHandSkill3, 0.25 MathfDameS3, 0.3 CallSkill3, 0.3 CreateSlashSkill3 SlashSkill3, 0.45 AddForceSkill3, 0.55 ChangeCanOutSkill, 0.7 OutSkill"
         + " | BeHit=0.3: 0.3 OutHit | Stun=1: 1 OutHit | Shackle=1* | Die=1.5: 1.5 OutDie | Victory=1.5: 0.2 TimeScale1, 1.5 OutPush";

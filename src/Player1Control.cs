@@ -87,8 +87,8 @@ public class Player1Control : PlayerControl
                     if (WaveManager.Instance.isCreate)
                     {
                         // Idle is forced only from other states, so a dash in progress is allowed
-                        // to finish.
-                        if (playerState != PlayerState.idle && playerState != PlayerState.dash)
+                        // to finish and a death plays out.
+                        if (playerState != PlayerState.idle && playerState != PlayerState.dash && playerState != PlayerState.die)
                         {
                             anim.Play("Idle", 0, 0);
                             OnIdle();
@@ -1514,6 +1514,7 @@ public class Player1Control : PlayerControl
         {
             return;
         }
+        acceptAttack = true;
 
         // Here a held button continues the air combo. Without it, the state only returns to idle
         // or run when on the ground.

@@ -132,6 +132,7 @@
                  // value.
                  PlayerPrefs.SetFloat(nameThinks, level);
                  GetValue(level);
+                 PlayerControl.Instance.GetInforPlayer();
                  PlayerControl.Instance.ChangePush();
                  if (!AnimEff.activeInHierarchy)
                  {
@@ -155,6 +156,7 @@
                  level++;
                  PlayerPrefs.SetFloat(nameThinks, level);
                  GetValue(level);
+                 PlayerControl.Instance.GetInforPlayer();
                  PlayerControl.Instance.ChangePush();
                  if (!AnimEff.activeInHierarchy)
                  {

@@ -92,6 +92,13 @@ public class GameplayTests : GameTest
         Assert.Equal(x, Hero.transform.position.x);
         Run("tick 40");
         Assert.Null(Shown("Dash cooldown"));
+
+        // Held in the air, the attack chains the second air swing.
+        Run("key UpArrow");
+        Run("tick 10");
+        Run("click Player1Control.OnAttackBt");
+        Until(() => Hero.anim.CurrentState == "JumpAttack2", 60);
+        Run("click Player1Control.OutAttackBt");
         NoException();
     }
 
@@ -177,6 +184,11 @@ public class GameplayTests : GameTest
         Assert.Equal(34f, CameraControl.Instance.MaxX);
         Run("key RightArrow 400");
         Assert.Equal("Stage 2/3", Shown("Stage"));
+
+        // Left by a jump as soon as it may be, skill 1 leaves the game at full speed.
+        Press("X", "Skill1");
+        Until(() => Run("key UpArrow") != null && Hero.playerState == PlayerControl.PlayerState.jump, 300);
+        Assert.Equal(1f, Time.timeScale);
         NoException();
     }
 

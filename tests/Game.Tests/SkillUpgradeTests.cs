@@ -64,9 +64,11 @@ public class SkillUpgradeTests : MenuPlayerTest
         Run("click MenuControl.UpgreadBt false");
         Run("tick");
         Assert.Equal(("Lv.1", "+ 0", "+ 3", "51"), (Shown("attacks level"), Shown("attacks now"), Shown("attacks next"), Shown("attacks price")));
+        float damage = Hero.OriDamage;
         for (int i = 0; i < 3; i++) Run("click attacks/ThanksUpgradeControl.ClickBuyGold");
         Assert.Equal(("33", "Lv.4", "+ 12"), (Shown("Gold"), Shown("attacks level"), Shown("attacks now")));
         Assert.Equal(3f, PlayerPrefs.GetFloat("attacks"));
+        Assert.Equal(damage + 12, Hero.OriDamage);
 
         Run("click attacks/ThanksUpgradeControl.ClickBuyGold");
         Assert.Equal(("Not enough Coins!", "Lv.4"), (Shown("txt"), Shown("attacks level")));
