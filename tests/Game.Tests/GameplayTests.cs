@@ -187,7 +187,7 @@ public class GameplayTests : GameTest
 
         // Left by a jump as soon as it may be, skill 1 leaves the game at full speed.
         Press("X", "Skill1");
-        Until(() => Run("key UpArrow") != null && Hero.playerState == PlayerControl.PlayerState.jump, 300);
+        Press("UpArrow", "Idle_Jump");
         Assert.Equal(1f, Time.timeScale);
         NoException();
     }
