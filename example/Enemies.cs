@@ -43,13 +43,13 @@ public static class Enemies
             Shot(b.gameObject, 0.2f);
             return b.gameObject;
         }),
-        // E3, E4, E5, E7 and their shots, built in Enemies1.cs.
-        ["E3"] = Enemies1.E3, ["BulletE3"] = Enemies1.BulletE3, ["E4"] = Enemies1.E4, ["E5"] = Enemies1.E5,
-        ["E7"] = Enemies1.E7, ["BulletE7"] = Enemies1.BulletE7,
-        // E8-E12, E14-E16 and their shots, built in Enemies2.cs.
-        ["E8"] = Enemies2.E8, ["bullet1E8"] = Enemies2.Bullet1E8, ["bullet2E8"] = Enemies2.Bullet2E8,
-        ["E9"] = Enemies2.E9, ["BulletE9"] = Enemies2.BulletE9, ["E10"] = Enemies2.E10, ["E11"] = Enemies2.E11,
-        ["E12"] = Enemies2.E12, ["E14"] = Enemies2.E14, ["E15"] = Enemies2.E15, ["E16"] = Enemies2.E16,
+        // E3, E4, E5, E7 and their shots, built in EnemiesE3ToE7.cs.
+        ["E3"] = EnemiesE3ToE7.E3, ["BulletE3"] = EnemiesE3ToE7.BulletE3, ["E4"] = EnemiesE3ToE7.E4, ["E5"] = EnemiesE3ToE7.E5,
+        ["E7"] = EnemiesE3ToE7.E7, ["BulletE7"] = EnemiesE3ToE7.BulletE7,
+        // E8-E12, E14-E16 and their shots, built in EnemiesE8ToE16.cs.
+        ["E8"] = EnemiesE8ToE16.E8, ["bullet1E8"] = EnemiesE8ToE16.Bullet1E8, ["bullet2E8"] = EnemiesE8ToE16.Bullet2E8,
+        ["E9"] = EnemiesE8ToE16.E9, ["BulletE9"] = EnemiesE8ToE16.BulletE9, ["E10"] = EnemiesE8ToE16.E10, ["E11"] = EnemiesE8ToE16.E11,
+        ["E12"] = EnemiesE8ToE16.E12, ["E14"] = EnemiesE8ToE16.E14, ["E15"] = EnemiesE8ToE16.E15, ["E16"] = EnemiesE8ToE16.E16,
         // The bosses, their shots and Boss2's rocks, built in Bosses.cs.
         ["Boss1"] = Bosses.Boss1, ["BulletBoss1"] = Bosses.BulletBoss1, ["Boss2"] = Bosses.Boss2, ["BulletBoss2"] = Bosses.BulletBoss2,
         ["Rock"] = Bosses.Rock, ["Boss3"] = Bosses.Boss3, ["BulletBoss3"] = Bosses.BulletBoss3, ["bullet2Boss3"] = Bosses.Bullet2Boss3,

@@ -239,9 +239,9 @@ public static class MenuScene
         ui.inforGear.gameObject.SetActive(false);
         ui.inforInChar.gameObject.SetActive(false);
 
-        var info2 = skills.inforControl;
-        info2.sprlvp = Enumerable.Range(0, 6).Select(i => new Sprite("lvp" + i)).ToArray();
-        info2.sprthislv = Enumerable.Range(0, 6).Select(i => new Sprite("thislv" + i)).ToArray();
+        var skillInfo = skills.inforControl;
+        skillInfo.sprlvp = Enumerable.Range(0, 6).Select(i => new Sprite("lvp" + i)).ToArray();
+        skillInfo.sprthislv = Enumerable.Range(0, 6).Select(i => new Sprite("thislv" + i)).ToArray();
         var go = new GameObject("SkillButton");
         go.transform.SetParent(menu.Cv1, false);
         var skillBt = go.AddComponent<SkillButton>();

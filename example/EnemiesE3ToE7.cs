@@ -4,7 +4,7 @@ using UnityEngine;
 /// Pool "enemy", kinds E3, E4, E5 and E7 and the shots they spawn: bodies, hitboxes,
 /// numbers and clip tables. Each builder is one entry of Enemies.Kinds.
 /// </summary>
-public static class Enemies1
+public static class EnemiesE3ToE7
 {
     // Loops step the AI at their end (OutRun / OutIdle); hit reactions end with OutHit, death clips with Des.
     const string Loops = "Run=0.6*: 0.6 OutRun | Idle=0.6*: 0.6 OutIdle";

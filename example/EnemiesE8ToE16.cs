@@ -4,7 +4,7 @@ using UnityEngine;
 /// Pool "enemy", kinds E8-E12 and E14-E16 and the shots they spawn: bodies, hitboxes,
 /// numbers and clip tables. Each builder is one entry of Enemies.Kinds.
 /// </summary>
-public static class Enemies2
+public static class EnemiesE8ToE16
 {
     // Loops step the AI at their end (OutRun / OutIdle); attacks end with OutAttack, hit reactions with
     // OutHit, death clips with Des (back to the pool).

@@ -9,7 +9,7 @@ using Xunit;
 /// autoplay power-up clears the waves before; when the wave starts the player takes over, stands and
 /// lets them come, then fights back. Every clip the enemy met plays and every HP loss of the hero is noted.
 /// </summary>
-public class EnemiesTests2 : GameTest, IDisposable
+public class EnemiesE8ToE16Tests : GameTest, IDisposable
 {
     EnemyBase watched;
     readonly HashSet<string> clips = new HashSet<string>();
@@ -18,7 +18,7 @@ public class EnemiesTests2 : GameTest, IDisposable
     float lastHp;
     bool returned;
 
-    public EnemiesTests2() { Engine.AfterUpdate += Note; }
+    public EnemiesE8ToE16Tests() { Engine.AfterUpdate += Note; }
     void IDisposable.Dispose() { Engine.AfterUpdate -= Note; Dispose(); }
 
     void Note()
