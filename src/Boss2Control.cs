@@ -177,7 +177,7 @@ public class Boss2Control :EnemyBase
     void OutAttack()
     {
         currentAttack = Random.Range(1, limitSkill);
-        if( (float)hp / (float)OriHp >0.5f)
+        if( hp / OriHp >0.5f)
         {
             if (currentAttack >= 3)
             {
@@ -259,7 +259,7 @@ public class Boss2Control :EnemyBase
     /// </summary>
     void OutSkill3()
     {
-        if((float)hp/ (float)OriHp > 0.5f)
+        if(hp/ OriHp > 0.5f)
         {
             currentAttack = 5;
         }
@@ -284,7 +284,7 @@ public class Boss2Control :EnemyBase
     /// </summary>
     void OutSkill5()
     {
-        if ((float)hp / (float)OriHp > 0.5f)
+        if (hp / OriHp > 0.5f)
         {
             currentAttack = Random.Range(1, 3);
             OnIdle();

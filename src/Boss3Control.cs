@@ -361,7 +361,7 @@ public class Boss3Control : EnemyBase
     /// </summary>
     void RandomIndexSkill()
     {
-        if ((float)hp / (float)OriHp > 0.5f)
+        if (hp / OriHp > 0.5f)
         {
             indexSkill = Random.Range(1, 4);
         }

@@ -273,7 +273,7 @@ public class E3Control : EnemyBase
         base.hit(value,PosAttack, isCreat);
         Transform point = PoolManager.Pools["effect"].Spawn("EffHit");
         point.position = transform.position + new Vector3(0f, 0.35f, 0f) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
-        point.eulerAngles =new Vector3(0f, 0f, (float)Random.Range(0, 360));
+        point.eulerAngles =new Vector3(0f, 0f, Random.Range(0, 360));
         if (hp <= 0f)
         {
             die();

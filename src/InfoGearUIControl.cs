@@ -175,8 +175,8 @@ public class InfoGearUIControl : MonoBehaviour
                         }
                     }
                 }
-                priceUpgrade = ReturnPriceUpgrade((float)3.2);
-                priceSell = ReturnPriceSell((float)3.2);
+                priceUpgrade = ReturnPriceUpgrade(3.2f);
+                priceSell = ReturnPriceSell(3.2f);
                 switch (Mathf.RoundToInt(g.TypeRate))
                 {
                     case 76:
@@ -246,8 +246,8 @@ public class InfoGearUIControl : MonoBehaviour
                         }
                     }
                 }
-                priceUpgrade = ReturnPriceUpgrade((float)3.2);
-                priceSell = ReturnPriceSell((float)3.2);
+                priceUpgrade = ReturnPriceUpgrade(3.2f);
+                priceSell = ReturnPriceSell(3.2f);
                 switch (Mathf.RoundToInt(g.TypeRate))
                 {
                     case 76:
@@ -317,8 +317,8 @@ public class InfoGearUIControl : MonoBehaviour
                         }
                     }
                 }
-                priceUpgrade = ReturnPriceUpgrade((float)2.8);
-                priceSell = ReturnPriceSell((float)2.8);
+                priceUpgrade = ReturnPriceUpgrade(2.8f);
+                priceSell = ReturnPriceSell(2.8f);
                 switch (Mathf.RoundToInt(g.TypeRate))
                 {
                     case 76:
@@ -388,8 +388,8 @@ public class InfoGearUIControl : MonoBehaviour
                         }
                     }
                 }
-                priceUpgrade = ReturnPriceUpgrade((float)2.8);
-                priceSell = ReturnPriceSell((float)2.8);
+                priceUpgrade = ReturnPriceUpgrade(2.8f);
+                priceSell = ReturnPriceSell(2.8f);
                 switch (Mathf.RoundToInt(g.TypeRate))
                 {
                     case 76:
@@ -667,22 +667,22 @@ public class InfoGearUIControl : MonoBehaviour
                         break;
                     case 1:
                         Init(_g, PlayerControl.Instance.hm, false);
-                        priceUpgrade = ReturnPriceUpgrade((float)3.2);
+                        priceUpgrade = ReturnPriceUpgrade(3.2f);
                         GearUIControl.Instance.OpenHelmetPopUp();
                         break;
                     case 2:
                         Init(_g, PlayerControl.Instance.am, false);
-                        priceUpgrade = ReturnPriceUpgrade((float)3.2);
+                        priceUpgrade = ReturnPriceUpgrade(3.2f);
                         GearUIControl.Instance.OpenArmorPopUp();
                         break;
                     case 3:
                         Init(_g, PlayerControl.Instance.rg, false);
-                        priceUpgrade = ReturnPriceUpgrade((float)2.8);
+                        priceUpgrade = ReturnPriceUpgrade(2.8f);
                         GearUIControl.Instance.OpenRingopUp();
                         break;
                     case 4:
                         Init(_g, PlayerControl.Instance.wi, false);
-                        priceUpgrade = ReturnPriceUpgrade((float)2.8);
+                        priceUpgrade = ReturnPriceUpgrade(2.8f);
                         GearUIControl.Instance.OpenWingopUp();
                         break;
                 }
@@ -721,22 +721,22 @@ public class InfoGearUIControl : MonoBehaviour
                         GearUIControl.Instance.OpenWeaponPopUp();
                         break;
                     case 1:
-                        priceUpgrade = ReturnPriceUpgrade((float)3.2);
+                        priceUpgrade = ReturnPriceUpgrade(3.2f);
                         PlayerControl.Instance.hm = _g;
                         GearUIControl.Instance.OpenHelmetPopUp();
                         break;
                     case 2:
-                        priceUpgrade = ReturnPriceUpgrade((float)3.2);
+                        priceUpgrade = ReturnPriceUpgrade(3.2f);
                         PlayerControl.Instance.am = _g;
                         GearUIControl.Instance.OpenArmorPopUp();
                         break;
                     case 3:
-                        priceUpgrade = ReturnPriceUpgrade((float)2.8);
+                        priceUpgrade = ReturnPriceUpgrade(2.8f);
                         PlayerControl.Instance.rg = _g;
                         GearUIControl.Instance.OpenRingopUp();
                         break;
                     case 4:
-                        priceUpgrade = ReturnPriceUpgrade((float)2.8);
+                        priceUpgrade = ReturnPriceUpgrade(2.8f);
                         PlayerControl.Instance.wi = _g;
                         GearUIControl.Instance.OpenWingopUp();
                         break;

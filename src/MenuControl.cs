@@ -777,9 +777,7 @@ public class MenuControl : MonoBehaviour
     {
         rewaredObj.SetActive(true);
 
-        int chearb = g.TypeGear;
-
-        switch (chearb)
+        switch (g.TypeGear)
         {
             case 0:
                 itemShop[0].Init(CreateGearControl.Instance.ListImgWeapon[g.indexImage], CreateGearControl.Instance.ListNameWeapon[g.indexImage], count);

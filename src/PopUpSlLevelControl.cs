@@ -196,8 +196,7 @@ public class PopUpSlLevelControl : MonoBehaviour
             for (int j = 0; j < textItemPowerUp.Length; j++)
                 if (!textItemPowerUp[j].gameObject.activeInHierarchy)
                 {
-                    const string str1 = "* Increase 20% damage.";
-                    ListText.Add(str1);
+                    ListText.Add("* Increase 20% damage.");
                     ShowList();
                     PowerUpControl.powerUpAttack = true;
                     break;
@@ -228,8 +227,7 @@ public class PopUpSlLevelControl : MonoBehaviour
             for (int j = 0; j < textItemPowerUp.Length; j++)
                 if (!textItemPowerUp[j].gameObject.activeInHierarchy)
                 {
-                    const string str1 = "* Increase 30% defense.";
-                    ListText.Add(str1);
+                    ListText.Add("* Increase 30% defense.");
                     ShowList();
                     PowerUpControl.powerUpDefense = true;
                     break;
@@ -259,8 +257,7 @@ public class PopUpSlLevelControl : MonoBehaviour
                 if (!textItemPowerUp[j].gameObject.activeInHierarchy)
                 {
                     PowerUpControl.powerUpHealths = true;
-                    const string str1 = "* Increase 30% max Hp.";
-                    ListText.Add(str1);
+                    ListText.Add("* Increase 30% max Hp.");
                     ShowList();
                     break;
                 }
@@ -287,8 +284,7 @@ public class PopUpSlLevelControl : MonoBehaviour
                 if (!textItemPowerUp[j].gameObject.activeInHierarchy)
                 {
                     PowerUpControl.AutoPlay = true;
-                    const string str1 = "* Auto Attack.";
-                    ListText.Add(str1);
+                    ListText.Add("* Auto Attack.");
                     ShowList();
                     break;
                 }
