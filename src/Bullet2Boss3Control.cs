@@ -5,9 +5,9 @@ public class Bullet2Boss3Control : MonoBehaviour
 {
     public float speed;
     public float delayTime;
-    float d;
+    float damage;
 	// Use this for initialization
-	public void Init(float angles,float _d)
+	public void Init(float angles,float _damage)
 	{
 		transform.eulerAngles=new Vector3(0,0,angles);
 		// The bullet despawns itself after delayTime seconds whether or not it hits anything.
@@ -15,7 +15,7 @@ public class Bullet2Boss3Control : MonoBehaviour
 		// Spawns 15 units along its own right axis from the player; Update moves it back along
 		// that axis, so it flies in toward the player.
 		transform.position=PlayerControl.Instance.transform.position+transform.right*15;
-		d=_d;
+		damage=_damage;
 	}
 	
 	// Update is called once per frame
@@ -27,7 +27,7 @@ public class Bullet2Boss3Control : MonoBehaviour
 	{
 		if(col.gameObject.tag=="Player")
 		{
-			PlayerControl.Instance.hit(d);
+			PlayerControl.Instance.hit(damage);
 	   	}
 	}
 	public void DisableObj()

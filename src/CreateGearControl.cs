@@ -129,10 +129,10 @@ public class CreateGearControl : MonoBehaviour
     /// </summary>
     public GearBase CreateGear(int imageIndex, int typeGear, int rndValue = 101)
     {
-        GearBase weapongear = new GearBase();
-        weapongear.TypeGear = typeGear;
-        weapongear.levelGear = 0;
-        weapongear.valueUpgrade = 0;
+        GearBase gear = new GearBase();
+        gear.TypeGear = typeGear;
+        gear.levelGear = 0;
+        gear.valueUpgrade = 0;
 
         // 101 works as a sentinel meaning "roll rarity here", since a Random.Range(0,100) roll can
         // never produce it. Passing 0-99 forces a fixed rarity.
@@ -143,17 +143,17 @@ public class CreateGearControl : MonoBehaviour
         // [2,3]). The typeRate passed along records the chance of the chosen tier.
         if (rndValue < 76)
         {
-            CaculatorGear(weapongear, 76f, imageIndex, imageIndex, 0f, 1f);
+            CaculatorGear(gear, 76f, imageIndex, imageIndex, 0f, 1f);
         }
         else if (rndValue >= 76 && rndValue < 96)
         {
-            CaculatorGear(weapongear, 20f, imageIndex, imageIndex, 1f, 2f);
+            CaculatorGear(gear, 20f, imageIndex, imageIndex, 1f, 2f);
         }
         else
         {
-            CaculatorGear(weapongear, 4f, imageIndex, imageIndex, 2f, 3f);
+            CaculatorGear(gear, 4f, imageIndex, imageIndex, 2f, 3f);
         }
-        return weapongear;
+        return gear;
     }
     /// <summary>
     /// A fixed roll of 70 is below 76, so the first gear is always a common type-0 item with image
@@ -1018,18 +1018,18 @@ public class CreateGearControl : MonoBehaviour
 
         // Picks the number of bonus properties: 1 with chance 6/12, 2 with chance 4/12, 3 with
         // chance 2/12. The int overload of Random.Range excludes 12.
-        int rand2 = UnityEngine.Random.Range(0, 12);
-        if (rand2 < 6)
+        int propertyCount = UnityEngine.Random.Range(0, 12);
+        if (propertyCount < 6)
         {
-            rand2 = 1;
+            propertyCount = 1;
         }
-        else if (rand2 < 10)
+        else if (propertyCount < 10)
         {
-            rand2 = 2;
+            propertyCount = 2;
         }
         else
         {
-            rand2 = 3;
+            propertyCount = 3;
         }
 
         // The float overload of Random.Range includes both ends. Rarity tiers pass [0,1], [1,2] or
@@ -1057,7 +1057,7 @@ public class CreateGearControl : MonoBehaviour
                     // Properties are drawn with replacement, so the same property index can show
                     // up more than once. Each copy is added separately into the totals in
                     // getValueGear.
-                    for (int i = 0; i < rand2; i++)
+                    for (int i = 0; i < propertyCount; i++)
                     {
                         // indexPro is uniform over the property list of this gear entry. An empty
                         // list makes Range return 0, and the LimitValue lookup below then indexes
@@ -1083,7 +1083,7 @@ public class CreateGearControl : MonoBehaviour
                     g.OriValue = float.Parse((value.helmet[g.indexImage].DefaultValue[0] + Mathf.Abs(value.helmet[g.indexImage].DefaultValue[1] - value.helmet[g.indexImage].DefaultValue[0]) * ratevalue / 3).ToString("F"));
                     g.speedUpgrade = float.Parse((value.helmet[g.indexImage].speedDefault[0] + Mathf.Abs(value.helmet[g.indexImage].speedDefault[1] - value.helmet[g.indexImage].speedDefault[0]) * ratevalue / 3).ToString("F"));
 
-                    for (int i = 0; i < rand2; i++)
+                    for (int i = 0; i < propertyCount; i++)
                     {
                         int indexPro = UnityEngine.Random.Range(0, value.helmet[g.indexImage].value.Count);
 
@@ -1101,7 +1101,7 @@ public class CreateGearControl : MonoBehaviour
                     g.OriValue = float.Parse((value.body[g.indexImage].DefaultValue[0] + Mathf.Abs(value.body[g.indexImage].DefaultValue[1] - value.body[g.indexImage].DefaultValue[0]) * ratevalue / 3).ToString("F"));
                     g.speedUpgrade = float.Parse((value.body[g.indexImage].speedDefault[0] + Mathf.Abs(value.body[g.indexImage].speedDefault[1] - value.body[g.indexImage].speedDefault[0]) * ratevalue / 3).ToString("F"));
 
-                    for (int i = 0; i < rand2; i++)
+                    for (int i = 0; i < propertyCount; i++)
                     {
                         int indexPro = UnityEngine.Random.Range(0, value.body[g.indexImage].value.Count);
 
@@ -1118,7 +1118,7 @@ public class CreateGearControl : MonoBehaviour
                     g.OriValue = float.Parse((value.ring[g.indexImage].DefaultValue[0] + Mathf.Abs(value.ring[g.indexImage].DefaultValue[1] - value.ring[g.indexImage].DefaultValue[0]) * ratevalue / 3).ToString("F"));
                     g.speedUpgrade = float.Parse((value.ring[g.indexImage].speedDefault[0] + Mathf.Abs(value.ring[g.indexImage].speedDefault[1] - value.ring[g.indexImage].speedDefault[0]) * ratevalue / 3).ToString("F"));
 
-                    for (int i = 0; i < rand2; i++)
+                    for (int i = 0; i < propertyCount; i++)
                     {
                         int indexPro = UnityEngine.Random.Range(0, value.ring[g.indexImage].value.Count);
 
@@ -1135,7 +1135,7 @@ public class CreateGearControl : MonoBehaviour
                     g.OriValue = float.Parse((value.wing[g.indexImage].DefaultValue[0] + Mathf.Abs(value.wing[g.indexImage].DefaultValue[1] - value.wing[g.indexImage].DefaultValue[0]) * ratevalue / 3).ToString("F"));
                     g.speedUpgrade = float.Parse((value.wing[g.indexImage].speedDefault[0] + Mathf.Abs(value.wing[g.indexImage].speedDefault[1] - value.wing[g.indexImage].speedDefault[0]) * ratevalue / 3).ToString("F"));
 
-                    for (int i = 0; i < rand2; i++)
+                    for (int i = 0; i < propertyCount; i++)
                     {
                         int indexPro = UnityEngine.Random.Range(0, value.wing[g.indexImage].value.Count);
 

@@ -22,9 +22,9 @@ public class E16Control : EnemyBase {
         // player.
         distanceAttack = Random.Range(ClampDistanceAttack[0], ClampDistanceAttack[1]);
 
-        Transform o = PoolManager.Pools ["effect"].Spawn ("EffInit");
-        o.localScale = ScaleInit;
-        o.position = transform.position;
+        Transform effect = PoolManager.Pools ["effect"].Spawn ("EffInit");
+        effect.localScale = ScaleInit;
+        effect.position = transform.position;
     }
 
     protected override void DoUpdate()
@@ -208,10 +208,10 @@ public class E16Control : EnemyBase {
     IEnumerator CallE()
     {
         yield return new WaitForSeconds(0.2f);
-        Transform o = PoolManager.Pools["enemy"].Spawn("E15");
+        Transform minion = PoolManager.Pools["enemy"].Spawn("E15");
         // The x force is an integer in -6..5 and the y force an integer in 5..9, since int
         // Random.Range excludes the max.
-        o.GetComponent<EnemyBase>().Init(transform.position, new Vector3(Random.Range(-6, 6), Random.Range(5, 10), 0),level);
+        minion.GetComponent<EnemyBase>().Init(transform.position, new Vector3(Random.Range(-6, 6), Random.Range(5, 10), 0),level);
         StartCoroutine("CallE");
     }
     void StartCallE()
@@ -228,10 +228,10 @@ public class E16Control : EnemyBase {
 	public override void hit(float value,bool isFall,bool isCreat){
         base.hit(value, isFall,isCreat);
 
-        Transform o1 = PoolManager.Pools["effect"].Spawn("EffHit");
-        o1.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
+        Transform effect = PoolManager.Pools["effect"].Spawn("EffHit");
+        effect.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
         // Points the hit effect away from the player.
-        o1.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0, 0);
+        effect.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0, 0);
         if (hp <= 0)
         {
             die();
@@ -250,9 +250,9 @@ public class E16Control : EnemyBase {
     {
         base.hit(value, PosAttack, isCreat);
 
-        Transform o1 = PoolManager.Pools["effect"].Spawn("EffHit");
-        o1.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
-        o1.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0, 0);
+        Transform effect = PoolManager.Pools["effect"].Spawn("EffHit");
+        effect.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
+        effect.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0, 0);
         if (hp <= 0)
         {
             die();

@@ -11,9 +11,9 @@ public class E1Control : EnemyBase {
 	{
 		base.Init(Pos,l);
         
-        Transform o = PoolManager.Pools ["effect"].Spawn ("EffInit");
-        o.localScale = ScaleInit;
-        o.position = transform.position;
+        Transform effect = PoolManager.Pools ["effect"].Spawn ("EffInit");
+        effect.localScale = ScaleInit;
+        effect.position = transform.position;
 
         distanceAttack = Random.Range(ClampDistanceAttack[0], ClampDistanceAttack[1]);
     }
@@ -169,9 +169,9 @@ public class E1Control : EnemyBase {
     {
         base.hit(value, isFall,isCreat);
 
-        Transform o1 = PoolManager.Pools["effect"].Spawn("EffHit");
-        o1.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
-        o1.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0, 0);
+        Transform effect = PoolManager.Pools["effect"].Spawn("EffHit");
+        effect.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
+        effect.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0, 0);
         if (hp <= 0)
         {
             die();
@@ -189,10 +189,10 @@ public class E1Control : EnemyBase {
     {
         base.hit(value, PosAttack, isCreat);
 
-        Transform o1 = PoolManager.Pools["effect"].Spawn("EffHit");
-        o1.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
+        Transform effect = PoolManager.Pools["effect"].Spawn("EffHit");
+        effect.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
         // Random spin here, unlike the other overload, which aims the effect away from the player.
-        o1.eulerAngles = new Vector3(0, 0, Random.Range(0, 360));
+        effect.eulerAngles = new Vector3(0, 0, Random.Range(0, 360));
         if (hp <= 0)
         {
             die();

@@ -17,9 +17,9 @@ public class E2Control : EnemyBase {
     {
         base.Init(Pos, l);
         ListBl = new List<BulletE2>();
-        Transform o = PoolManager.Pools ["effect"].Spawn ("EffInit");
-        o.localScale = ScaleInit;
-        o.position = transform.position;
+        Transform effect = PoolManager.Pools ["effect"].Spawn ("EffInit");
+        effect.localScale = ScaleInit;
+        effect.position = transform.position;
     }
     protected override void DoUpdate()
 	{
@@ -107,9 +107,9 @@ public class E2Control : EnemyBase {
     {
         base.hit(value, isFall,isCreat);
 
-        Transform o1 = PoolManager.Pools["effect"].Spawn("EffHit");
-        o1.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
-        o1.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0, 0);
+        Transform effect = PoolManager.Pools["effect"].Spawn("EffHit");
+        effect.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
+        effect.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0, 0);
         if (hp <= 0)
         {
             die();
@@ -127,9 +127,9 @@ public class E2Control : EnemyBase {
     {
         base.hit(value, PosAttack, isCreat);
 
-        Transform o1 = PoolManager.Pools["effect"].Spawn("EffHit");
-        o1.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
-        o1.eulerAngles = new Vector3(0, 0, Random.Range(0, 360));
+        Transform effect = PoolManager.Pools["effect"].Spawn("EffHit");
+        effect.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
+        effect.eulerAngles = new Vector3(0, 0, Random.Range(0, 360));
         if (hp <= 0)
         {
             die();
@@ -157,10 +157,10 @@ public class E2Control : EnemyBase {
     {
         if (enemyState == EnemyState.die)
             return;
-        Transform o = PoolManager.Pools ["enemy"].Spawn ("BulletE2");
-        o.GetComponent<BulletE2> ().Init (PosAttack, this, damage);
-        ListBl.Add (o.GetComponent<BulletE2> ());
-        PoolManager.Pools ["effect"].Spawn ("EffFireE2").position = o.position;
+        Transform bullet = PoolManager.Pools ["enemy"].Spawn ("BulletE2");
+        bullet.GetComponent<BulletE2> ().Init (PosAttack, this, damage);
+        ListBl.Add (bullet.GetComponent<BulletE2> ());
+        PoolManager.Pools ["effect"].Spawn ("EffFireE2").position = bullet.position;
     }
     public override void DieCall()
     {

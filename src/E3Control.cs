@@ -21,9 +21,9 @@ public class E3Control : EnemyBase
     public override void Init(float Pos,int l)
     {
         base.Init(Pos,l);
-        Transform corpse = PoolManager.Pools["effect"].Spawn("EffInit");
-        corpse.localScale = ScaleInit;
-        corpse.position = transform.position;
+        Transform effect = PoolManager.Pools["effect"].Spawn("EffInit");
+        effect.localScale = ScaleInit;
+        effect.position = transform.position;
         // The attack distance is rolled once per spawn and again on every CallRun, so each
         // approach can stop at a different range.
         distanceAttack = Random.Range(ClampDistanceAttack[0], ClampDistanceAttack[1]);

@@ -22,9 +22,9 @@ public class E4Control : EnemyBase
         distanceAttack = Random.Range(ClampDistanceAttack[0], ClampDistanceAttack[1]);
         isMove = false;
         speedAttack = 0;
-        Transform corpse = PoolManager.Pools["effect"].Spawn("EffInit");
-        corpse.localScale = ScaleInit;
-        corpse.position = transform.position;
+        Transform effect = PoolManager.Pools["effect"].Spawn("EffInit");
+        effect.localScale = ScaleInit;
+        effect.position = transform.position;
     }
     protected override void DoUpdate()
     {

@@ -21,9 +21,9 @@ public class E7Control : EnemyBase
         // ClampDistanceAttack must hold at least two entries; Random.Range on floats picks a value
         // between them, e.g. 3 and 6 gives a range such as 4.2.
         distanceAttack = Random.Range(ClampDistanceAttack[0],ClampDistanceAttack[1]);
-        Transform a = PathologicalGames.PoolManager.Pools["effect"].Spawn("EffInit");
-        a.localScale = ScaleInit;
-        a.transform.position = transform.position;
+        Transform effect = PathologicalGames.PoolManager.Pools["effect"].Spawn("EffInit");
+        effect.localScale = ScaleInit;
+        effect.transform.position = transform.position;
         bl = new List<BulletR7Control>();
         // Any mode other than normal, easy or hard falls through to attackPlDash, so a misspelled
         // mode string lands on that last layer.

@@ -21,9 +21,9 @@ public class E8Control : EnemyBase
         // redrawn on each run and after each attack.
         distanceAttack = Random.Range(ClampDistanceAttack[0],ClampDistanceAttack[1]);
         ListBl = new List<BulletE8Control>();
-        Transform a = PathologicalGames.PoolManager.Pools["effect"].Spawn("EffInit");
-        a.localScale = ScaleInit;
-        a.transform.position = transform.position;
+        Transform effect = PathologicalGames.PoolManager.Pools["effect"].Spawn("EffInit");
+        effect.localScale = ScaleInit;
+        effect.transform.position = transform.position;
         ListBl2= new List<Bullet2E8Control>();
     }
     protected override void DoUpdate()

@@ -16,9 +16,9 @@ public class E9Control : EnemyBase
     {
         base.Init(Pos,l);
         ListBl = new List<BulletE9Control>();
-        Transform a = PathologicalGames.PoolManager.Pools["effect"].Spawn("EffInit");
-        a.localScale = ScaleInit;
-        a.transform.position = transform.position;
+        Transform effect = PathologicalGames.PoolManager.Pools["effect"].Spawn("EffInit");
+        effect.localScale = ScaleInit;
+        effect.transform.position = transform.position;
     }
     protected override void DoUpdate()
     {
@@ -153,8 +153,8 @@ public class E9Control : EnemyBase
             return;
         // The spawned projectile is not added to ListBl here; ListBl is assumed to be filled
         // elsewhere, as only its first entry is disabled.
-        Transform flash = PathologicalGames.PoolManager.Pools["enemy"].Spawn("BulletE9");
-        flash.GetComponent<BulletE9Control>().Init(PosAttack, this);
+        Transform bullet = PathologicalGames.PoolManager.Pools["enemy"].Spawn("BulletE9");
+        bullet.GetComponent<BulletE9Control>().Init(PosAttack, this);
     }
     void DisableBullet()
     {

@@ -127,9 +127,9 @@ public class GameManager : MonoBehaviour
             // An unknown map mode makes no gear.
             if (g != null)
             {
-                Transform d = PoolPlayer.Instance.CreatePlayer("Do");
-                d.position = e.transform.position;
-                d.GetComponent<GearInGameControl>().gear = g;
+                Transform drop = PoolPlayer.Instance.CreatePlayer("Do");
+                drop.position = e.transform.position;
+                drop.GetComponent<GearInGameControl>().gear = g;
             }
         }
     }

@@ -47,17 +47,17 @@ public class InfoGearUIControl : MonoBehaviour
 
         if (isInChar == false){
             if (gChar != null) {
-                // m is worn value minus shown value. Example: worn 10 + 2 and shown 8 + 1 give m =
-                // 3, shown in red as "(-3.00)". Zero or less means g is at least as good, so |m|
+                // diff is worn value minus shown value. Example: worn 10 + 2 and shown 8 + 1 give diff =
+                // 3, shown in red as "(-3.00)". Zero or less means g is at least as good, so |diff|
                 // is shown in green.
-                float m = gChar.OriValue + gChar.valueUpgrade - g.OriValue - g.valueUpgrade;
-                if (m <= 0)
+                float diff = gChar.OriValue + gChar.valueUpgrade - g.OriValue - g.valueUpgrade;
+                if (diff <= 0)
                 {
-                    this.valueText.text = (g.OriValue + g.valueUpgrade).ToString("F") + "   <color=green> (+" + Mathf.Abs(m).ToString("F") + ")<sprite=6></color>";
+                    this.valueText.text = (g.OriValue + g.valueUpgrade).ToString("F") + "   <color=green> (+" + Mathf.Abs(diff).ToString("F") + ")<sprite=6></color>";
                 }
                 else
                 {
-                    this.valueText.text = (g.OriValue + g.valueUpgrade).ToString("F") + "   <color=red> (-" + m.ToString("F") + ")<sprite=7></color>";
+                    this.valueText.text = (g.OriValue + g.valueUpgrade).ToString("F") + "   <color=red> (-" + diff.ToString("F") + ")<sprite=7></color>";
                 }
             } else
             {

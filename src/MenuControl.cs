@@ -445,14 +445,14 @@ public class MenuControl : MonoBehaviour
             }
             else
             {
-                // co is only a found flag, and each loop stops at the first active child.
-                int co = 0;
+                // activeCount is only a found flag, and each loop stops at the first active child.
+                int activeCount = 0;
 
                 for (int i = 0; i < Cv2.childCount; i++)
                 {
                     if (Cv2.GetChild(i).gameObject.activeInHierarchy)
                     {
-                        co++;
+                        activeCount++;
                         break;
                     }
                 }
@@ -461,12 +461,12 @@ public class MenuControl : MonoBehaviour
                 {
                     if (Cv3.GetChild(i).gameObject.activeInHierarchy)
                     {
-                        co++;
+                        activeCount++;
                         break;
                     }
                 }
 
-                if (co == 0)
+                if (activeCount == 0)
                     quitObj.SetActive(!quitObj.activeInHierarchy);
             }
         }

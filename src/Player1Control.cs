@@ -268,23 +268,23 @@ public class Player1Control : PlayerControl
     {
         if (WaveManager.Instance.ListEBase.Count > 0)
         {
-            EnemyBase End = null;
+            EnemyBase nearest = null;
             for (int i = 0; i < WaveManager.Instance.ListEBase.Count; i++)
             {
-                if (End == null)
+                if (nearest == null)
                 {
-                    End = WaveManager.Instance.ListEBase[i];
+                    nearest = WaveManager.Instance.ListEBase[i];
                 }
                 else
                 {
-                    if (Mathf.Abs(WaveManager.Instance.ListEBase[i].transform.position.x - transform.position.x) < Mathf.Abs(End.transform.position.x - transform.position.x))
+                    if (Mathf.Abs(WaveManager.Instance.ListEBase[i].transform.position.x - transform.position.x) < Mathf.Abs(nearest.transform.position.x - transform.position.x))
                     {
-                        End = WaveManager.Instance.ListEBase[i];
+                        nearest = WaveManager.Instance.ListEBase[i];
                     }
                 }
             }
 
-            return End;
+            return nearest;
         }
         return null;
     }

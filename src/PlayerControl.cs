@@ -228,23 +228,23 @@ public class PlayerControl : MonoBehaviour
         if (hpPlayerControl.Instance != null)
             hpPlayerControl.Instance.change(_hp / hp, (int)_hp, (int)hp);
 
-        Transform obj = PoolPlayer.Instance.CreateWeapon("weapon" + indexW);
-        obj.parent = Sword;
-        obj.localPosition = Vector3.zero;
-        obj.localRotation = Quaternion.identity;
-        wpon = obj;
+        Transform weaponObj = PoolPlayer.Instance.CreateWeapon("weapon" + indexW);
+        weaponObj.parent = Sword;
+        weaponObj.localPosition = Vector3.zero;
+        weaponObj.localRotation = Quaternion.identity;
+        wpon = weaponObj;
 
-        Transform obj1 = PoolPlayer.Instance.CreateHelmet("helmet" + indexH);
-        obj1.parent = headPos;
-        obj1.localPosition = new Vector3(0.01738725f, 0.005064867f, 0);
-        obj1.localEulerAngles = new Vector3(-107.927f, 89.99999f, 0f);
-        helmet = obj1;
+        Transform helmetObj = PoolPlayer.Instance.CreateHelmet("helmet" + indexH);
+        helmetObj.parent = headPos;
+        helmetObj.localPosition = new Vector3(0.01738725f, 0.005064867f, 0);
+        helmetObj.localEulerAngles = new Vector3(-107.927f, 89.99999f, 0f);
+        helmet = helmetObj;
 
-        Transform obj2 = PoolPlayer.Instance.ChangeWing("wing" + indexWing);
-        obj2.parent = WingPos;
-        obj2.localPosition = Vector3.zero;
-        obj2.localRotation = Quaternion.identity;
-        wing = obj2;
+        Transform wingObj = PoolPlayer.Instance.ChangeWing("wing" + indexWing);
+        wingObj.parent = WingPos;
+        wingObj.localPosition = Vector3.zero;
+        wingObj.localRotation = Quaternion.identity;
+        wing = wingObj;
 
         countDownSkill1 = PlayerPrefs.GetFloat("skill1countdown");
         countDownSkill2 = PlayerPrefs.GetFloat("skill2countdown");
@@ -623,42 +623,42 @@ public class PlayerControl : MonoBehaviour
 
     public int[] CheckDo()
     {
-        int a = 100, b = 100, c = 100;
+        int weaponImage = 100, helmetImage = 100, armorImage = 100;
         if (wp != null)
-            a = wp.indexImage;
+            weaponImage = wp.indexImage;
         if (hm != null)
-            b = hm.indexImage;
+            helmetImage = hm.indexImage;
         if (am != null)
-            c = am.indexImage;
+            armorImage = am.indexImage;
         // Gear sets are grouped four image indices per set (index / 4). A value of 100 means no
         // gear in that slot. If exactly two of weapon, helmet and armor share a set, this returns
         // that set and the missing slot (0 weapon, 1 helmet, 2 armor), unless CreateGearControl
         // reports that piece through its check.
-        if (a != 100 && a / 4 == b / 4 && a / 4 != c / 4)
+        if (weaponImage != 100 && weaponImage / 4 == helmetImage / 4 && weaponImage / 4 != armorImage / 4)
         {
-            if (CreateGearControl.Instance.CheckArmor(a / 4))
+            if (CreateGearControl.Instance.CheckArmor(weaponImage / 4))
             {
                 return null;
             }
-            return new int[] { a / 4, 2 };
+            return new int[] { weaponImage / 4, 2 };
         }
-        else if (a != 100 && a / 4 == c / 4 && a / 4 != b / 4)
+        else if (weaponImage != 100 && weaponImage / 4 == armorImage / 4 && weaponImage / 4 != helmetImage / 4)
         {
-            if (CreateGearControl.Instance.CheckHelmet(a / 4))
+            if (CreateGearControl.Instance.CheckHelmet(weaponImage / 4))
             {
                 return null;
             }
-            return new int[] { a / 4, 1 };
+            return new int[] { weaponImage / 4, 1 };
         }
-        else if (b != 100 && b / 4 == c / 4 && b / 4 != a / 4)
+        else if (helmetImage != 100 && helmetImage / 4 == armorImage / 4 && helmetImage / 4 != weaponImage / 4)
         {
-            if (CreateGearControl.Instance.CheckWeapon(b / 4))
+            if (CreateGearControl.Instance.CheckWeapon(helmetImage / 4))
             {
                 return null;
             }
-            // The set index comes from c here, but b / 4 equals c / 4 in this branch, so it is the
-            // same set.
-            return new int[] { c / 4, 0 };
+            // The set index comes from armorImage here, but helmetImage / 4 equals armorImage / 4 in
+            // this branch, so it is the same set.
+            return new int[] { armorImage / 4, 0 };
         }
         return null;
     }

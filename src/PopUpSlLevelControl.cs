@@ -36,25 +36,25 @@ public class PopUpSlLevelControl : MonoBehaviour
     {
         ListText = new List<string>();
         base.gameObject.SetActive(true);
-        int i = 0;
+        int levelOffset = 0;
         switch (mode)
         {
             case "normal":
-                i = 0;
+                levelOffset = 0;
                 imgPop.sprite = spr[0];
                 break;
             case "hard":
                 // Offset of 30 per difficulty puts hard and god on a 90-level scale for the reward
                 // formulas, matching the /90 used on the profile screen.
-                i = 30;
+                levelOffset = 30;
                 imgPop.sprite = spr[1];
                 break;
             case "god":
-                i = 60;
+                levelOffset = 60;
                 imgPop.sprite = spr[2];
                 break;
             case "tower":
-                i = 0;
+                levelOffset = 0;
                 imgPop.sprite = spr[3];
                 break;
             default:
@@ -68,9 +68,9 @@ public class PopUpSlLevelControl : MonoBehaviour
             goldreward.gameObject.SetActive(true);
             expreward.gameObject.SetActive(true);
             // Example: hard level 5 gives 100 + 10 * 35 = 450 gold.
-            goldreward.text = "+ " + (100 + 10 * (i + index)).ToString() + " GOLD";
+            goldreward.text = "+ " + (100 + 10 * (levelOffset + index)).ToString() + " GOLD";
             // EXP grows with the square: hard level 5 gives 100 + 5 * 35 * 35 = 6225.
-            expreward.text = "+ " + (100 + 5 * (i + index) * (i + index)) + " EXP";
+            expreward.text = "+ " + (100 + 5 * (levelOffset + index) * (levelOffset + index)) + " EXP";
             // Star keys are 1-based (j = 1..3) and map to the 0-based starMission and textMission
             // slots.
             for (int j = 1; j < 4; j++)

@@ -29,32 +29,32 @@ public class SelectLevelControl : MonoBehaviour
 
         // The saved key is "map" followed by the mode name and a one-based stage number, for
         // example "mapnormal15".
-        string node = PlayerPrefs.GetString("selectmap");
-        if (node.Contains("easy"))
+        string selectedMap = PlayerPrefs.GetString("selectmap");
+        if (selectedMap.Contains("easy"))
         {
             // Removing the first 7 characters strips "mapeasy" and leaves only the stage number.
-            indexSlmap = System.Convert.ToInt32(node.Remove(0, 7));
+            indexSlmap = System.Convert.ToInt32(selectedMap.Remove(0, 7));
             modemap = "easy";
 
         }
-        else if (node.Contains("normal"))
+        else if (selectedMap.Contains("normal"))
         {
             // Nine characters cover "mapnormal"; the counts here must match the mode name lengths.
-            indexSlmap = System.Convert.ToInt32(node.Remove(0, 9));
+            indexSlmap = System.Convert.ToInt32(selectedMap.Remove(0, 9));
             modemap = "normal";
 
         }
-        else if (node.Contains("hard"))
+        else if (selectedMap.Contains("hard"))
         {
-            indexSlmap = System.Convert.ToInt32(node.Remove(0, 7));
+            indexSlmap = System.Convert.ToInt32(selectedMap.Remove(0, 7));
             modemap = "hard";
 
         }
-        else if (node.Contains("god"))
+        else if (selectedMap.Contains("god"))
         {
             // Six characters cover "mapgod". A key with no matching mode keeps the previous index
             // and mode.
-            indexSlmap = System.Convert.ToInt32(node.Remove(0, 6));
+            indexSlmap = System.Convert.ToInt32(selectedMap.Remove(0, 6));
             modemap = "god";
 
         }

@@ -53,35 +53,35 @@ public class SettingMenu : MonoBehaviour
     }
     public void ChangeEnableEff()
     {
-        string s = "enableEff";
-        int t;
+        string key = "enableEff";
+        int storedValue;
         if (Efff.isOn)
         {
             // This writes the inverted form back: on is stored as 0 and off as 1, matching the
             // read in OnEnable.
-            t = 0;
+            storedValue = 0;
         }
         else
         {
-            t = 1;
+            storedValue = 1;
         }
-        PlayerPrefs.SetInt(s, t);
+        PlayerPrefs.SetInt(key, storedValue);
     }
     public void ChangeEnableVibra()
     {
-        string s = "enableVibra";
+        string key = "enableVibra";
 
-        int t;
+        int storedValue;
 
         if (Vibra.isOn)
         {
-            t = 0;
+            storedValue = 0;
         }
         else
         {
-            t = 1;
+            storedValue = 1;
         }
-        PlayerPrefs.SetInt(s, t);
+        PlayerPrefs.SetInt(key, storedValue);
 
         Debug.Log("x");
     }

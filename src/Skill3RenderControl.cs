@@ -3,7 +3,7 @@ using UnityEngine;
 public class Skill3RenderControl : MonoBehaviour
 {
     public float speed;
-    float d;
+    float damage;
     public void Init(Transform trs)
     {
         // The z offset of -1 places the effect in front of the caster.
@@ -11,7 +11,7 @@ public class Skill3RenderControl : MonoBehaviour
         transform.right = trs.right;
         // Damage is captured at launch, so later changes to the player's damage do not affect this
         // projectile.
-        d = PlayerControl.Instance.CurrentDame;
+        damage = PlayerControl.Instance.CurrentDame;
         Invoke("Deactive", 5);
     }
     // Update is called once per frame
@@ -29,11 +29,11 @@ public class Skill3RenderControl : MonoBehaviour
             // about (chance+1)%.
             if (Random.Range(0, 100) <= PlayerControl.Instance.PerScreat + PlayerControl.Instance.critalBonus)
             {
-                col.GetComponent<EnemyBase>().hit(d * (2 + PlayerControl.Instance.CreateDamageSacle), true, true);
+                col.GetComponent<EnemyBase>().hit(damage * (2 + PlayerControl.Instance.CreateDamageSacle), true, true);
             }
             else
             {
-                col.GetComponent<EnemyBase>().hit(d, true);
+                col.GetComponent<EnemyBase>().hit(damage, true);
             }
             InitUIPlayerControl.Instance.hitTextControl.Hit(1);
         }

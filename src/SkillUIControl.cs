@@ -20,19 +20,19 @@ public class SkillUIControl : MonoBehaviour
 
     public void clickinforSkill(int indexSelect)
     {
-        string infor, infor1 = string.Empty;
+        string infor, targetText = string.Empty;
         _indexSelect = indexSelect;
         // The current bonus shows value[level-1], or +0 when the skill is still at level 0.
         infor = (skillObj[indexSelect].level != 0 ? "+" + skillObj[indexSelect].TextValue + skillObj[indexSelect].value[skillObj[indexSelect].level - 1] : "+0") + "% " + skillObj[indexSelect].ValueOfSkill;
         if (skillObj[indexSelect].level < 20)
         {
             // The next-level preview uses value[level], and is shown only below the cap of 20.
-            infor1 = "\n \n+" + skillObj[indexSelect].TextValue + skillObj[indexSelect].value[skillObj[indexSelect].level] + "% " + skillObj[indexSelect].ValueOfSkill;
+            targetText = "\n \n+" + skillObj[indexSelect].TextValue + skillObj[indexSelect].value[skillObj[indexSelect].level] + "% " + skillObj[indexSelect].ValueOfSkill;
             arrow.SetActive(true);
         }
         else
         {
-            infor1 = string.Empty;
+            targetText = string.Empty;
             arrow.SetActive(false);
         }
         if (!(skillObj[indexSelect].isPassive))
@@ -40,11 +40,11 @@ public class SkillUIControl : MonoBehaviour
             infor = infor + "\n Cooldown " + (skillObj[indexSelect].level != 0 ? skillObj[indexSelect].countDown[skillObj[indexSelect].level - 1] : PlayerPrefs.GetFloat(skillObj[indexSelect].name + "countdown")) + " s";
             if (skillObj[indexSelect].level < 20)
             {
-                infor1 = infor1 + "\n Cooldown " + skillObj[indexSelect].countDown[skillObj[indexSelect].level] + " s";
+                targetText = targetText + "\n Cooldown " + skillObj[indexSelect].countDown[skillObj[indexSelect].level] + " s";
             }
             else
             {
-                infor1 = string.Empty;
+                targetText = string.Empty;
 
             }
         }
@@ -58,7 +58,7 @@ public class SkillUIControl : MonoBehaviour
         else
         {
             inforControl.ChangeUI(skillObj[indexSelect].ava, skillObj[indexSelect].nameSkill, skillObj[indexSelect].infor,
-            skillObj[indexSelect].level - 1, infor, infor1
+            skillObj[indexSelect].level - 1, infor, targetText
             , skillObj[indexSelect].CalculatorPrice(skillObj[indexSelect].level, skillObj[indexSelect].FirstGold), indexSelect);
         }
 

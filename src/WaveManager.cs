@@ -313,17 +313,17 @@ public class WaveManager : MonoBehaviour
     }
     IEnumerator CreateMiniWaveTower(ListEnemyInWave listE)
     {
-        string[] l = listE.ListE.Split(',');
+        string[] names = listE.ListE.Split(',');
         // Total is added before the start delay so a kill early in the delay does not reach zero
         // too soon.
-        totalEnemy += l.Length;
+        totalEnemy += names.Length;
         yield return new WaitForSeconds(listE.startTimeDelay);
-        for (int i = 0; i < l.Length; i++)
+        for (int i = 0; i < names.Length; i++)
         {
             // Tower mode caps all live enemies at 40, retrying like the other spawners.
             if (currentEnemy < 40)
             {
-                Transform t = PoolManager.Pools["enemy"].Spawn(l[i]);
+                Transform t = PoolManager.Pools["enemy"].Spawn(names[i]);
                 t.GetComponent<EnemyBase>().Init(UnityEngine.Random.Range(CameraControl.Instance.minX + GameManager.Instance.ScreenWidth + 1, CameraControl.Instance.MaxX - GameManager.Instance.ScreenWidth - 1), level);
                 ListEBase.Add(t.GetComponent<EnemyBase>());
                 currentEnemy++;
