@@ -9,7 +9,7 @@ public class Boss2Control :EnemyBase
     /// Picked once in Init from LimitDistanceAttack[0]..[1]; skills 1 and 2 only fire when the
     /// horizontal gap to the player is within this.
     /// </summary>
-    private float distanceAttack; // khoảng cách táº¥n công;
+    private float distanceAttack; // khoảng cách tấn công;
     private float posMoveBack;//xác định vị trị ra xa player 
     public float speed;
     public float PosTarget;
