@@ -22,7 +22,7 @@ public class GameManager : MonoBehaviour
     public float dropRate = 5;
     bool isEnd;
 
-    public float ScreenWidth { get { return -Camera.main.orthographicSize * Screen.width / (float)Screen.height; } }
+    public float ScreenWidth { get { return -Camera.main.orthographicSize * Screen.width / Screen.height; } }
     public float ScreenHeight { get { return -Camera.main.orthographicSize; } }
 
     void Awake()
