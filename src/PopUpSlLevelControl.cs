@@ -35,7 +35,7 @@ public class PopUpSlLevelControl : MonoBehaviour
     public void activeObj(int index, string mode)
     {
         ListText = new List<string>();
-        base.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         int levelOffset = 0;
         switch (mode)
         {
