@@ -3,18 +3,18 @@
 //
 // Layers, as the code's masks fix them:
 //    0 Default       everything not named below (pick-ups, the hero's attack hitboxes, effects)
-//    8 player        the hero          (E5Control.cs:66 OverlapBox mask 256 = 1<<8 finds the "Player")
-//    9 dash          the hero dashing  (E12Control.cs:283 mask 1<<8|1<<9|1<<10: the hero in any of
+//    8 player        the hero          (E5Control.DoUpdate: OverlapBox mask 256 = 1<<8 finds the "Player")
+//    9 dash          the hero dashing  (E12Control.OnCollisionEnter: mask 1<<8|1<<9|1<<10: the hero in any of
 //   10 skill         the hero in a skill                      these three states takes the blast)
-//   11 enemy         a live enemy (Boss3Control.cs:250)
-//   12 edie          a dead enemy, the dead hero (PlayerControl.cs:442), the E7 shield in easy/normal
+//   11 enemy         a live enemy (Boss3Control.CallBullet2)
+//   12 edie          a dead enemy, the dead hero (PlayerControl.DieCall), the E7 shield in easy/normal
 //   13 attackPl      an enemy attack that a dash dodges (the E7 shield in hard)
 //   14 attackPlDash  an enemy attack that hits a dashing hero too (the rock, the E7 shield above hard)
-//   17 ground        the ground (PlayerControl.cs:502 raycasts 1<<17 down to put the shadow on it)
+//   17 ground        the ground (PlayerControl.DoUpdate raycasts 1<<17 down to put the shadow on it)
 // Collision matrix: every pair collides except
-//   - edie with anything but ground: the dead stop being hit (E12Control.cs:253) but still lie on the ground;
+//   - edie with anything but ground: the dead stop being hit (E12Control.die) but still lie on the ground;
 //   - player, dash and skill with enemy: bodies never push each other here, and any contact of the
-//     hero counts as landing (Player1Control.cs:2036), so the hero passes through enemy bodies;
+//     hero counts as landing (Player1Control.DoCollisionEnter), so the hero passes through enemy bodies;
 //   - dash with attackPl, skill with attackPl and attackPlDash: what the layer names say.
 using UnityEngine;
 
